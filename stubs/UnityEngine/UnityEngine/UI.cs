@@ -1,0 +1,56 @@
+// Stand-in of the Unity engine's uGUI (UnityEngine.UI): controls hold their values; nothing is drawn.
+namespace UnityEngine.EventSystems
+{
+	public class UIBehaviour : MonoBehaviour { }
+}
+
+namespace UnityEngine.UI
+{
+	using UnityEngine.EventSystems;
+
+	public class Graphic : UIBehaviour
+	{
+		public Color color = Color.white;
+	}
+	public class MaskableGraphic : Graphic { }
+	public class Text : MaskableGraphic
+	{
+		public string text = "";
+	}
+	public class Image : MaskableGraphic
+	{
+		public Sprite sprite;
+		public float fillAmount = 1f;
+		public bool fillClockwise = true;
+	}
+	public class RawImage : MaskableGraphic
+	{
+		public Texture texture;
+	}
+
+	public struct ColorBlock
+	{
+		public Color normalColor, highlightedColor, pressedColor, disabledColor;
+	}
+
+	public class Selectable : UIBehaviour
+	{
+		public bool interactable = true;
+		public ColorBlock colors = new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white, disabledColor = Color.white };
+	}
+	public class Button : Selectable { }
+	public class Toggle : Selectable
+	{
+		public bool isOn;
+	}
+	public class Slider : Selectable
+	{
+		public float minValue = 0, maxValue = 1;
+		float v;
+		public float value { get { return v; } set { v = Mathf.Clamp(value, minValue, maxValue); } }
+	}
+	public class InputField : Selectable
+	{
+		public string text = "";
+	}
+}
