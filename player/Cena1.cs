@@ -1,5 +1,5 @@
 // Scene 1: the menus and the 3D simulator. The core objects are made here; each part of the scene
-// (menus, simulation, older account panel, study and view modes) adds its own objects in its own file.
+// (menus, accounts, simulation, older account panel, study and view modes) adds its own objects in its own file.
 using UnityEngine;
 
 namespace Player
@@ -20,6 +20,7 @@ namespace Player
 	public static partial class Scenes
 	{
 		static partial void Cena1Menus(Cena1 c);
+		static partial void Cena1Contas(Cena1 c);
 		static partial void Cena1Simulacao(Cena1 c);
 		static partial void Cena1PainelAntigo(Cena1 c);
 		static partial void Cena1Estudo(Cena1 c);
@@ -55,6 +56,7 @@ namespace Player
 			c.menuFunctions.managerPrefab = manager;
 
 			Cena1Menus(c);
+			Cena1Contas(c);
 			Cena1Simulacao(c);
 			Cena1PainelAntigo(c);
 			Cena1Estudo(c);

@@ -360,7 +360,8 @@ namespace UnityEngine
 			}
 			if (typeof(Component).IsAssignableFrom(t) || t == typeof(GameObject))
 			{
-				if (scene != null && t != typeof(GameObject) && t != typeof(Transform))
+				// One of the game's own scripts that the scene holds once is linked; engine parts (texts, images...) are never guessed.
+				if (scene != null && IsGameType(t))
 				{
 					var held = scene.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToList();
 					if (held.Count == 1) return held[0];
