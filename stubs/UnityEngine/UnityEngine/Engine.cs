@@ -175,6 +175,13 @@ namespace UnityEngine
 			return received;
 		}
 
+		/// <summary>SendMessage that requires no receiver (as a tween's callbacks are sent).</summary>
+		public static void Send(GameObject go, string name, object arg)
+		{
+			foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
+				if (!mb.destroyed) Call(mb, name, arg, arg != null);
+		}
+
 		// ---- coroutines and Invoke ----
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
