@@ -116,12 +116,12 @@ namespace UnityEngine
 		public static void Wait(float seconds) { RunFrames((int)Math.Ceiling(seconds / FrameTime - 1e-4)); }
 
 		// ---- messages ----
-		static MethodInfo FindMethod(Type t, string name)
+		static MethodInfo FindMethod(Type t, string name, bool hasArg)
 		{
 			for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				var m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.Where(x => x.Name == name && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+					.Where(x => x.Name == name && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length == (hasArg ? 1 : 0) ? 0 : 1).FirstOrDefault();
 				if (m != null) return m;
 			}
 			return null;
@@ -130,7 +130,7 @@ namespace UnityEngine
 		/// <summary>Calls a method by name as the engine does; a thrown exception is logged, as the engine's console would.</summary>
 		internal static bool Call(MonoBehaviour mb, string name, object arg, bool hasArg)
 		{
-			var m = FindMethod(mb.GetType(), name);
+			var m = FindMethod(mb.GetType(), name, hasArg);
 			if (m == null) return false;
 			var ps = m.GetParameters();
 			object[] args = ps.Length == 0 ? new object[0] : new[] { Convert(arg, ps[0].ParameterType) };
@@ -295,8 +295,9 @@ namespace UnityEngine
 					if (f.Name == "go") continue;
 					object v = f.GetValue(c);
 					if (v is Object o && map.TryGetValue(o, out var n)) f.SetValue(c, n);
-					else if (v is Array a && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()))
+					else if (v is Array a)
 					{
+						// Serialized arrays are copied with the object, as the engine's cloning does.
 						var copy = (Array)a.Clone();
 						for (int i = 0; i < copy.Length; i++)
 							if (copy.GetValue(i) is Object e && map.TryGetValue(e, out var ne)) copy.SetValue(ne, i);
