@@ -172,8 +172,8 @@ public partial class Mouth : MonoBehaviour {
 			ResetSeryngeToInitialPos();
 			
 			// Keeps the camera pivot's current z roll and zeroes x and y over 1 s;
-			// ConfigCameraClamp runs on this object once the rotation finishes.
-			iTween.RotateTo(menu.pivotCamera, iTween.Hash ("rotation", new Vector3(0,0,menu.pivotCamera.transform.localEulerAngles.z), "time", 1f, "easetype", "easeInOutQuad", "oncompletetarget", this.gameObject, "oncomplete", "ConfigCameraClamp"));
+			// ConfigCameraClamp runs on MenuFunctions' object once the rotation finishes.
+			iTween.RotateTo(menu.pivotCamera, iTween.Hash ("rotation", new Vector3(0,0,menu.pivotCamera.transform.localEulerAngles.z), "time", 1f, "easetype", "easeInOutQuad", "oncompletetarget", menuFunctions.gameObject, "oncomplete", "ConfigCameraClamp"));
 			// Tweens the field of view from its current value to 25 over the same 1 s; UpdateCam
 			// receives each intermediate value.
 			iTween.ValueTo(menu.pivotCamera, iTween.Hash ( "from", menu.cam.fieldOfView , "to", 25f , "time", 1f, "easetype", "easeInOutQuad" , "onupdate", "UpdateCam"));

@@ -45,6 +45,7 @@ namespace UnityEngine
 			objects.Clear(); blanks.Clear(); coroutines.Clear(); invokes.Clear(); scenes.Clear();
 			pendingLevel = -1; loadedLevel = -1; frameCount = 0; time = 0; inFrame = false;
 			Input.Clear();
+			SystemInfo.deviceType = DeviceType.Handheld;
 			PlayerPrefs.Open(prefsPath);
 		}
 

@@ -34,7 +34,8 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static DeviceType deviceType { get { return DeviceType.Handheld; } }
+		// A handheld phone; `set SystemInfo.deviceType Desktop` plays as on a computer (right-button drag, wheel).
+		public static DeviceType deviceType { get; set; } = DeviceType.Handheld;
 		// A non-empty id, stable for this machine.
 		public static string deviceUniqueIdentifier
 		{
