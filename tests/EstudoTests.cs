@@ -1,0 +1,126 @@
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class EstudoTests
+	{
+		// A drag of `passos` frames, `dx`/`dy` pixels a frame, from (x, y): with two fingers, one finger, or the right button.
+		static string Arrasto(float x, float y, float dx, float dy, int passos, string dedos = "touches 2")
+		{
+			var sb = new StringBuilder($"pointer {x} {y} down {dedos}\nframes 1\n");
+			for (int i = 1; i <= passos; i++) sb.Append($"pointer {x + dx * i} {y + dy * i} hold {dedos}\nframes 1\n");
+			return sb.Append($"pointer {x + dx * passos} {y + dy * passos} up {dedos}\nframes 2\n").ToString();
+		}
+
+		// A pinch: two fingers landing `de` pixels apart, then standing `para` pixels apart.
+		static string Pinca(float de, float para)
+		{
+			return $"pointer 400 360 down touches 2 spread {de}\nframes 1\npointer 400 360 hold touches 2 spread {para}\nframes 1\npointer 400 360 up touches 2 spread {para}\nframes 2\n";
+		}
+
+		static string Rolagem(int vezes, int delta)
+		{
+			var sb = new StringBuilder();
+			for (int i = 0; i < vezes; i++) sb.Append($"scroll {delta}\nframes 1\n");
+			return sb.ToString();
+		}
+
+		// J17: in view mode a pin shows its name in the saved language, the study panel and the line, whose first
+		// point follows the pin as the camera turns; a one-finger tap off the pins hides them, a two-finger one
+		// does not; outside VIEW, pins do nothing.
+		[Fact]
+		public void ModoVisualizacaoMostraOPinoEscolhido()
+		{
+			using (var s = new Sessao(0, "es_ES.UTF-8"))
+			{
+				s.Run("call MenuFunctions.StartBtn\nframes 30\ncall MenuFunctions.ShowMenu 13\nwait 1.2\ncall MenuFunctions.GoToViewMode\nwait 1.2");
+				var vmm = s.Get<ViewModeManager>();
+				var pino = s.Get<Pin>("PinoForameMandibular");
+				s.Run("tap Pin#PinoForameMandibular\nframes 1");
+				Assert.Equal("Agujero mandibular", vmm.studyTxt.text);
+				Assert.True(vmm.studyPanel.gameObject.activeSelf);
+				Assert.True(vmm.lineStudy.gameObject.activeSelf);
+				var ponto = vmm.orthoCam.ViewportToWorldPoint(Camera.main.WorldToViewportPoint(pino.pivot.position));
+				Assert.Equal(ponto, vmm.lineStudy.positions[0]);
+				Assert.Equal(new Vector3(2000, -5.526f, 68), vmm.lineStudy.positions[1]);
+
+				s.Run(Arrasto(640, 360, 20, 0, 5));
+				Assert.NotEqual(ponto, vmm.lineStudy.positions[0]);
+				Assert.Equal(vmm.orthoCam.ViewportToWorldPoint(Camera.main.WorldToViewportPoint(pino.pivot.position)), vmm.lineStudy.positions[0]);
+
+				s.Run("pointer 100 100 down touches 2\ntap Pin#ForaDosPinos\npointer 100 100 up touches 2\nframes 1");
+				Assert.Same(pino, vmm.selectedPin);
+				s.Run("pointer 100 100 down touches 1\ntap Pin#ForaDosPinos\npointer 100 100 up touches 1\nframes 1");
+				Assert.Null(vmm.selectedPin);
+				Assert.Equal("", vmm.studyTxt.text);
+				Assert.False(vmm.studyPanel.gameObject.activeSelf);
+				Assert.False(vmm.lineStudy.gameObject.activeSelf);
+
+				// Back to the procedures (the procedure is no longer VIEW): neither pins nor the space off them answer.
+				s.Run("tap Pin#PinoLingula\ncall MenuFunctions.Back\nframes 1\ntap Pin#PinoNervoLingual\npointer 100 100 down touches 1\ntap Pin#ForaDosPinos\npointer 100 100 up touches 1\nframes 1");
+				Assert.Equal("Língula", vmm.studyTxt.text);
+				Assert.True(vmm.studyPanel.gameObject.activeSelf);
+			}
+		}
+
+		// J18: two fingers turn the camera pivot and a pinch zooms, each held within the limits RestoreCameraClamp
+		// sets, then within ConfigCameraClamp's; on a desktop the right button turns and the wheel zooms, a degree a notch.
+		[Fact]
+		public void OrbitaEZoomFicamNosLimites()
+		{
+			using (var s = new Sessao(1))
+			{
+				s.Run("frames 2\ncall MenuFunctions.StartBtn\nwait 1.2");
+				var pivo = s.Get<RotateCamera>();
+				var cam = pivo.cam;
+				Assert.Equal(58, pivo.limitZoomMax);
+				Assert.Equal(40, cam.fieldOfView, 3);
+
+				s.Run(Arrasto(640, 360, 20, 0, 10));
+				Assert.Equal(20, pivo.transform.localEulerAngles.y, 2);
+				s.Run(Arrasto(640, 360, 20, 0, 10));
+				Assert.Equal(30, pivo.transform.localEulerAngles.y, 2);
+				s.Run(Arrasto(640, 360, -40, 0, 20));
+				Assert.Equal(330, pivo.transform.localEulerAngles.y, 2);
+				s.Run(Arrasto(640, 100, 0, 30, 20));
+				Assert.Equal(40, pivo.transform.localEulerAngles.x, 2);
+				s.Run(Arrasto(640, 700, 0, -30, 30));
+				Assert.Equal(336, pivo.transform.localEulerAngles.x, 2);
+
+				s.Run(Pinca(100, 300));
+				Assert.Equal(30, cam.fieldOfView, 3);
+				s.Run(Pinca(100, 900));
+				Assert.Equal(9, cam.fieldOfView, 3);
+				s.Run(Pinca(900, 100));
+				Assert.Equal(49, cam.fieldOfView, 3);
+				s.Run(Pinca(900, 0));
+				Assert.Equal(58, cam.fieldOfView, 3);
+
+				// View mode's way in turns the camera back, then ConfigCameraClamp narrows the zoom to 40 and the tilt to 0..50.
+				s.Run("call MenuFunctions.ShowMenu 13\nwait 1.2");
+				Assert.Equal(40, pivo.limitZoomMax);
+				s.Run(Pinca(900, 0));
+				Assert.Equal(40, cam.fieldOfView, 3);
+				s.Run(Arrasto(640, 100, 0, 40, 20));
+				Assert.Equal(50, pivo.transform.localEulerAngles.x, 2);
+				s.Run(Arrasto(640, 700, 0, -40, 20));
+				Assert.Equal(0, pivo.transform.localEulerAngles.x, 2);
+
+				s.Run("set SystemInfo.deviceType Desktop\n" + Rolagem(5, 1));
+				Assert.Equal(35, cam.fieldOfView, 3);
+				s.Run(Rolagem(30, 1));
+				Assert.Equal(9, cam.fieldOfView, 3);
+				s.Run(Rolagem(40, -1));
+				Assert.Equal(40, cam.fieldOfView, 3);
+				s.Run(Arrasto(640, 360, 20, 0, 10, "button 1"));
+				Assert.Equal(20, pivo.transform.localEulerAngles.y, 2);
+				// Two fingers do nothing on a desktop.
+				s.Run(Arrasto(640, 360, 20, 0, 5) + Pinca(100, 300));
+				Assert.Equal(20, pivo.transform.localEulerAngles.y, 2);
+				Assert.Equal(40, cam.fieldOfView, 3);
+			}
+		}
+	}
+}
