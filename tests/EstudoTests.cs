@@ -27,6 +27,62 @@ namespace Tests
 			return sb.ToString();
 		}
 
+		// J16: a practice NAI play shows the transparency panel; the sliders make the soft tissue and the bone
+		// opaque, see-through and hidden; while the slider is held a drag opens nothing; the aspiration trigger
+		// opens its panel.
+		[Fact]
+		public void PraticaComTransparencia()
+		{
+			using (var s = new Sessao(1))
+			{
+				s.Run("frames 2\nset MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial\ncall MenuFunctions.StartBtn\nframes 30\n" +
+					"call MenuFunctions.ShowMenu 3\nwait 1.2\ncall MenuFunctions.StartStudy\nwait 1.2\ncall MenuFunctions.ChooseSide 0\nwait 1.2\ncall MenuFunctions.ChooseFinger 0\nframes 2");
+				var m = s.Get<Mouth>();
+				Assert.True(m.isStudy);
+				Assert.True(m.pnlTransparency.activeInHierarchy);
+
+				var pele = m.mouth.renderer;
+				s.Run("set Mouth.transparencySlider.value 1\ncall Mouth.SetTransparency");
+				Assert.Same(m.materials[0], pele.material);
+				Assert.Same(m.materialsGums[0], m.mouthBack.material);
+				s.Run("set Mouth.transparencySlider.value 0.5\ncall Mouth.SetTransparency");
+				Assert.Same(m.materials[1], pele.material);
+				Assert.Equal(0.5f, pele.material.color.a);
+				Assert.Equal(0.5f, m.mouthBack.material.color.a);
+				s.Run("set Mouth.transparencySlider.value 0\ncall Mouth.SetTransparency");
+				Assert.False(m.mouth.gameObject.activeSelf);
+				Assert.False(m.mouthBack.gameObject.activeSelf);
+				s.Run("set Mouth.transparencySlider.value 0.25\ncall Mouth.SetTransparency");
+				Assert.True(m.mouth.gameObject.activeSelf);
+				Assert.Equal(0.25f, pele.material.color.a);
+
+				var osso = m.bones;
+				s.Run("set Mouth.transparencyBoneSlider.value 1\ncall Mouth.SetTransparencyBone");
+				Assert.Same(m.materialsBone[0], osso[1].renderer.material);
+				s.Run("set Mouth.transparencyBoneSlider.value 0.5\ncall Mouth.SetTransparencyBone");
+				Assert.Same(m.materialsBone[1], osso[0].renderer.material);
+				Assert.Equal(0.5f, osso[1].renderer.material.color.a);
+				s.Run("set Mouth.transparencyBoneSlider.value 0.01\ncall Mouth.SetTransparencyBone");
+				Assert.False(osso[0].activeSelf);
+				Assert.False(osso[1].renderer.enabled);
+				s.Run("set Mouth.transparencyBoneSlider.value 0.3\ncall Mouth.SetTransparencyBone");
+				Assert.True(osso[0].activeSelf);
+				Assert.True(osso[1].renderer.enabled);
+
+				// The tongue fades in view mode only.
+				Assert.Same(m.materialsTongue[0], m.tongue.material);
+
+				s.Run("call Mouth.TransparencyMouseDown\n" + Arrasto(640, 700, 0, -100, 3, "touches 1"));
+				Assert.Equal(0, m.mouthOpenValue);
+				s.Run("call Mouth.TransparencyMouseUp\n" + Arrasto(640, 700, 0, -100, 3, "touches 1"));
+				Assert.True(m.mouthOpenValue > 40);
+
+				Assert.False(m.pnlAspiracao.activeSelf);
+				s.Run("tap AspirationInfoTrigger");
+				Assert.True(m.pnlAspiracao.activeSelf);
+			}
+		}
+
 		// J17: in view mode a pin shows its name in the saved language, the study panel and the line, whose first
 		// point follows the pin as the camera turns; a one-finger tap off the pins hides them, a two-finger one
 		// does not; outside VIEW, pins do nothing.
