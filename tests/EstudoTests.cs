@@ -9,7 +9,7 @@ namespace Tests
 		// A drag of `passos` frames, `dx`/`dy` pixels a frame, from (x, y): with two fingers, one finger, or the right button.
 		static string Arrasto(float x, float y, float dx, float dy, int passos, string dedos = "touches 2")
 		{
-			var sb = new StringBuilder($"pointer {x} {y} down {dedos}\nframes 1\n");
+			var sb = new StringBuilder($"pointer {x} {y} hold\nframes 1\npointer {x} {y} down {dedos}\nframes 1\n");
 			for (int i = 1; i <= passos; i++) sb.Append($"pointer {x + dx * i} {y + dy * i} hold {dedos}\nframes 1\n");
 			return sb.Append($"pointer {x + dx * passos} {y + dy * passos} up {dedos}\nframes 2\n").ToString();
 		}
@@ -80,6 +80,49 @@ namespace Tests
 				Assert.False(m.pnlAspiracao.activeSelf);
 				s.Run("tap AspirationInfoTrigger");
 				Assert.True(m.pnlAspiracao.activeSelf);
+			}
+		}
+
+		// The tutorial's first steps: nothing moves before the first; each finishes on its own input only (a right-button
+		// drag of half the screen, a zoom, a one-finger drag opening the mouth fully) and shows the next text.
+		[Fact]
+		public void PassosDoTutorialPedemSuaEntrada()
+		{
+			using (var s = new Sessao(0, "en_US.UTF-8"))
+			{
+				s.Run("call MenuFunctions.StartBtn\nframes 30\ncall MenuFunctions.ShowMenu 3\nwait 1.2\ncall MenuFunctions.StartSimulation\nwait 1.2");
+				var m = s.Get<Mouth>();
+				var pivo = s.Get<RotateCamera>();
+				Assert.True(m.tutorialPanel.activeSelf);
+				Assert.StartsWith("Welcome!", m.tutorialPanelTxt.text);
+				s.Run(Arrasto(640, 360, 20, 20, 5) + Pinca(100, 300));
+				Assert.Equal(Vector3.zero, pivo.transform.localEulerAngles);
+				Assert.Equal(40, pivo.cam.fieldOfView, 3);
+
+				s.Run("call MenuFunctions.BtnTutorialOK\nframes 1");
+				Assert.Equal(0, m.currentMission);
+				Assert.False(m.tutorialPanel.activeSelf);
+				Assert.Equal("Drag two fingers on the screen to change the camera angle.", s.Get<MenuFunctions>().objetivoTxt.text);
+				s.Run(Arrasto(640, 360, 40, 0, 20, "touches 1") + Arrasto(640, 360, 40, 0, 10, "button 1"));
+				Assert.False(m.tutorialPanel.activeSelf);
+				s.Run(Arrasto(640, 360, 40, 0, 7, "button 1"));
+				Assert.True(m.tutorialPanel.activeSelf);
+				Assert.StartsWith("Very well! Remember that you can change the angle", m.tutorialPanelTxt.text);
+
+				s.Run("call MenuFunctions.BtnTutorialOK\nframes 1\n" + Arrasto(640, 360, -40, 0, 20, "button 1") + Arrasto(640, 360, 20, 0, 10));
+				Assert.False(m.tutorialPanel.activeSelf);
+				s.Run(Pinca(100, 1100) + Pinca(1100, 100));
+				Assert.True(m.tutorialPanel.activeSelf);
+				Assert.StartsWith("Very well! Remember that you can pinch to zoom", m.tutorialPanelTxt.text);
+
+				s.Run("call MenuFunctions.BtnTutorialOK\nwait 1.1\n" + Arrasto(640, 100, 0, 60, 10) + Arrasto(640, 700, 0, -60, 5, "touches 1"));
+				Assert.Equal(40, pivo.cam.fieldOfView, 3);
+				Assert.False(m.tutorialPanel.activeSelf);
+				Assert.True(m.mouthOpenValue < 80);
+				s.Run(Arrasto(640, 700, 0, -60, 5, "touches 1"));
+				Assert.Equal(80, m.mouthOpenValue);
+				Assert.True(m.tutorialPanel.activeSelf);
+				Assert.Equal("Very well!\n\nLet's see how to control the serynge.", m.tutorialPanelTxt.text);
 			}
 		}
 
