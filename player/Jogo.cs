@@ -247,6 +247,8 @@ namespace Player
 		static void Tap(string target)
 		{
 			var go = Find(target).gameObject;
+			var col = go.GetComponent<Collider>();
+			if (col != null && !col.enabled) { Console.WriteLine("player: the collider of " + target + " is off: the touch does nothing"); return; }
 			foreach (var msg in new[] { "OnMouseEnter", "OnMouseDown", "OnMouseUpAsButton", "OnMouseUp", "OnMouseExit" })
 				Engine.Raise(go, msg, null);
 		}

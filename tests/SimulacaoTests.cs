@@ -78,13 +78,14 @@ namespace Tests
 				Assert.False(m.btnAspirarNewUI.gameObject.activeInHierarchy);
 				s.Run(Dentro);
 				Assert.True(m.btnAspirarNewUI.gameObject.activeInHierarchy && m.btnInjetarNewUI.gameObject.activeInHierarchy);
-				s.Run(Ponta + "enter Alvo\n" + Osso + Aspirar + "call Mouth.Injetar\nwait 2");
+				// The EZ GUI buttons act once: a second touch on inject finds its collider off.
+				s.Run(Ponta + "enter Alvo\n" + Osso + "tap BtnInjetar#BtnAspirar\nwait 0.5\ntap BtnInjetar#BtnInjetar\ntap BtnInjetar#BtnInjetar\nwait 2");
 				Assert.False(m.feedbackWrongPanel.activeSelf);
 				s.Run("wait 0.6");
 				Assert.True(m.feedbackCorrectIcon.activeInHierarchy);
 				Assert.False(m.feedbackWrongIcon.activeSelf);
 				Assert.Empty(Textos(m));
-				var jogada = WebService.ServicoWeb.Dados.Jogadas.Last();
+				var jogada = WebService.ServicoWeb.Dados.Jogadas.Single();
 				Assert.Equal(new[] { "NAI", "", "0", "0", "0", "1", "0", "", "0" },
 					new[] { "procedure", "option", "side", "finger", "aspiracao", "sucess", "totalErrors", "e6", "isStudy" }.Select(c => jogada[c]));
 			}
