@@ -108,12 +108,11 @@ namespace Player
 			mf.pnlVasopressora = MenuUi("PnlVasopressora", canvas, false).gameObject;
 			mf.pnlAspiracao2 = MenuUi("PnlAspiracao2", canvas, false).gameObject;
 			mf.pnlResistenciaOssea = MenuUi("PnlResistenciaOssea", canvas, false).gameObject;
-			foreach (var p in new[] { mf.pnlDescTecnica, mf.pnlDescTecnicaINF })
-			{
-				MenuRotulo(MenuUi("BtnLeiaMaisVasopressora", p.transform), "Leia mais: vasoconstritor", "Read more: vasoconstrictor", "Leer más: vasoconstrictor", "Pročitaj više: vazokonstriktor");
-				MenuRotulo(MenuUi("BtnLeiaMaisAspiracao", p.transform), "Leia mais: aspiração", "Read more: aspiration", "Leer más: aspiración", "Pročitaj više: aspiracija");
-				MenuRotulo(MenuUi("BtnLeiaMaisResistenciaOssea", p.transform), "Leia mais: resistência óssea", "Read more: bone resistance", "Leer más: resistencia ósea", "Pročitaj više: otpor kosti");
-			}
+			// The "read more" buttons sit on the NAI description only: the LeiaMais methods hide that panel alone.
+			var descNAI = mf.pnlDescTecnica.transform;
+			MenuRotulo(MenuUi("BtnLeiaMaisVasopressora", descNAI), "Leia mais: vasoconstritor", "Read more: vasoconstrictor", "Leer más: vasoconstrictor", "Pročitaj više: vazokonstriktor");
+			MenuRotulo(MenuUi("BtnLeiaMaisAspiracao", descNAI), "Leia mais: aspiração", "Read more: aspiration", "Leer más: aspiración", "Pročitaj više: aspiracija");
+			MenuRotulo(MenuUi("BtnLeiaMaisResistenciaOssea", descNAI), "Leia mais: resistência óssea", "Read more: bone resistance", "Leer más: resistencia ósea", "Pročitaj više: otpor kosti");
 
 			// ---- choices before a run: side, finger, tooth ----
 			var lado = MenuUi("PnlLado", canvas, false);

@@ -159,6 +159,7 @@ public class MenuFunctions : MonoBehaviour
 
     manager.pacienteVirtual = pacienteVirtual;
     manager.UpdateInfos();
+    manager.CheckTrial(); //a new Manager runs its Start after this one: read the trial counts before the labels show them
 
     if (PlayerPrefs.GetInt("UniversityMode") == 1) GoToUniversityMode();
 

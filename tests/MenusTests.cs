@@ -1,0 +1,370 @@
+using System.Linq;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// The menus of scene 1 (J2, J3, J4, J10, J11, J20), opened from the splash as the built game starts.
+	public class MenusTests
+	{
+		static MenuFunctions MF(Sessao s) { return s.Get<MenuFunctions>(); }
+		static bool Ativo(GameObject go) { return go.activeInHierarchy; }
+
+		// J2: StartBtn blurs and darkens the scene and opens the procedures; NAI gives its panel and titles;
+		// the main menu takes the blur away again; About and HideMenus.
+		[Fact]
+		public void NavegacaoAbrePaineisComTitulosEBlur()
+		{
+			using (var s = new Sessao(0))
+			{
+				var mf = MF(s);
+				s.Run("call MenuFunctions.StartBtn\nwait 0.5");
+				Assert.Equal(2, mf.currentMenu);
+				Assert.True(Ativo(mf.pnlAnesthesia) && Ativo(mf.btnBack) && !Ativo(mf.pnlMainMenu));
+				Assert.Equal("Choose a dental procedure", mf.txtSubtitle.text);
+				Assert.Equal(6f, mf.cameraBlur.blurSize, 3);
+				Assert.Equal(0.22f, mf.alphaBG.color.a, 3);
+				Assert.True(mf.cameraBlur.enabled);
+
+				s.Run("call MenuFunctions.ShowMenu 3");
+				Assert.True(Ativo(mf.pnlPrincipal) && !Ativo(mf.pnlAnesthesia));
+				Assert.Equal("Anesthesia", mf.titleTxt.text);
+				Assert.Equal("Inferior Alveolar Nerve Block", mf.txtSubtitle.text);
+				Assert.Equal("NAI", mf.pacienteVirtual.currentProcedure);
+
+				s.Run("call MenuFunctions.ShowMenu -1\nwait 0.5");
+				Assert.True(Ativo(mf.pnlMainMenu) && Ativo(mf.btnStart) && !Ativo(mf.btnBack) && !Ativo(mf.loginPanel));
+				Assert.Equal(0f, mf.cameraBlur.blurSize, 3);
+				Assert.Equal(0f, mf.alphaBG.color.a, 3);
+				Assert.False(mf.cameraBlur.enabled);
+
+				s.Run("call MenuFunctions.ShowAboutPanel");
+				Assert.True(Ativo(mf.pnlSobre) && !Ativo(mf.pnlMainMenu));
+				s.Run("call MenuFunctions.HideMenus true");
+				Assert.False(Ativo(mf.pnlSobre));
+			}
+		}
+
+		// Back from each menu, with the branches on procedure, practice, AR and university mode.
+		[Fact]
+		public void VoltarSegueOMapaDosMenus()
+		{
+			using (var s = new Sessao(0))
+			{
+				var mf = MF(s);
+				int Volta(string menus)
+				{
+					foreach (var id in menus.Split(' ')) s.Run("call MenuFunctions.ShowMenu " + id);
+					s.Run("call MenuFunctions.Back\nframes 1");
+					return mf.currentMenu;
+				}
+				Assert.Equal(-1, Volta("1"));
+				Assert.Equal(-1, Volta("2"));
+				Assert.Equal(2, Volta("3"));
+				Assert.Equal(3, Volta("3 4"));
+				Assert.Equal(11, Volta("11 4"));
+				Assert.Equal(3, Volta("3 4 5"));
+				Assert.Equal(3, Volta("3 6"));
+				Assert.Equal(11, Volta("11 6"));
+				Assert.Equal(13, Volta("13 6"));
+				Assert.Equal(3, Volta("3 7"));
+				Assert.Equal(7, Volta("3 7 8"));
+				Assert.Equal(2, Volta("11"));
+				Assert.Equal(11, Volta("11 12"));
+				Assert.Equal(2, Volta("13"));
+				Assert.Equal(-1, Volta("14"));
+				Assert.Equal(14, Volta("15"));
+				s.Run("set Mouth.isStudy true");
+				Assert.Equal(4, Volta("3 7"));
+				Assert.Equal(4, Volta("11 12"));
+				s.Run("set MenuFunctions.isARmenu true");
+				Assert.Equal(6, Volta("11 12"));
+				Assert.Equal("Augmented Reality", mf.titleTxt.text);
+				s.Run("call MenuFunctions.GoToUniversityMode");
+				Assert.Equal(15, Volta("3"));
+				Assert.Equal(15, Volta("11"));
+				Assert.Equal(15, Volta("13"));
+			}
+		}
+
+		// J2: the remember-me fields and the tutorial toggle are read at start; the toggle is saved.
+		[Fact]
+		public void InicioLeLembrarMeETutorial()
+		{
+			using (var s = new Sessao(0))
+			{
+				var mf = MF(s);
+				Assert.True(mf.showTutorial.isOn && mf.loginRemeberMe.isOn);
+				Assert.Equal("", mf.loginFields[0].text);
+				s.Run("set MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial");
+				Assert.Equal(0, PlayerPrefs.GetInt("showTutorial"));
+				PlayerPrefs.SetString("email", "ana@exemplo.org");
+				PlayerPrefs.SetString("senha", "segredo");
+				s.Reiniciar();
+				mf = MF(s);
+				Assert.False(mf.showTutorial.isOn);
+				Assert.Equal("ana@exemplo.org", mf.loginFields[0].text);
+				Assert.Equal("segredo", mf.loginFields[1].text);
+				PlayerPrefs.SetInt("lembreme", 0);
+				s.Reiniciar();
+				Assert.False(MF(s).loginRemeberMe.isOn);
+				Assert.Equal("", MF(s).loginFields[0].text);
+			}
+		}
+
+		// J3: Spanish is saved, the scene reloads, labels and titles come back in Spanish; the same language does nothing.
+		[Fact]
+		public void LinguaEscolhidaRecarregaOsRotulos()
+		{
+			using (var s = new Sessao(0))
+			{
+				Assert.Equal("About", s.Run("print ChangeLanguage#Rotulo_About.txt.text"));
+				var antes = MF(s);
+				s.Run("call MenuFunctions.SelectLanguage 2\nframes 3");
+				Assert.Equal(2, PlayerPrefs.GetInt("lang"));
+				var mf = MF(s);
+				Assert.NotSame(antes, mf);
+				Assert.Equal("Acerca de", s.Run("print ChangeLanguage#Rotulo_About.txt.text"));
+				Assert.Equal("Ayuda", s.Run("print ChangeLanguageSpriteText#Rotulo_Help.txt.text"));
+				Assert.Equal("titulo_es", s.Run("print ChangeTextureLang.renderer.material.mainTexture.name"));
+				Assert.Equal("Prueba gratis (2)", mf.lbBtnTryForFree[2].text);
+				Assert.Same(mf.langSelectedTextures[2], mf.langButtons[2].sprite);
+				s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.ShowMenu 3\ncall MenuFunctions.ShowMenu 6\nframes 1");
+				Assert.Equal("Realidad Aumentada", mf.titleTxt.text);
+				Assert.Equal("Gafas de RV", s.Run("print UpdateTextVRGlasses.txt.text"));
+
+				s.Run("call MenuFunctions.SelectLanguage 2\nframes 3");
+				Assert.Same(mf, MF(s));
+				Assert.False(Ativo(mf.loadingTxt));
+			}
+		}
+
+		// J4: university mode recolours the bars, retitles, and asks for a login while nobody is logged in.
+		[Fact]
+		public void ModoUniversidadeLigaEDesliga()
+		{
+			using (var s = new Sessao(0))
+			{
+				var mf = MF(s);
+				s.Run("call MenuFunctions.GoToUniversityMode");
+				Assert.Equal(1, PlayerPrefs.GetInt("UniversityMode"));
+				Assert.True(mf.barObj.color == mf.barUniversityColor && mf.imgsIcon[0].color == mf.barUniversityColor);
+				Assert.Same(mf.imgsToBeChanged_university[0], mf.imgsToBeChanged[0].sprite);
+				Assert.Equal("Dental Simulator University", mf.titleTxt.text);
+				Assert.True(Ativo(mf.loginPanel) && !Ativo(mf.btnStart) && Ativo(mf.btnGoToNormalMode) && !Ativo(mf.btnGoToUniversityMode));
+				s.Run("call MenuFunctions.StartBtn");
+				Assert.Equal(14, mf.currentMenu);
+
+				s.Run("call MenuFunctions.GoToNormalMode");
+				Assert.Equal(0, PlayerPrefs.GetInt("UniversityMode"));
+				Assert.True(mf.barObj.color == mf.barNormalColor && mf.imgsIcon[0].color == mf.barNormalColor);
+				Assert.Equal("Dental Simulator", mf.titleTxt.text);
+				Assert.True(!Ativo(mf.loginPanel) && Ativo(mf.btnStart) && Ativo(mf.btnGoToUniversityMode));
+
+				// Kept across a restart; someone logged in sees the menu, not the login.
+				s.Run("call MenuFunctions.GoToUniversityMode");
+				PlayerPrefs.SetString("currentUser", "ana@exemplo.org");
+				s.Reiniciar(1);
+				mf = MF(s);
+				Assert.Equal("Dental Simulator University", mf.titleTxt.text);
+				Assert.True(!Ativo(mf.loginPanel) && Ativo(mf.btnStart) && Ativo(mf.pnlLogged));
+			}
+		}
+
+		// J10: a locked procedure shows its purchase panel; a free try starts the practice run without Back.
+		[Fact]
+		public void ProcedimentoBloqueadoOfereceTesteGratis()
+		{
+			using (var s = new Sessao(0))
+			{
+				var mf = MF(s);
+				s.Run("set MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial");
+				s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.RequestNAI");
+				Assert.True(Ativo(mf.pnlIAP_NAI) && !Ativo(mf.pnlAnesthesia) && mf.locks[1].activeSelf);
+				Assert.Equal(2, mf.currentMenu);
+				Assert.Equal("Try for free (2)", mf.lbBtnTryForFree[2].text);
+				s.Run("call MenuFunctions.ShowTryForFreeDialog");
+				Assert.Equal("You can try it for free only 2 times.\nWould you like to try it now?", mf.lbDialogTry.text);
+				s.Run("call MenuFunctions.TryForFreeYes\nwait 0.5");
+				Assert.Equal(1, PlayerPrefs.GetInt("nTriesNAI"));
+				Assert.Equal(7, mf.currentMenu);
+				Assert.True(Ativo(mf.pnlSide) && !Ativo(mf.btnBack) && !Ativo(mf.pnlIAP_NAI) && !Ativo(mf.pnlTryForFree));
+				Assert.True(mf.isTrial && mf.pacienteVirtual.isStudy);
+				Assert.Equal("NAI", mf.pacienteVirtual.currentProcedure);
+				Assert.Equal(0f, mf.cameraBlur.blurSize, 3);
+				s.Run("call MenuFunctions.BackFromIAP");
+				Assert.True(Ativo(mf.pnlAnesthesia) && !Ativo(mf.pnlIAP_NAI));
+			}
+		}
+
+		// The trial counts 0, 1, 2 and 3 per procedure, kept across a restart of the player.
+		[Fact]
+		public void TesteGratisDuasVezesPorProcedimento()
+		{
+			using (var s = new Sessao(0))
+			{
+				string Tenta(string proc)
+				{
+					s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.Request" + proc + "\ncall MenuFunctions.ShowTryForFreeDialog");
+					string dialogo = MF(s).lbDialogTry.text;
+					if (Ativo(MF(s).btnTryYes.gameObject)) s.Run("call MenuFunctions.TryForFreeYes\nframes 2\ncall MenuFunctions.QuitYes\nframes 3");
+					return dialogo;
+				}
+				Assert.StartsWith("You can try it for free only 2 times.", Tenta("NAI"));
+				Assert.StartsWith("This is your last free trial.", Tenta("NAI"));
+				s.Reiniciar();
+				var mf = MF(s);
+				Assert.Equal(2, mf.manager.trialInfo[2]);
+				Assert.Equal("Try for free (0)", mf.lbBtnTryForFree[2].text);
+				Assert.Equal("You've already used your free trial for this procedure.", Tenta("NAI"));
+				Assert.True(!Ativo(mf.btnTryYes.gameObject) && Ativo(mf.btnTryOk));
+				// A third use that reaches UseTrial all the same is refused by its count.
+				s.Run("call MenuFunctions.TryForFreeYes\nframes 2");
+				Assert.Equal(3, PlayerPrefs.GetInt("nTriesNAI"));
+				Assert.False(mf.isTrial);
+				Assert.Equal(2, mf.currentMenu);
+				Assert.Equal("You've already used your free trial for this procedure.", mf.lbDialogTry.text);
+				// Each procedure counts apart.
+				s.Reiniciar();
+				Assert.StartsWith("You can try it for free only 2 times.", Tenta("INF"));
+				Assert.Equal(1, PlayerPrefs.GetInt("nTriesINF"));
+				Assert.Equal("Try for free (1)", MF(s).lbBtnTryForFree[1].text);
+			}
+		}
+
+		// The lock check: only this device's id in "NAI"/"INF" opens a procedure; LockAllPurchases locks both.
+		[Fact]
+		public void SoACompraDesteAparelhoDesbloqueia()
+		{
+			using (var s = new Sessao(0))
+			{
+				var mf = MF(s);
+				Assert.Contains("BuyNAI is refused", s.Run("call MenuFunctions.BuyNAI true"));
+				PlayerPrefs.SetString("INF", "outro-aparelho");
+				s.Reiniciar();
+				mf = MF(s);
+				Assert.True(mf.locks[0].activeSelf && mf.locks[1].activeSelf);
+				s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.RequestINF");
+				Assert.True(Ativo(mf.pnlIAP_INF));
+				Assert.Equal(1, mf.currentIAPprocedure);
+
+				mf.BuyNAI(true);
+				mf.BuyINF(true);
+				Assert.False(mf.locks[0].activeSelf || mf.locks[1].activeSelf || Ativo(mf.pnlIAP_INF));
+				s.Run("call MenuFunctions.RequestNAI");
+				Assert.Equal(3, mf.currentMenu);
+				s.Run("call MenuFunctions.ShowMenu 2\ncall MenuFunctions.RequestINF");
+				Assert.Equal(11, mf.currentMenu);
+
+				s.Run("call MenuFunctions.LockAllPurchases\ncall MenuFunctions.ShowMenu 2\ncall MenuFunctions.RequestNAI");
+				Assert.True(mf.locks[0].activeSelf && mf.locks[1].activeSelf && Ativo(mf.pnlIAP_NAI));
+				Assert.Equal(2, mf.currentMenu);
+				Assert.Equal("", PlayerPrefs.GetString("INF"));
+			}
+		}
+
+		// J11: each study screen shows its panel for NAI and for INF; the videos print what they play.
+		[Fact]
+		public void EstudoMostraOsPaineisDeCadaProcedimento()
+		{
+			using (var s = new Sessao(0))
+			{
+				var mf = MF(s);
+				foreach (var (menu, proc) in new[] { ("3", "NAI"), ("11", "INF") })
+				{
+					bool nai = proc == "NAI";
+					s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.ShowMenu " + menu + "\ncall MenuFunctions.ShowMenuEstudo\ncall MenuFunctions.ShowMenuTecnica");
+					Assert.Equal("Technique description", mf.titleTxt.text);
+					Assert.True(Ativo(mf.pnlMenuTecnica) && !Ativo(mf.pnlModoEstudo) && !Ativo(mf.btnBack));
+					Assert.Equal(nai, Ativo(mf.btnVariacoes));
+					s.Run("call MenuFunctions.ShowDescTecnica");
+					Assert.True(Ativo(nai ? mf.pnlDescTecnica : mf.pnlDescTecnicaINF) && !Ativo(mf.pnlMenuTecnica));
+					if (nai)
+					{
+						s.Run("call MenuFunctions.LeiaMaisVasopressora");
+						Assert.True(Ativo(mf.pnlVasopressora) && !Ativo(mf.pnlDescTecnica));
+						s.Run("call MenuFunctions.ShowDescTecnica\ncall MenuFunctions.LeiaMaisAspiracao");
+						Assert.True(Ativo(mf.pnlAspiracao2) && !Ativo(mf.pnlVasopressora));
+						s.Run("call MenuFunctions.ShowDescTecnica\ncall MenuFunctions.LeiaMaisResistenciaOssea");
+						Assert.True(Ativo(mf.pnlResistenciaOssea));
+						s.Run("call MenuFunctions.ShowDescTecnica");
+					}
+					s.Run("call MenuFunctions.ShowMenuTecnica\ncall MenuFunctions.ShowAnatomia");
+					Assert.True(Ativo(nai ? mf.pnlAnatomia : mf.pnlAnatomiaINF));
+					s.Run("call MenuFunctions.ShowMenuTecnica\ncall MenuFunctions.ShowAspiracao");
+					Assert.True(Ativo(mf.pnlAspiracao));
+					s.Run("call MenuFunctions.ShowMenuTecnica\ncall MenuFunctions.ShowVariacoes");
+					Assert.True(Ativo(mf.pnlVariacoes));
+					string videos = s.Run("call MenuFunctions.PlayVideo\ncall MenuFunctions.PlayAnimacao");
+					Assert.Equal("PlayFullScreenMovie: http://www.app-media.example/videosApp/DentalSimulator_" + proc + ".mp4\n"
+						+ "PlayFullScreenMovie: http://www.app-media.example/videosApp/DentalSimulator_" + proc + "_Simul.mp4", videos);
+					s.Run("call MenuFunctions.ShowMenuPrincipal\ncall MenuFunctions.ShowMenu -1");
+				}
+			}
+		}
+
+		// The purchase videos and the trackers follow the language; the other links open their pages;
+		// in university mode the study screens and links are reported to the web service.
+		[Fact]
+		public void LigacoesPorLinguaEAcoesNoModoUniversidade()
+		{
+			using (var s = new Sessao(0, servidor: true))
+			{
+				string[] video = { "PT", "US", "ES", "US" }, pdf = { "PT", "EN", "ES", "EN" };
+				for (int lang = 0; lang < 4; lang++)
+				{
+					PlayerPrefs.SetInt("lang", lang);
+					var saida = s.Run("call MenuFunctions.PlayVideoIAP_NAI\ncall MenuFunctions.PlayVideoIAP_INF\ncall MenuFunctions.DownloadTrackers").Split('\n');
+					Assert.EndsWith("/videosApp/DentalSimulator_IAP_NAI_" + video[lang] + ".mp4", saida[0]);
+					Assert.EndsWith("/videosApp/DentalSimulator_IAP_INF_" + video[lang] + ".mp4", saida[1]);
+					Assert.Equal("OpenURL: http://www.app-media.example/download/DentalSimulatorTrackers_" + pdf[lang] + ".pdf", saida[2]);
+				}
+				Assert.Equal("PlayFullScreenMovie: http://www.app-media.example/videosApp/DentalSimulator_HowTo_AR.mp4\n"
+					+ "OpenURL: http://www.app-media.example/facebook.php\nOpenURL: http://exemplo.org/ajuda",
+					s.Run("call MenuFunctions.PlayVideoHowToUseAR\ncall MenuFunctions.OpenFacebook\ncall MenuFunctions.OpenURL http://exemplo.org/ajuda"));
+				Assert.EndsWith("OpenURL: https://play.google.com/store/apps/details?id=YOUR_APP_ID", s.Run("call MenuFunctions.RateTheApp"));
+
+				s.Run("call MenuFunctions.ShowMenu 3\ncall MenuFunctions.ShowDescTecnica\nframes 2");
+				Assert.Empty(WebService.ServicoWeb.Dados.Acoes);
+				s.Run("call MenuFunctions.GoToUniversityMode");
+				s.Run("call MenuFunctions.ShowMenu 11\ncall MenuFunctions.ShowMenuTecnica\ncall MenuFunctions.ShowAnatomia\ncall MenuFunctions.PlayVideo\ncall MenuFunctions.DownloadTrackers\nframes 2");
+				var acoes = WebService.ServicoWeb.Dados.Acoes.Select(a => a["action"] + " " + a["v1"]).OrderBy(a => a).ToArray();
+				Assert.Equal(new[] { "DownloadTrackers INF", "MenuTechnique INF", "PlayClinicalVideo INF", "ReadAnatomy INF" }, acoes);
+			}
+		}
+
+		// J20: AR and VR open scenes 2 and 3 with the mode and procedure saved; INF in AR asks for the tooth first.
+		[Fact]
+		public void RealidadeAumentadaEVirtualAbremSuasCenas()
+		{
+			using (var s = new Sessao(0))
+			{
+				s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.ShowMenu 3\ncall MenuFunctions.ShowMenu 6\ncall MenuFunctions.LoadAR\nframes 2");
+				Assert.Equal(2, Application.loadedLevel);
+				Assert.Equal("2", PlayerPrefs.GetString("PlayMode"));
+				Assert.Equal("NAI", PlayerPrefs.GetString("currentProcedure"));
+
+				s.Reiniciar();
+				s.Run("call MenuFunctions.ShowMenu 3\ncall MenuFunctions.ShowMenu 6\ncall MenuFunctions.LoadVR\nframes 2");
+				Assert.Equal(3, Application.loadedLevel);
+				Assert.Equal("3", PlayerPrefs.GetString("PlayMode"));
+
+				s.Reiniciar();
+				var mf = MF(s);
+				s.Run("call MenuFunctions.ShowMenu 11\ncall MenuFunctions.ShowMenu 6\ncall MenuFunctions.LoadAR\nframes 2");
+				Assert.Equal(1, Application.loadedLevel);
+				Assert.Equal(12, mf.currentMenu);
+				Assert.True(Ativo(mf.pnlTooth) && !Ativo(mf.pnlAR));
+				s.Run("call MenuFunctions.ChooseTooth 16\nframes 2");
+				Assert.Equal(2, Application.loadedLevel);
+				Assert.Equal(16, PlayerPrefs.GetInt("currentTooth"));
+				Assert.Equal("INF", PlayerPrefs.GetString("currentProcedure"));
+
+				s.Reiniciar();
+				s.Run("call MainMenu.GoToGame\nframes 2");
+				Assert.Equal(2, Application.loadedLevel);
+			}
+		}
+	}
+}
