@@ -25,7 +25,7 @@ public class MouthAnimacao : MonoBehaviour {
 	public GameObject objetivoTxtPanel;
 	public SpriteText objetivoTxt;
 	
-	public RotateCamera rotateCamera;
+	public RotateCameraAnimacao rotateCamera;
 	
 	public Camera cam;
 	

@@ -34,7 +34,8 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static DeviceType deviceType { get { return DeviceType.Handheld; } }
+		// A handheld phone; the DEVICE_TYPE setting "Desktop" makes it a computer with mouse and wheel.
+		public static DeviceType deviceType { get { return Environment.GetEnvironmentVariable("DEVICE_TYPE") == "Desktop" ? DeviceType.Desktop : DeviceType.Handheld; } }
 		// A non-empty id, stable for this machine.
 		public static string deviceUniqueIdentifier
 		{
