@@ -94,7 +94,6 @@ namespace Player
 			boca.feedbackCorrectIcon = Obj("IconeCerto", boca.feedbackWrongPanel.transform, null, false);
 			boca.feedbackWrongIcon = Obj("IconeErrado", boca.feedbackWrongPanel.transform, null, false);
 			boca.feedbackTxt = Add<SpriteText>("TextoFeedback", boca.feedbackWrongPanel.transform);
-			boca.feedbackPanel = boca.feedbackWrongPanel;
 
 			// The transparency slider (shown in study mode), opaque at the start.
 			boca.transparencySlider = Add<Slider>("SliderTransparencia", null, null, false);
