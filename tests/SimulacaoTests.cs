@@ -7,16 +7,12 @@ namespace Tests
 	// The 3D simulation of scene 1 (J13, J14, J19): the runs go from the menu through the player's input, as a user.
 	public class SimulacaoTests
 	{
-		// The procedure started from the main menu, the tutorial switched off there (in university mode, kept from an
-		// earlier run, with the web-service stand-in); the procedure bought (only a test may call BuyNAI/BuyINF).
+		// The procedure started from the main menu, the tutorial switched off there (in university mode: with the
+		// web-service stand-in); the procedure bought (only a test may call BuyNAI/BuyINF).
 		static Sessao Abrir(string procedimento, bool universidade = false)
 		{
 			var s = new Sessao(0, servidor: universidade);
-			if (universidade)
-			{
-				PlayerPrefs.SetInt("UniversityMode", 1);
-				s.Reiniciar();
-			}
+			if (universidade) s.Run("call MenuFunctions.GoToUniversityMode");
 			s.Run("set MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial");
 			var mf = s.Get<MenuFunctions>();
 			if (procedimento == "NAI") mf.BuyNAI(true); else mf.BuyINF(true);
