@@ -255,11 +255,11 @@ public class MenuFunctionsUniversity : MonoBehaviour {
 	public virtual void ShowLogoutDialog () {
 		if (menuFunctions.canAddBlur) {
 			menuFunctions.cameraBlur.enabled = true;
-			iTween.ValueTo (gameObject, iTween.Hash ( "from", menuFunctions.cameraBlur.blurSize, "to", 6f, "time", 0.4f, "easetype", "linear", "onupdate", "UpdateBlurSize"));
+			iTween.ValueTo (menuFunctions.gameObject, iTween.Hash ( "from", menuFunctions.cameraBlur.blurSize, "to", 6f, "time", 0.4f, "easetype", "linear", "onupdate", "UpdateBlurSize"));
 		}
 
 		menuFunctions.alphaBG_Logout.gameObject.SetActive(true);
-		iTween.ValueTo (gameObject, iTween.Hash ( "from", menuFunctions.alphaBG_Logout.color.a, "to", 0.6f, "time", 0.4f, "easetype", "easeOutQuad", "onupdate", "UpdateAlphaBGLogout"));
+		iTween.ValueTo (menuFunctions.gameObject, iTween.Hash ( "from", menuFunctions.alphaBG_Logout.color.a, "to", 0.6f, "time", 0.4f, "easetype", "easeOutQuad", "onupdate", "UpdateAlphaBGLogout"));
 
 		pnlLogout.SetActive(true);
 	}
@@ -281,7 +281,7 @@ public class MenuFunctionsUniversity : MonoBehaviour {
 	}
 	
 	public virtual void LogoutNo () {
-		iTween.ValueTo (gameObject, iTween.Hash ( "from", menuFunctions.alphaBG_Logout.color.a, "to", 0f, "time", 0.4f, "easetype", "easeOutQuad", "onupdate", "UpdateAlphaBGLogout", "oncomplete", "HideBGLogout"));
+		iTween.ValueTo (menuFunctions.gameObject, iTween.Hash ( "from", menuFunctions.alphaBG_Logout.color.a, "to", 0f, "time", 0.4f, "easetype", "easeOutQuad", "onupdate", "UpdateAlphaBGLogout", "oncomplete", "HideBGLogout"));
 		menuFunctions.gamePaused = false;
 		if (!menuFunctions.pacienteVirtual.gameOver) {
 			if (menuFunctions.pacienteVirtual.isStudy) menuFunctions.pacienteVirtual.pnlTransparency.SetActive(true);
