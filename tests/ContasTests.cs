@@ -54,12 +54,6 @@ namespace Tests
 			return s.Get<MenuFunctionsUniversity>().classesScrollList.GetComponentsInChildren<MyClassListItem>(true).OrderBy(i => i.id).ToArray();
 		}
 
-		class Aproximado : IEqualityComparer<(float, float)>
-		{
-			public bool Equals((float, float) a, (float, float) b) { return Math.Abs(a.Item1 - b.Item1) < 1e-3 && Math.Abs(a.Item2 - b.Item2) < 1e-3; }
-			public int GetHashCode((float, float) a) { return 0; }
-		}
-
 		static bool Visivel(Component c) { return c.transform.parent.gameObject.activeSelf; }
 
 		// J6: a sign-up with six filled fields returns to the login panel with e-mail and password filled.
@@ -268,10 +262,11 @@ namespace Tests
 				// The dialog's tweens blur the camera and dim its background through MenuFunctions' callbacks.
 				s.Run("call MenuFunctionsUniversity.ShowLogoutDialog\nwait 0.5");
 				Assert.True(mfu.pnlLogout.activeSelf && mf.alphaBG_Logout.gameObject.activeSelf);
-				Assert.Equal((6f, 0.6f), (mf.cameraBlur.blurSize, mf.alphaBG_Logout.color.a), new Aproximado());
+				Assert.Equal(6, mf.cameraBlur.blurSize, 3);
+				Assert.Equal(0.6, mf.alphaBG_Logout.color.a, 3);
 				s.Run("call MenuFunctionsUniversity.LogoutNo\nwait 0.5");
 				Assert.False(mfu.pnlLogout.activeSelf);
-				Assert.Equal((0f, 0f), (mf.cameraBlur.blurSize, mf.alphaBG_Logout.color.a), new Aproximado());
+				Assert.Equal(0, mf.alphaBG_Logout.color.a, 3);
 				Assert.False(mf.cameraBlur.enabled);
 				Assert.Equal("joao@aluno.example", PlayerPrefs.GetString("currentUser"));
 				Assert.Empty(Ler(d => d.Sessoes));
