@@ -10,9 +10,10 @@ namespace Vuforia
 		void OnTrackableStateChanged(TrackableBehaviour.Status previousStatus, TrackableBehaviour.Status newStatus);
 	}
 
+	/// <summary>An image target: its transform is the pose the tracker gives it.</summary>
 	public class TrackableBehaviour : MonoBehaviour
 	{
-		public enum Status { NOT_FOUND = -1, UNKNOWN = 0, UNDEFINED = 1, DETECTED = 2, TRACKED = 3, EXTENDED_TRACKED = 4 }
+		public enum Status { NOT_FOUND = -1, DETECTED = 2, TRACKED = 3, EXTENDED_TRACKED = 4 }
 		readonly List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();
 		public string mTrackableName = "";
 		public Status CurrentStatus = Status.NOT_FOUND;
@@ -27,7 +28,6 @@ namespace Vuforia
 			foreach (var h in handlers.ToArray()) h.OnTrackableStateChanged(previous, newStatus);
 		}
 	}
-	public class ImageTargetBehaviour : TrackableBehaviour { }
 
 	public interface IVirtualButtonEventHandler
 	{
@@ -35,26 +35,25 @@ namespace Vuforia
 		void OnButtonReleased(VirtualButtonAbstractBehaviour vb);
 	}
 
+	/// <summary>A virtual button on an image target: a hand covering it presses it.</summary>
 	public class VirtualButtonAbstractBehaviour : MonoBehaviour
 	{
 		readonly List<IVirtualButtonEventHandler> handlers = new List<IVirtualButtonEventHandler>();
-		public string VirtualButtonName = "";
-		public bool Pressed;
 		public void RegisterEventHandler(IVirtualButtonEventHandler handler) { handlers.Add(handler); }
 
 		/// <summary>What the tracker reports when a hand covers or uncovers the button.</summary>
 		public void ReportPressed(bool pressed)
 		{
-			Pressed = pressed;
 			foreach (var h in handlers.ToArray())
 				if (pressed) h.OnButtonPressed(this); else h.OnButtonReleased(this);
 		}
 	}
 	public class VirtualButtonBehaviour : VirtualButtonAbstractBehaviour { }
 
+	/// <summary>The phone's camera: it keeps the focus mode and torch state it was set to, and prints them.</summary>
 	public class CameraDevice
 	{
-		public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_TRIGGERAUTO, FOCUS_MODE_CONTINUOUSAUTO, FOCUS_MODE_INFINITY, FOCUS_MODE_MACRO }
+		public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_CONTINUOUSAUTO }
 		public static CameraDevice Instance { get; } = new CameraDevice();
 		public FocusMode focusMode = FocusMode.FOCUS_MODE_NORMAL;
 		public bool torchOn;
