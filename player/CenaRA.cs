@@ -51,6 +51,7 @@ namespace Player
 			managerComp.trialInfo = new int[3];
 			managerComp.pacienteVirtual = Nenhum<Mouth>();
 			aim.managerPrefab = manager;
+			aim.manager = Nenhum<Manager>();
 
 			// ---- the gaze buttons ----
 			var botoes = Obj("BotoesMira").transform;
@@ -90,7 +91,11 @@ namespace Player
 			paciente.materialsGums = new[] { new Material { name = "Gengiva" }, new Material { name = "GengivaTransparente" } };
 			paciente.collidersMission3 = new Collider[0];
 			paciente.cubeDentro = new Collider[0];
+			// The 3D simulator's links, left empty in this scene.
 			paciente.menu = Nenhum<MenuCam>();
+			paciente.rotateCamera = Nenhum<RotateCamera>();
+			paciente.btnControl = new BtnControl[0];
+			paciente.cam = cam;
 			GameObject Colisor(string nome, Transform pai, string tag, Vector3 pos, float lado)
 			{
 				var c = Obj(nome, pai, tag);
@@ -126,6 +131,7 @@ namespace Player
 			handlerPaciente.seryngeModel = seringaFinal;
 			handlerPaciente.pacienteVirtual = paciente.gameObject;
 			handlerPaciente.tutorialTxt = new GameObject[0];
+			handlerPaciente.tutorialTxtStr = new Text[0];
 
 			// ---- the syringe marker: the tracked pose and its tip ----
 			var marcadorSeringa = Add<TrackableBehaviour>("MarcadorSeringa");

@@ -60,7 +60,8 @@ namespace UnityEngine
 		static void Load(int index)
 		{
 			if (!scenes.ContainsKey(index)) { Debug.Log("Level " + index + " couldn't be loaded because it has not been added to the build settings."); return; }
-			foreach (var g in objects.ToList()) if (!g.destroyed && g.transform.root.gameObject.keepOnLoad == false) g.destroyed = true;
+			// The scene's objects go, with their components: a reference kept to one (from a kept object) now equals null.
+			foreach (var g in objects.ToList()) if (!g.destroyed && g.transform.root.gameObject.keepOnLoad == false) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
 			objects.RemoveAll(g => g.destroyed);
 			coroutines.RemoveAll(c => c.owner.gameObject.destroyed);
 			invokes.RemoveAll(i => i.mb.gameObject.destroyed);
