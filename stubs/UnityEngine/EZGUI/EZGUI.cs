@@ -2,28 +2,31 @@
 // UIScrollList), written from their callers: they hold text, colour and focus; nothing is drawn.
 using UnityEngine;
 
+// What UIManager.FocusObject holds: any control that can take the keyboard focus.
 public interface IUIObject
 {
 }
 
+// A text drawn as a mesh: its renderer (callers switch txt.renderer.enabled) comes with it.
+[RequireComponent(typeof(MeshRenderer))]
 public class SpriteText : MonoBehaviour
 {
 	public string text = "";
 	public Color color = Color.white;
+	// Shows the text in that colour.
 	public void SetColor(Color c) { color = c; }
-	public string Text { get { return text; } set { text = value; } }
 }
 
+// A text input: what is typed is its text, shown by its SpriteText (the first one on it or under it).
 public class UITextField : MonoBehaviour, IUIObject
 {
 	SpriteText shown;
 	string value = "";
 
-	// The text typed in the field; the field shows it through its SpriteText.
 	public string text
 	{
 		get { return value; }
-		set { this.value = value ?? ""; if (spriteText != null) spriteText.text = this.value; }
+		set { this.value = value ?? ""; spriteText.text = this.value; }
 	}
 	public SpriteText spriteText
 	{
@@ -31,7 +34,8 @@ public class UITextField : MonoBehaviour, IUIObject
 		{
 			if (shown == null)
 			{
-				shown = GetComponentsInChildren<SpriteText>(true) is SpriteText[] all && all.Length > 0 ? all[0] : gameObject.AddComponent<SpriteText>();
+				var all = GetComponentsInChildren<SpriteText>(true);
+				shown = all.Length > 0 ? all[0] : gameObject.AddComponent<SpriteText>();
 				shown.text = value;
 			}
 			return shown;
@@ -39,6 +43,7 @@ public class UITextField : MonoBehaviour, IUIObject
 	}
 }
 
+// The controls' manager: the scene holds one (made on first use when it holds none); it keeps the focus.
 public class UIManager : MonoBehaviour
 {
 	static UIManager current;

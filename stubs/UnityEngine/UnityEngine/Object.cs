@@ -105,6 +105,8 @@ namespace UnityEngine
 				components[0] = c;
 				return c;
 			}
+			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			Attach(c);
 			return c;
 		}

@@ -17,7 +17,12 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { Engine.LoadLevel(index); }
 		public static int loadedLevel { get { return Engine.loadedLevel; } }
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
-		public static void Quit() { Console.WriteLine("Application.Quit"); }
+		// The player goes on reading commands; the scripts get OnApplicationQuit, as when the application ends.
+		public static void Quit()
+		{
+			Console.WriteLine("Application.Quit");
+			foreach (var go in Engine.AllObjects()) Engine.Raise(go, "OnApplicationQuit", null);
+		}
 		// The system language follows the LANG setting.
 		public static SystemLanguage systemLanguage
 		{
