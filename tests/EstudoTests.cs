@@ -1,3 +1,4 @@
+using System;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -207,18 +208,23 @@ namespace Tests
 				s.Run(Arrasto(640, 700, 0, -40, 20));
 				Assert.Equal(0, pivo.transform.localEulerAngles.x, 2);
 
-				s.Run("set SystemInfo.deviceType Desktop\n" + Rolagem(5, 1));
-				Assert.Equal(35, cam.fieldOfView, 3);
-				s.Run(Rolagem(30, 1));
-				Assert.Equal(9, cam.fieldOfView, 3);
-				s.Run(Rolagem(40, -1));
-				Assert.Equal(40, cam.fieldOfView, 3);
-				s.Run(Arrasto(640, 360, 20, 0, 10, "button 1"));
-				Assert.Equal(20, pivo.transform.localEulerAngles.y, 2);
-				// Two fingers do nothing on a desktop.
-				s.Run(Arrasto(640, 360, 20, 0, 5) + Pinca(100, 300));
-				Assert.Equal(20, pivo.transform.localEulerAngles.y, 2);
-				Assert.Equal(40, cam.fieldOfView, 3);
+				Environment.SetEnvironmentVariable("DEVICE_TYPE", "Desktop");
+				try
+				{
+					s.Run(Rolagem(5, 1));
+					Assert.Equal(35, cam.fieldOfView, 3);
+					s.Run(Rolagem(30, 1));
+					Assert.Equal(9, cam.fieldOfView, 3);
+					s.Run(Rolagem(40, -1));
+					Assert.Equal(40, cam.fieldOfView, 3);
+					s.Run(Arrasto(640, 360, 20, 0, 10, "button 1"));
+					Assert.Equal(20, pivo.transform.localEulerAngles.y, 2);
+					// Two fingers do nothing on a desktop.
+					s.Run(Arrasto(640, 360, 20, 0, 5) + Pinca(100, 300));
+					Assert.Equal(20, pivo.transform.localEulerAngles.y, 2);
+					Assert.Equal(40, cam.fieldOfView, 3);
+				}
+				finally { Environment.SetEnvironmentVariable("DEVICE_TYPE", null); }
 			}
 		}
 	}

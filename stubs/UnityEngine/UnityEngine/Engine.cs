@@ -45,7 +45,6 @@ namespace UnityEngine
 			objects.Clear(); blanks.Clear(); coroutines.Clear(); invokes.Clear(); scenes.Clear();
 			pendingLevel = -1; loadedLevel = -1; frameCount = 0; time = 0; inFrame = false;
 			Input.Clear();
-			SystemInfo.deviceType = DeviceType.Handheld;
 			PlayerPrefs.Open(prefsPath);
 		}
 
@@ -61,7 +60,8 @@ namespace UnityEngine
 		static void Load(int index)
 		{
 			if (!scenes.ContainsKey(index)) { Debug.Log("Level " + index + " couldn't be loaded because it has not been added to the build settings."); return; }
-			foreach (var g in objects.ToList()) if (!g.destroyed && g.transform.root.gameObject.keepOnLoad == false) g.destroyed = true;
+			// The scene's objects go, with their components: a reference kept to one (from a kept object) now equals null.
+			foreach (var g in objects.ToList()) if (!g.destroyed && g.transform.root.gameObject.keepOnLoad == false) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
 			objects.RemoveAll(g => g.destroyed);
 			coroutines.RemoveAll(c => c.owner.gameObject.destroyed);
 			invokes.RemoveAll(i => i.mb.gameObject.destroyed);
@@ -403,6 +403,9 @@ namespace UnityEngine
 	public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
+	// The components added with this one when it is added (AddComponent), as the engine does.
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute { public readonly Type m_Type0; public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; } }
 
 	public static class Time
 	{

@@ -17,7 +17,12 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { Engine.LoadLevel(index); }
 		public static int loadedLevel { get { return Engine.loadedLevel; } }
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
-		public static void Quit() { Console.WriteLine("Application.Quit"); }
+		// The player goes on reading commands; the scripts get OnApplicationQuit, as when the application ends.
+		public static void Quit()
+		{
+			Console.WriteLine("Application.Quit");
+			foreach (var go in Engine.AllObjects()) Engine.Raise(go, "OnApplicationQuit", null);
+		}
 		// The system language follows the LANG setting.
 		public static SystemLanguage systemLanguage
 		{
@@ -34,8 +39,8 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		// A handheld phone; `set SystemInfo.deviceType Desktop` plays as on a computer (right-button drag, wheel).
-		public static DeviceType deviceType { get; set; } = DeviceType.Handheld;
+		// A handheld phone; the DEVICE_TYPE setting "Desktop" makes it a computer with mouse and wheel.
+		public static DeviceType deviceType { get { return Environment.GetEnvironmentVariable("DEVICE_TYPE") == "Desktop" ? DeviceType.Desktop : DeviceType.Handheld; } }
 		// A non-empty id, stable for this machine.
 		public static string deviceUniqueIdentifier
 		{
