@@ -1,7 +1,7 @@
-// Scene 1, the study part: the tutorial panel and its text, the practice mode's transparency panel (soft tissue
-// and bone sliders, the materials they swap and fade, the aspiration info trigger and panel), and the view
-// mode (the Pins with their pivots and names, the tap target off the pins, ViewModeManager's study text,
-// panel, line and orthographic camera). What another part of the scene already made is kept as it is.
+// Scene 1, the study part: the tutorial panel's text, the practice mode's transparency panel (soft tissue and bone
+// sliders) and aspiration info (trigger and panel), and the view mode: the Pins with their pivots and names, the tap
+// target off the pins, ViewModeManager's study text, panel, line and orthographic camera. The renderers and materials
+// the sliders change, and the mission panel the tutorial writes to, are the simulation part's.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,17 +16,9 @@ namespace Player
 			var vmm = c.viewModeManager;
 			var canvas = EstudoUi("CanvasEstudo", null);
 
-			// ---- tutorial ----
-			var tutorial = EstudoUi("PnlTutorial", canvas, false);
-			m.tutorialPanel = tutorial.gameObject;
-			m.tutorialPanelTxt = Add<Text>("TxtTutorial", tutorial);
-			// The mission panel whose text gives each step's instruction, where no other part made it.
-			if (mf.pnlMission == null)
-			{
-				mf.pnlMissionRect = EstudoUi("PnlMissao", canvas, false);
-				mf.pnlMission = mf.pnlMissionRect.gameObject;
-			}
-			if (mf.objetivoTxt == null) mf.objetivoTxt = Add<Text>("TxtObjetivo", mf.pnlMission.transform);
+			// ---- tutorial: the panel (the older panel's OK button may already stand under it) and its text ----
+			if (!m.tutorialPanel) m.tutorialPanel = EstudoUi("PnlTutorial", canvas, false).gameObject;
+			m.tutorialPanelTxt = Add<Text>("TxtTutorial", m.tutorialPanel.transform);
 
 			// ---- practice mode: transparency ----
 			var transparencia = EstudoUi("PnlTransparencia", canvas, false);
@@ -44,27 +36,13 @@ namespace Player
 			m.transparencyBoneSlider = EstudoUi("SliderOsso", transparencia, false).gameObject.AddComponent<Slider>();
 			m.transparencyBoneSlider.value = 1;
 
-			// The renderers the sliders change and their materials: index 0 opaque, index 1 the one faded by alpha.
-			if (m.mouth == null) m.mouth = Add<SkinnedMeshRenderer>("Boca", m.transform);
-			if (m.mouthBack == null) m.mouthBack = Add<SkinnedMeshRenderer>("Gengiva", m.transform);
-			if (m.tongue == null) m.tongue = Add<SkinnedMeshRenderer>("Lingua", m.transform);
-			if (m.bones == null) m.bones = new[] { Add<MeshRenderer>("Mandibula", m.transform).gameObject, Add<MeshRenderer>("Maxila", m.transform).gameObject };
-			if (m.materials == null) m.materials = EstudoMateriais("Pele");
-			if (m.materialsGums == null) m.materialsGums = EstudoMateriais("Gengiva");
-			if (m.materialsTongue == null) m.materialsTongue = EstudoMateriais("Lingua");
-			if (m.materialsBone == null) m.materialsBone = EstudoMateriais("Osso");
-			m.mouth.material = m.materials[0];
-			m.mouthBack.material = m.materialsGums[0];
-			m.tongue.material = m.materialsTongue[0];
-			m.bones[0].renderer.material = m.materialsBone[0];
-			m.bones[1].renderer.material = m.materialsBone[0];
-
 			// The aspiration info: a touch on its trigger opens its panel.
 			m.pnlAspiracao = EstudoUi("PnlAspiracaoInfo", canvas, false).gameObject;
 			Add<Text>("Texto", m.pnlAspiracao.transform);
-			var gatilho = Add<AspirationInfoTrigger>("GatilhoAspiracao", m.transform);
-			gatilho.transform.localPosition = new Vector3(2.5f, -1.5f, -1f);
-			gatilho.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+			// Its 3D button stands on the interface layer, far from the patient, so rays at the gums never meet it.
+			var gatilho = Add<AspirationInfoTrigger>("GatilhoAspiracao");
+			gatilho.transform.position = new Vector3(20, -100, 0);
+			gatilho.gameObject.AddComponent<BoxCollider>();
 
 			// ---- view mode ----
 			var estudo = EstudoUi("PnlEstudo", canvas, false);
@@ -72,8 +50,8 @@ namespace Player
 			vmm.studyPanel = estudo;
 			vmm.studyTxt = Add<Text>("TxtEstudo", estudo);
 			vmm.lineStudy = Add<LineRenderer>("LinhaEstudo", canvas, null, false);
-			// The camera that draws the line: orthographic, 10 units behind the patient's depth, so the line's end
-			// (2000, -5.526, 68) stands at the right edge of the screen.
+			// The camera that draws the line, orthographic: a pin as deep as the patient (10 units from the main camera)
+			// lands 10 units ahead of it, at z 68, as the line's fixed end (2000, -5.526, 68) at the screen's right edge.
 			vmm.orthoCam = Add<Camera>("CameraOrtografica");
 			vmm.orthoCam.orthographic = true;
 			vmm.orthoCam.orthographicSize = 1125;
