@@ -84,6 +84,60 @@ namespace Tests
 			}
 		}
 
+		// J15: the whole tutorial from StartSimulation: each step finishes on its own input and shows the next text;
+		// the syringe steps count only a drag in the mode they teach; the reset ends it with ConfigCameraClamp's
+		// limits, then the OK turns the tutorial off and the side choice follows.
+		[Fact]
+		public void TutorialCompleto()
+		{
+			using (var s = new Sessao(0, "en_US.UTF-8"))
+			{
+				var m = s.Get<Mouth>();
+				var mf = s.Get<MenuFunctions>();
+				var pivo = s.Get<RotateCamera>();
+				s.Run("call MenuFunctions.StartBtn\nframes 30\ncall MenuFunctions.ShowMenu 3\nwait 1.2\ncall MenuFunctions.StartSimulation\nwait 1.2");
+				Assert.True(m.isTutorial);
+				Assert.True(m.tutorialPanel.activeSelf);
+				s.Run("call MenuFunctions.BtnTutorialOK\nframes 1\n" + Arrasto(640, 360, 40, 0, 17, "button 1"));
+				Assert.StartsWith("Very well! Remember that you can change the angle", m.tutorialPanelTxt.text);
+				s.Run("call MenuFunctions.BtnTutorialOK\nframes 1\n" + Pinca(100, 1100));
+				Assert.StartsWith("Very well! Remember that you can pinch", m.tutorialPanelTxt.text);
+				s.Run("call MenuFunctions.BtnTutorialOK\nwait 1.1\n" + Arrasto(640, 700, 0, -120, 5, "touches 1"));
+				Assert.Equal("Very well!\n\nLet's see how to control the serynge.", m.tutorialPanelTxt.text);
+
+				// Depth (mode 2), angle (mode 1), position (mode 0): a drag in the mode left from before counts nothing.
+				string[] passos = { "depth", "angle", "position" };
+				for (int i = 0; i < 3; i++)
+				{
+					s.Run("call MenuFunctions.BtnTutorialOK\nwait 0.6\n" + Arrasto(640, 200, 10, 60, 7, "touches 1"));
+					Assert.Equal(3 + i, m.currentMission);
+					Assert.Contains(passos[i], mf.objetivoTxt.text);
+					Assert.False(m.tutorialPanel.activeSelf);
+					s.Run($"tap BtnControl#{2 - i}\nframes 1\n" + Arrasto(640, 200, 10, 60, 7, "touches 1"));
+					Assert.True(m.tutorialPanel.activeSelf);
+					Assert.Equal("Very well!", m.tutorialPanelTxt.text);
+				}
+
+				s.Run("call MenuFunctions.BtnTutorialOK\nframes 1");
+				Assert.Contains("reset", mf.objetivoTxt.text);
+				Assert.Equal(336, pivo.limitYmin);
+				s.Run("tap BtnMenu#restartSyringe\nframes 1");
+				Assert.Equal("End of tutorial.", mf.objetivoTxt.text);
+				Assert.False(m.isTutorial);
+				s.Run("wait 1.1");
+				Assert.Equal(new float[] { 360, 50, 9, 40 }, new[] { pivo.limitYmin, pivo.limitYmax, pivo.limitZoomMin, pivo.limitZoomMax });
+				Assert.Equal(25, pivo.cam.fieldOfView, 3);
+				Assert.True(m.tutorialPanel.activeSelf);
+				Assert.Equal("Very good!\n\nYou are ready to start the simulation!", m.tutorialPanelTxt.text);
+
+				s.Run("call MenuFunctions.BtnTutorialOK\nframes 2");
+				Assert.Equal(0, PlayerPrefs.GetInt("showTutorial"));
+				Assert.False(mf.showTutorial.isOn);
+				Assert.Equal(7, mf.currentMenu);
+				Assert.True(mf.pnlSide.activeInHierarchy);
+			}
+		}
+
 		// The tutorial's first steps: nothing moves before the first; each finishes on its own input only (a right-button
 		// drag of half the screen, a zoom, a one-finger drag opening the mouth fully) and shows the next text.
 		[Fact]
