@@ -28,19 +28,21 @@ namespace Tests
 			return sb.ToString();
 		}
 
-		// J16: a practice NAI play shows the transparency panel; the sliders make the soft tissue and the bone
-		// opaque, see-through and hidden; while the slider is held a drag opens nothing; the aspiration trigger
-		// opens its panel.
+		// J16: a practice NAI play (university mode) shows the transparency panel; the sliders make the soft tissue and
+		// the bone opaque, see-through and hidden; while the slider is held a drag opens nothing; the aspiration trigger
+		// opens its panel; the play is posted as a practice one.
 		[Fact]
 		public void PraticaComTransparencia()
 		{
-			using (var s = new Sessao(1))
+			using (var s = new Sessao(0, servidor: true))
 			{
-				s.Run("frames 2\nset MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial\ncall MenuFunctions.StartBtn\nframes 30\n" +
-					"call MenuFunctions.ShowMenu 3\nwait 1.2\ncall MenuFunctions.StartStudy\nwait 1.2\ncall MenuFunctions.ChooseSide 0\nwait 1.2\ncall MenuFunctions.ChooseFinger 0\nframes 2");
+				s.Run("call MenuFunctions.GoToUniversityMode\nset MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial");
+				s.Get<MenuFunctions>().BuyNAI(true);
+				s.Run("call MenuFunctions.RequestNAI\nwait 1.2\ncall MenuFunctions.StartStudy\nwait 1.2\ncall MenuFunctions.ChooseSide 0\nwait 1.2\ncall MenuFunctions.ChooseFinger 0\nframes 2");
 				var m = s.Get<Mouth>();
 				Assert.True(m.isStudy);
 				Assert.True(m.pnlTransparency.activeInHierarchy);
+				Assert.Equal(-140, s.Get<MenuFunctions>().transparencySlider.anchoredPosition.y);
 
 				var pele = m.mouth.renderer;
 				s.Run("set Mouth.transparencySlider.value 1\ncall Mouth.SetTransparency");
@@ -81,6 +83,11 @@ namespace Tests
 				Assert.False(m.pnlAspiracao.activeSelf);
 				s.Run("tap AspirationInfoTrigger");
 				Assert.True(m.pnlAspiracao.activeSelf);
+
+				s.Run("key I\nframes 2");
+				var jogada = System.Linq.Enumerable.Single(WebService.ServicoWeb.Dados.Jogadas);
+				Assert.Equal("NAI", jogada["procedure"]);
+				Assert.Equal("1", jogada["isStudy"]);
 			}
 		}
 
