@@ -45,6 +45,8 @@ namespace Player
 		{
 			MenuCam m = c.menuCam;
 			var raiz = Obj("PainelAntigo").transform;
+			// The EZ-GUI panel has its own UI camera: it stands apart from the 3D scene, out of the rays cast there.
+			raiz.position = new Vector3(1000, 0, 0);
 			m.menuFunctions = c.menuFunctions;
 			m.pacienteVirtual = c.mouth;
 			if (!m.mainLight) m.mainLight = Add<Light>("Directional Light");

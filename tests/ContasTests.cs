@@ -254,7 +254,7 @@ namespace Tests
 				Entrar(s, "joao@aluno.example", "abc123");
 				s.Run("call MyClassListItem#0.ButtonClick\nset MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial\n" +
 					"call MenuFunctions.RequestNAI\ncall MenuFunctions.ShowTryForFreeDialog\ncall MenuFunctions.TryForFreeYes\nframes 2\n" +
-					"call MenuFunctions.ChooseSide 1\ncall MenuFunctions.ChooseFinger 0\nframes 2");
+					"call MenuFunctions.ChooseSide 1\ncall MenuFunctions.ChooseFinger 0\nwait 0.5");
 				var mf = s.Get<MenuFunctions>();
 				var mfu = s.Get<MenuFunctionsUniversity>();
 				Assert.False(mf.pacienteVirtual.gameOver);
@@ -267,6 +267,7 @@ namespace Tests
 				s.Run("call MenuFunctionsUniversity.LogoutNo\nwait 0.5");
 				Assert.False(mfu.pnlLogout.activeSelf);
 				Assert.Equal(0, mf.alphaBG_Logout.color.a, 3);
+				Assert.False(mf.alphaBG_Logout.gameObject.activeSelf);
 				Assert.False(mf.cameraBlur.enabled);
 				Assert.Equal("joao@aluno.example", PlayerPrefs.GetString("currentUser"));
 				Assert.Empty(Ler(d => d.Sessoes));

@@ -19,7 +19,8 @@ namespace Tests
 			using (var s = new Sessao(0))
 			{
 				var mf = MF(s);
-				s.Run("call MenuFunctions.StartBtn\nwait 0.5");
+				// As a user would: after the start-up's tweens have run.
+				s.Run("wait 0.5\ncall MenuFunctions.StartBtn\nwait 0.5");
 				Assert.Equal(2, mf.currentMenu);
 				Assert.True(Ativo(mf.pnlAnesthesia) && Ativo(mf.btnBack) && !Ativo(mf.pnlMainMenu));
 				Assert.Equal("Choose a dental procedure", mf.txtSubtitle.text);

@@ -42,7 +42,7 @@ public class iTween : MonoBehaviour
 	static void Lancar(GameObject target, Tipo tipo, Hashtable args)
 	{
 		if (!target) return;
-		// A newer tween of the same kind replaces the running one (for values: the same onupdate).
+		// A newer move, rotation or scale tween replaces the running one of its kind.
 		foreach (var t in target.GetComponentsInChildren<iTween>(true).Where(t => t.gameObject == target && Mesmo(t, tipo, args)))
 			Destroy(t);
 		var tw = target.AddComponent<iTween>();
@@ -56,8 +56,8 @@ public class iTween : MonoBehaviour
 
 	static bool Mesmo(iTween t, Tipo tipo, Hashtable args)
 	{
-		if (Grupo(t.tipo) != Grupo(tipo)) return false;
-		return tipo != Tipo.Value || Equals(t.args["onupdate"], args["onupdate"]);
+		// Value tweens run side by side: each drives its own callbacks.
+		return tipo != Tipo.Value && Grupo(t.tipo) == Grupo(tipo);
 	}
 	static Tipo Grupo(Tipo t) { return t == Tipo.MoveBy ? Tipo.Move : t == Tipo.RotateBy ? Tipo.Rotate : t; }
 
