@@ -375,7 +375,7 @@ namespace UnityEngine
 					var held = scene.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToList();
 					if (held.Count == 1) return held[0];
 				}
-				if (depth >= 3) return null;
+				if (depth >= 2) return null;
 				var parent = new GameObject("(blank)");
 				var go = new GameObject(name);
 				go.transform.SetParent(parent.transform, false);
