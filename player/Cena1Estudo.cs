@@ -26,6 +26,7 @@ namespace Player
 			var tecidoMole = EstudoUi("SliderTecidoMole", transparencia);
 			m.transparencySlider = tecidoMole.gameObject.AddComponent<Slider>();
 			m.transparencySlider.value = 1;
+			m.transparencySlider.onValueChanged.AddListener(v => m.SetTransparency());
 			mf.transparencySlider = tecidoMole;
 			var rotulo = Obj("Rotulo", tecidoMole);
 			rotulo.AddComponent<RectTransform>();
@@ -35,6 +36,7 @@ namespace Player
 			// The bone slider shows in view mode only (GoToViewMode turns it on).
 			m.transparencyBoneSlider = EstudoUi("SliderOsso", transparencia, false).gameObject.AddComponent<Slider>();
 			m.transparencyBoneSlider.value = 1;
+			m.transparencyBoneSlider.onValueChanged.AddListener(v => m.SetTransparencyBone());
 
 			// The aspiration info: a touch on its trigger opens its panel.
 			m.pnlAspiracao = EstudoUi("PnlAspiracaoInfo", canvas, false).gameObject;

@@ -98,6 +98,7 @@ namespace Player
 			// The transparency slider (shown in study mode), opaque at the start.
 			boca.transparencySlider = Add<Slider>("SliderTransparencia", null, null, false);
 			boca.transparencySlider.value = 1;
+			boca.transparencySlider.onValueChanged.AddListener(v => boca.SetTransparency());
 		}
 
 		// A 3D button or text: a renderer (and a collider to touch), off until the missions turn them on.

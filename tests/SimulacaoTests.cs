@@ -81,6 +81,8 @@ namespace Tests
 				Assert.True(m.feedbackCorrectIcon.activeInHierarchy);
 				Assert.False(m.feedbackWrongIcon.activeSelf);
 				Assert.Empty(Textos(m));
+				// The feedback fades the soft tissue through the slider's event.
+				Assert.Equal(0.337f, m.mouth.renderer.material.color.a, 3);
 				var jogada = WebService.ServicoWeb.Dados.Jogadas.Single();
 				Assert.Equal(new[] { "NAI", "", "0", "0", "0", "1", "0", "", "0" },
 					new[] { "procedure", "option", "side", "finger", "aspiracao", "sucess", "totalErrors", "e6", "isStudy" }.Select(c => jogada[c]));

@@ -45,9 +45,27 @@ namespace UnityEngine.UI
 	}
 	public class Slider : Selectable
 	{
+		/// <summary>What the scene wires to the slider: each listener hears every change of value.</summary>
+		public class SliderEvent
+		{
+			readonly System.Collections.Generic.List<System.Action<float>> ouvintes = new System.Collections.Generic.List<System.Action<float>>();
+			public void AddListener(System.Action<float> ouvinte) { ouvintes.Add(ouvinte); }
+			public void Invoke(float v) { foreach (var o in ouvintes.ToArray()) o(v); }
+		}
+		public SliderEvent onValueChanged = new SliderEvent();
 		public float minValue = 0, maxValue = 1;
 		float v;
-		public float value { get { return v; } set { v = Mathf.Clamp(value, minValue, maxValue); } }
+		public float value
+		{
+			get { return v; }
+			set
+			{
+				float novo = Mathf.Clamp(value, minValue, maxValue);
+				if (novo == v) return;
+				v = novo;
+				onValueChanged.Invoke(v);
+			}
+		}
 	}
 	public class InputField : Selectable
 	{
