@@ -10,8 +10,6 @@ namespace Player
 	{
 		static partial void Cena1Contas(Cena1 c)
 		{
-			// A uGUI element: a GameObject whose transform is a RectTransform.
-			static RectTransform Ui(string name, Transform parent = null, bool active = true) { return Add<RectTransform>(name, parent, null, active); }
 			static T UiCom<T>(string name, Transform parent = null, bool active = true) where T : Component { return Ui(name, parent, active).gameObject.AddComponent<T>(); }
 
 			var mf = c.menuFunctions;

@@ -14,16 +14,16 @@ namespace Player
 			var m = c.mouth;
 			var mf = c.menuFunctions;
 			var vmm = c.viewModeManager;
-			var canvas = EstudoUi("CanvasEstudo", null);
+			var canvas = Ui("CanvasEstudo", null);
 
 			// ---- tutorial: the panel (the older panel's OK button may already stand under it) and its text ----
-			if (!m.tutorialPanel) m.tutorialPanel = EstudoUi("PnlTutorial", canvas, false).gameObject;
+			if (!m.tutorialPanel) m.tutorialPanel = Ui("PnlTutorial", canvas, false).gameObject;
 			m.tutorialPanelTxt = Add<Text>("TxtTutorial", m.tutorialPanel.transform);
 
 			// ---- practice mode: transparency ----
-			var transparencia = EstudoUi("PnlTransparencia", canvas, false);
+			var transparencia = Ui("PnlTransparencia", canvas, false);
 			m.pnlTransparency = transparencia.gameObject;
-			var tecidoMole = EstudoUi("SliderTecidoMole", transparencia);
+			var tecidoMole = Ui("SliderTecidoMole", transparencia);
 			m.transparencySlider = tecidoMole.gameObject.AddComponent<Slider>();
 			m.transparencySlider.value = 1;
 			m.transparencySlider.onValueChanged.AddListener(v => m.SetTransparency());
@@ -34,12 +34,12 @@ namespace Player
 			mf.txtSoftIssueTransparency = rotulo.AddComponent<ChangeLanguage>();
 			mf.txtSoftIssueTransparency.translations = new[] { "Transparência", "Transparency", "Transparencia", "Providnost" };
 			// The bone slider shows in view mode only (GoToViewMode turns it on).
-			m.transparencyBoneSlider = EstudoUi("SliderOsso", transparencia, false).gameObject.AddComponent<Slider>();
+			m.transparencyBoneSlider = Ui("SliderOsso", transparencia, false).gameObject.AddComponent<Slider>();
 			m.transparencyBoneSlider.value = 1;
 			m.transparencyBoneSlider.onValueChanged.AddListener(v => m.SetTransparencyBone());
 
 			// The aspiration info: a touch on its trigger opens its panel.
-			m.pnlAspiracao = EstudoUi("PnlAspiracaoInfo", canvas, false).gameObject;
+			m.pnlAspiracao = Ui("PnlAspiracaoInfo", canvas, false).gameObject;
 			Add<Text>("Texto", m.pnlAspiracao.transform);
 			// Its 3D button stands on the interface layer, far from the patient, so rays at the gums never meet it.
 			var gatilho = Add<AspirationInfoTrigger>("GatilhoAspiracao");
@@ -47,7 +47,7 @@ namespace Player
 			gatilho.gameObject.AddComponent<BoxCollider>();
 
 			// ---- view mode ----
-			var estudo = EstudoUi("PnlEstudo", canvas, false);
+			var estudo = Ui("PnlEstudo", canvas, false);
 			estudo.anchoredPosition = new Vector2(1000, 360);
 			vmm.studyPanel = estudo;
 			vmm.studyTxt = Add<Text>("TxtEstudo", estudo);
@@ -81,11 +81,6 @@ namespace Player
 		}
 
 		// A uGUI object of the study part: a RectTransform under its parent.
-		static RectTransform EstudoUi(string name, Transform parent, bool active = true)
-		{
-			return Obj(name, parent, null, active).AddComponent<RectTransform>();
-		}
-
 		static Material[] EstudoMateriais(string name)
 		{
 			return new[] { new Material { name = name }, new Material { name = name + "Transparente" } };

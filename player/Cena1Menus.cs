@@ -14,25 +14,25 @@ namespace Player
 		{
 			var mf = c.menuFunctions;
 			// The canvas hangs from MenuFunctions' object, so HideMenus hides every menu.
-			var canvas = MenuUi("Canvas", mf.transform);
+			var canvas = Ui("Canvas", mf.transform);
 
 			// ---- title bar ----
-			var barra = MenuUi("Barra", canvas);
+			var barra = Ui("Barra", canvas);
 			mf.barObj = barra.gameObject.AddComponent<Image>();
 			mf.barNormalColor = new Color(0.16f, 0.45f, 0.73f);
 			mf.barUniversityColor = new Color(0.18f, 0.6f, 0.35f);
 			mf.barObj.color = mf.barNormalColor;
-			mf.objTitle = MenuUi("Titulo", barra).gameObject;
+			mf.objTitle = Ui("Titulo", barra).gameObject;
 			mf.titleTxt = mf.objTitle.AddComponent<Text>();
 			mf.titleTxt.text = "Dental Simulator";
-			var subtitulo = MenuUi("Subtitulo", barra, false);
+			var subtitulo = Ui("Subtitulo", barra, false);
 			subtitulo.anchoredPosition = new Vector2(0, -19f);
 			mf.pnlSubtitle = subtitulo.gameObject;
 			mf.txtSubtitle = Add<Text>("TxtSubtitulo", subtitulo);
-			mf.btnBack = MenuUi("BtnVoltar", barra, false).gameObject;
-			mf.txtBeta = MenuUi("Beta", barra, false);
+			mf.btnBack = Ui("BtnVoltar", barra, false).gameObject;
+			mf.txtBeta = Ui("Beta", barra, false);
 			mf.txtBeta.gameObject.AddComponent<Text>().text = "Beta";
-			mf.btnSobre = MenuUi("BtnSobre", barra);
+			mf.btnSobre = Ui("BtnSobre", barra);
 			mf.btnSobre.anchoredPosition = new Vector2(0, -44f);
 			MenuRotulo(mf.btnSobre, "Sobre", "About", "Acerca de", "O aplikaciji");
 			var iconeBarra = Add<Image>("IconeBarra", barra);
@@ -44,15 +44,15 @@ namespace Player
 			iconeBarra.sprite = mf.imgsToBeChanged_orig[0];
 
 			// ---- main menu ----
-			var principal = MenuUi("PnlMainMenu", canvas);
+			var principal = Ui("PnlMainMenu", canvas);
 			mf.pnlMainMenu = principal.gameObject;
-			mf.btnStart = MenuUi("BtnStart", principal).gameObject;
+			mf.btnStart = Ui("BtnStart", principal).gameObject;
 			MenuRotulo(mf.btnStart.transform, "Iniciar", "Start", "Iniciar", "Započni");
 			mf.showTutorial = Add<Toggle>("ToggleTutorial", principal);
 			MenuRotulo(mf.showTutorial.transform, "Mostrar tutorial", "Show tutorial", "Mostrar tutorial", "Prikaži uputstvo");
-			mf.btnGoToUniversityMode = MenuUi("BtnModoUniversidade", principal).gameObject;
+			mf.btnGoToUniversityMode = Ui("BtnModoUniversidade", principal).gameObject;
 			MenuRotulo(mf.btnGoToUniversityMode.transform, "Modo Universidade", "University mode", "Modo Universidad", "Univerzitetski režim");
-			mf.btnGoToNormalMode = MenuUi("BtnModoNormal", principal, false).gameObject;
+			mf.btnGoToNormalMode = Ui("BtnModoNormal", principal, false).gameObject;
 			MenuRotulo(mf.btnGoToNormalMode.transform, "Sair do modo Universidade", "Leave university mode", "Salir del modo Universidad", "Napusti univerzitetski režim");
 			string[] linguas = { "pt", "en", "es", "sr" };
 			mf.langButtons = new Image[4];
@@ -66,73 +66,73 @@ namespace Player
 			}
 
 			// ---- procedures ----
-			mf.pnlProcidures = MenuUi("PnlProcedimentos", canvas, false).gameObject;
+			mf.pnlProcidures = Ui("PnlProcedimentos", canvas, false).gameObject;
 			MenuRotulo(mf.pnlProcidures.transform, "Anestesia", "Anesthesia", "Anestesia", "Anestezija");
-			var anestesia = MenuUi("PnlAnestesia", canvas, false);
+			var anestesia = Ui("PnlAnestesia", canvas, false);
 			mf.pnlAnesthesia = anestesia.gameObject;
-			var btnNAI = MenuUi("BtnNAI", anestesia);
+			var btnNAI = Ui("BtnNAI", anestesia);
 			MenuRotulo(btnNAI, "Bloqueio do Nervo Alveolar Inferior", "Inferior Alveolar Nerve Block", "Bloqueo del Nervio Alveolar Inferior", "Blok anestezija za n. alveolaris inferior");
-			var btnINF = MenuUi("BtnINF", anestesia);
+			var btnINF = Ui("BtnINF", anestesia);
 			MenuRotulo(btnINF, "Anestesia Local Infiltrativa para a Maxila", "Maxillary Infiltration", "Anestesia Infiltrativa Local para la Maxila", "Pleksus anestezija");
-			MenuRotulo(MenuUi("BtnModoVisualizacao", anestesia), "Modo Visualização", "View Mode", "Modo Visualización", "Režim za gledanje");
+			MenuRotulo(Ui("BtnModoVisualizacao", anestesia), "Modo Visualização", "View Mode", "Modo Visualización", "Režim za gledanje");
 			// locks[0] on INF, locks[1] on NAI, as VeriftAndUnlockINF/NAI read them.
-			mf.locks = new[] { MenuUi("Cadeado", btnINF).gameObject, MenuUi("Cadeado", btnNAI).gameObject };
-			mf.pnlPrincipalViewMode = MenuUi("PnlPrincipalModoVisualizacao", canvas, false).gameObject;
+			mf.locks = new[] { Ui("Cadeado", btnINF).gameObject, Ui("Cadeado", btnNAI).gameObject };
+			mf.pnlPrincipalViewMode = Ui("PnlPrincipalModoVisualizacao", canvas, false).gameObject;
 
-			var menuProcedimento = MenuUi("PnlPrincipal", canvas, false);
+			var menuProcedimento = Ui("PnlPrincipal", canvas, false);
 			mf.pnlPrincipal = menuProcedimento.gameObject;
-			MenuRotulo(MenuUi("BtnModoEstudo", menuProcedimento), "Modo Estudo", "Study Mode", "Modo de Estudio", "Režim za učenje");
-			MenuRotulo(MenuUi("BtnSimulacao", menuProcedimento), "Simulação", "Simulation", "Simulación", "Simulacija");
-			MenuRotulo(MenuUi("BtnRealidadeAumentada", menuProcedimento), "Realidade Aumentada", "Augmented Reality", "Realidad Aumentada", "Proširena stvarnost");
+			MenuRotulo(Ui("BtnModoEstudo", menuProcedimento), "Modo Estudo", "Study Mode", "Modo de Estudio", "Režim za učenje");
+			MenuRotulo(Ui("BtnSimulacao", menuProcedimento), "Simulação", "Simulation", "Simulación", "Simulacija");
+			MenuRotulo(Ui("BtnRealidadeAumentada", menuProcedimento), "Realidade Aumentada", "Augmented Reality", "Realidad Aumentada", "Proširena stvarnost");
 
 			// ---- study mode ----
-			var estudo = MenuUi("PnlModoEstudo", canvas, false);
+			var estudo = Ui("PnlModoEstudo", canvas, false);
 			mf.pnlModoEstudo = estudo.gameObject;
-			MenuRotulo(MenuUi("BtnDescricaoTecnica", estudo), "Descrição técnica", "Technique description", "Descripción de la Técnica", "Opis tehnike");
-			MenuRotulo(MenuUi("BtnPraticar", estudo), "Praticar", "Practice", "Practicar", "Vežbaj");
-			MenuRotulo(MenuUi("BtnVideoClinico", estudo), "Vídeo clínico", "Clinical video", "Video clínico", "Klinički video");
-			MenuRotulo(MenuUi("BtnAnimacao", estudo), "Animação", "Animation", "Animación", "Animacija");
-			var tecnica = MenuUi("PnlMenuTecnica", canvas, false);
+			MenuRotulo(Ui("BtnDescricaoTecnica", estudo), "Descrição técnica", "Technique description", "Descripción de la Técnica", "Opis tehnike");
+			MenuRotulo(Ui("BtnPraticar", estudo), "Praticar", "Practice", "Practicar", "Vežbaj");
+			MenuRotulo(Ui("BtnVideoClinico", estudo), "Vídeo clínico", "Clinical video", "Video clínico", "Klinički video");
+			MenuRotulo(Ui("BtnAnimacao", estudo), "Animação", "Animation", "Animación", "Animacija");
+			var tecnica = Ui("PnlMenuTecnica", canvas, false);
 			mf.pnlMenuTecnica = tecnica.gameObject;
-			MenuRotulo(MenuUi("BtnDescricao", tecnica), "Descrição", "Description", "Descripción", "Opis");
-			MenuRotulo(MenuUi("BtnAnatomia", tecnica), "Anatomia", "Anatomy", "Anatomía", "Anatomija");
-			MenuRotulo(MenuUi("BtnAspiracao", tecnica), "Aspiração", "Aspiration", "Aspiración", "Aspiracija");
-			mf.btnVariacoes = MenuUi("BtnVariacoes", tecnica).gameObject;
+			MenuRotulo(Ui("BtnDescricao", tecnica), "Descrição", "Description", "Descripción", "Opis");
+			MenuRotulo(Ui("BtnAnatomia", tecnica), "Anatomia", "Anatomy", "Anatomía", "Anatomija");
+			MenuRotulo(Ui("BtnAspiracao", tecnica), "Aspiração", "Aspiration", "Aspiración", "Aspiracija");
+			mf.btnVariacoes = Ui("BtnVariacoes", tecnica).gameObject;
 			MenuRotulo(mf.btnVariacoes.transform, "Variações anatômicas", "Anatomical variations", "Variaciones anatómicas", "Anatomske varijacije");
-			mf.pnlDescTecnica = MenuUi("PnlDescTecnica", canvas, false).gameObject;
-			mf.pnlDescTecnicaINF = MenuUi("PnlDescTecnicaINF", canvas, false).gameObject;
-			mf.pnlAnatomia = MenuUi("PnlAnatomia", canvas, false).gameObject;
-			mf.pnlAnatomiaINF = MenuUi("PnlAnatomiaINF", canvas, false).gameObject;
-			mf.pnlAspiracao = MenuUi("PnlAspiracao", canvas, false).gameObject;
-			mf.pnlVariacoes = MenuUi("PnlVariacoes", canvas, false).gameObject;
-			mf.pnlVasopressora = MenuUi("PnlVasopressora", canvas, false).gameObject;
-			mf.pnlAspiracao2 = MenuUi("PnlAspiracao2", canvas, false).gameObject;
-			mf.pnlResistenciaOssea = MenuUi("PnlResistenciaOssea", canvas, false).gameObject;
+			mf.pnlDescTecnica = Ui("PnlDescTecnica", canvas, false).gameObject;
+			mf.pnlDescTecnicaINF = Ui("PnlDescTecnicaINF", canvas, false).gameObject;
+			mf.pnlAnatomia = Ui("PnlAnatomia", canvas, false).gameObject;
+			mf.pnlAnatomiaINF = Ui("PnlAnatomiaINF", canvas, false).gameObject;
+			mf.pnlAspiracao = Ui("PnlAspiracao", canvas, false).gameObject;
+			mf.pnlVariacoes = Ui("PnlVariacoes", canvas, false).gameObject;
+			mf.pnlVasopressora = Ui("PnlVasopressora", canvas, false).gameObject;
+			mf.pnlAspiracao2 = Ui("PnlAspiracao2", canvas, false).gameObject;
+			mf.pnlResistenciaOssea = Ui("PnlResistenciaOssea", canvas, false).gameObject;
 			// The "read more" buttons sit on the NAI description only: the LeiaMais methods hide that panel alone.
 			var descNAI = mf.pnlDescTecnica.transform;
-			MenuRotulo(MenuUi("BtnLeiaMaisVasopressora", descNAI), "Leia mais: vasoconstritor", "Read more: vasoconstrictor", "Leer más: vasoconstrictor", "Pročitaj više: vazokonstriktor");
-			MenuRotulo(MenuUi("BtnLeiaMaisAspiracao", descNAI), "Leia mais: aspiração", "Read more: aspiration", "Leer más: aspiración", "Pročitaj više: aspiracija");
-			MenuRotulo(MenuUi("BtnLeiaMaisResistenciaOssea", descNAI), "Leia mais: resistência óssea", "Read more: bone resistance", "Leer más: resistencia ósea", "Pročitaj više: otpor kosti");
+			MenuRotulo(Ui("BtnLeiaMaisVasopressora", descNAI), "Leia mais: vasoconstritor", "Read more: vasoconstrictor", "Leer más: vasoconstrictor", "Pročitaj više: vazokonstriktor");
+			MenuRotulo(Ui("BtnLeiaMaisAspiracao", descNAI), "Leia mais: aspiração", "Read more: aspiration", "Leer más: aspiración", "Pročitaj više: aspiracija");
+			MenuRotulo(Ui("BtnLeiaMaisResistenciaOssea", descNAI), "Leia mais: resistência óssea", "Read more: bone resistance", "Leer más: resistencia ósea", "Pročitaj više: otpor kosti");
 
 			// ---- choices before a run: side, finger, tooth ----
-			var lado = MenuUi("PnlLado", canvas, false);
+			var lado = Ui("PnlLado", canvas, false);
 			mf.pnlSide = lado.gameObject;
-			MenuRotulo(MenuUi("BtnLadoDireito", lado), "Lado direito", "Right side", "Lado derecho", "Desna strana");
-			MenuRotulo(MenuUi("BtnLadoEsquerdo", lado), "Lado esquerdo", "Left side", "Lado izquierdo", "Leva strana");
-			var dedo = MenuUi("PnlDedo", canvas, false);
+			MenuRotulo(Ui("BtnLadoDireito", lado), "Lado direito", "Right side", "Lado derecho", "Desna strana");
+			MenuRotulo(Ui("BtnLadoEsquerdo", lado), "Lado esquerdo", "Left side", "Lado izquierdo", "Leva strana");
+			var dedo = Ui("PnlDedo", canvas, false);
 			mf.pnlFinger = dedo.gameObject;
-			MenuRotulo(MenuUi("BtnPolegar", dedo), "Polegar", "Thumb", "Pulgar", "Palac");
-			MenuRotulo(MenuUi("BtnIndicador", dedo), "Indicador", "Index finger", "Índice", "Kažiprst");
-			var dente = MenuUi("PnlDente", canvas, false);
+			MenuRotulo(Ui("BtnPolegar", dedo), "Polegar", "Thumb", "Pulgar", "Palac");
+			MenuRotulo(Ui("BtnIndicador", dedo), "Indicador", "Index finger", "Índice", "Kažiprst");
+			var dente = Ui("PnlDente", canvas, false);
 			mf.pnlTooth = dente.gameObject;
 			foreach (int d in new[] { 12, 16, 22, 26 }) Add<Text>("BtnDente" + d, dente).text = d.ToString();
 
 			// ---- augmented reality ----
-			var ra = MenuUi("PnlRA", canvas, false);
+			var ra = Ui("PnlRA", canvas, false);
 			mf.pnlAR = ra.gameObject;
-			MenuRotulo(MenuUi("BtnIniciarRA", ra), "Iniciar", "Start", "Iniciar", "Započni");
-			MenuRotulo(MenuUi("BtnComoUsar", ra), "Como usar", "How to use", "Cómo usar", "Kako koristiti");
-			MenuRotulo(MenuUi("BtnBaixarMarcadores", ra), "Baixar marcadores", "Download trackers", "Descargar marcadores", "Preuzmi markere");
+			MenuRotulo(Ui("BtnIniciarRA", ra), "Iniciar", "Start", "Iniciar", "Započni");
+			MenuRotulo(Ui("BtnComoUsar", ra), "Como usar", "How to use", "Cómo usar", "Kako koristiti");
+			MenuRotulo(Ui("BtnBaixarMarcadores", ra), "Baixar marcadores", "Download trackers", "Descargar marcadores", "Preuzmi markere");
 			var oculos = Add<UpdateTextVRGlasses>("BtnOculosVR", ra);
 			oculos.btn = oculos.gameObject.AddComponent<Button>();
 			oculos.txt = Add<Text>("Texto", oculos.transform);
@@ -144,31 +144,31 @@ namespace Player
 			mf.btnTryForFree = new Button[3];
 			mf.pnlIAP_INF = MenuCompra(mf, canvas, "PnlIAP_INF", 1);
 			mf.pnlIAP_NAI = MenuCompra(mf, canvas, "PnlIAP_NAI", 2);
-			var teste = MenuUi("PnlTesteGratis", canvas, false);
+			var teste = Ui("PnlTesteGratis", canvas, false);
 			mf.pnlTryForFree = teste.gameObject;
 			mf.lbDialogTry = Add<Text>("TxtDialogo", teste);
 			mf.btnTryYes = Add<Button>("BtnSim", teste);
 			MenuRotulo(mf.btnTryYes.transform, "Sim", "Yes", "Sí", "Da");
-			mf.btnTryNo = MenuUi("BtnNao", teste).gameObject;
+			mf.btnTryNo = Ui("BtnNao", teste).gameObject;
 			MenuRotulo(mf.btnTryNo.transform, "Não", "No", "No", "Ne");
-			mf.btnTryOk = MenuUi("BtnOk", teste, false).gameObject;
+			mf.btnTryOk = Ui("BtnOk", teste, false).gameObject;
 			MenuRotulo(mf.btnTryOk.transform, "OK", "OK", "OK", "OK");
-			mf.loadingTryForFree = MenuUi("Carregando", teste, false).gameObject;
+			mf.loadingTryForFree = Ui("Carregando", teste, false).gameObject;
 
 			// ---- about ----
-			var sobre = MenuUi("PnlSobre", canvas, false);
+			var sobre = Ui("PnlSobre", canvas, false);
 			mf.pnlSobre = sobre.gameObject;
-			MenuRotulo(MenuUi("BtnAvaliar", sobre), "Avalie o aplicativo", "Rate the app", "Califica la aplicación", "Oceni aplikaciju");
-			MenuRotulo(MenuUi("BtnFacebook", sobre), "Curta no Facebook", "Like us on Facebook", "Síguenos en Facebook", "Lajkujte nas na Facebook-u");
+			MenuRotulo(Ui("BtnAvaliar", sobre), "Avalie o aplicativo", "Rate the app", "Califica la aplicación", "Oceni aplikaciju");
+			MenuRotulo(Ui("BtnFacebook", sobre), "Curta no Facebook", "Like us on Facebook", "Síguenos en Facebook", "Lajkujte nas na Facebook-u");
 
 			// ---- the blur overlays and loading notes ----
 			mf.alphaBG = Add<Image>("AlphaBG", canvas);
 			mf.alphaBG.color = new Color(0, 0, 0, 0);
 			mf.alphaBG_Logout = Add<Image>("AlphaBG_Logout", canvas, null, false);
 			mf.alphaBG_Logout.color = new Color(0, 0, 0, 0);
-			mf.loadingTxt = MenuUi("LoadingTxt", canvas, false).gameObject;
+			mf.loadingTxt = Ui("LoadingTxt", canvas, false).gameObject;
 			MenuRotulo(mf.loadingTxt.transform, "Carregando...", "Loading...", "Cargando...", "Učitavanje...");
-			mf.loadingTxtBottom = MenuUi("LoadingTxtBottom", canvas, false).gameObject;
+			mf.loadingTxtBottom = Ui("LoadingTxtBottom", canvas, false).gameObject;
 			MenuRotulo(mf.loadingTxtBottom.transform, "Carregando...", "Loading...", "Cargando...", "Učitavanje...");
 
 			// ---- the older 3D menu's EZ GUI labels and the title plate, one text or texture a language ----
@@ -187,11 +187,6 @@ namespace Player
 		}
 
 		// A uGUI object: a RectTransform under its parent.
-		static RectTransform MenuUi(string name, Transform parent, bool active = true)
-		{
-			return Obj(name, parent, null, active).AddComponent<RectTransform>();
-		}
-
 		// A label that ChangeLanguage fills from the saved language: pt, en, es, sr.
 		static ChangeLanguage MenuRotulo(Transform parent, string pt, string en, string es, string sr)
 		{
@@ -200,7 +195,7 @@ namespace Player
 			label.AddComponent<Text>();
 			var cl = label.AddComponent<ChangeLanguage>();
 			cl.translations = new[] { pt, en, es, sr };
-			cl.underline = MenuUi("Sublinhado", label.transform);
+			cl.underline = Ui("Sublinhado", label.transform);
 			cl.underlineSizes = new[] { pt.Length * 9f, en.Length * 9f, es.Length * 9f, sr.Length * 9f };
 			return cl;
 		}
@@ -218,9 +213,9 @@ namespace Player
 		// A purchase panel: its buy button and its "try for free" button, whose label the code writes.
 		static GameObject MenuCompra(MenuFunctions mf, Transform canvas, string name, int procedimento)
 		{
-			var p = MenuUi(name, canvas, false);
-			MenuRotulo(MenuUi("BtnComprar", p), "Comprar", "Buy", "Comprar", "Kupi");
-			MenuRotulo(MenuUi("BtnVideo", p), "Assista ao vídeo", "Watch the video", "Mira el video", "Pogledaj video");
+			var p = Ui(name, canvas, false);
+			MenuRotulo(Ui("BtnComprar", p), "Comprar", "Buy", "Comprar", "Kupi");
+			MenuRotulo(Ui("BtnVideo", p), "Assista ao vídeo", "Watch the video", "Mira el video", "Pogledaj video");
 			mf.btnTryForFree[procedimento] = Add<Button>("BtnTesteGratis", p);
 			mf.lbBtnTryForFree[procedimento] = Add<Text>("Texto", mf.btnTryForFree[procedimento].transform);
 			return p.gameObject;

@@ -257,17 +257,17 @@ namespace Player
 		{
 			var mf = c.menuFunctions;
 			var m = c.mouth;
-			var canvas = SimUi("CanvasSimulacao", mf.transform);
-			mf.pnlMissionRect = SimUi("PnlMissao", canvas, false);
+			var canvas = Ui("CanvasSimulacao", mf.transform);
+			mf.pnlMissionRect = Ui("PnlMissao", canvas, false);
 			mf.pnlMission = mf.pnlMissionRect.gameObject;
 			mf.objetivoTxt = Add<Text>("TxtObjetivo", mf.pnlMissionRect);
-			mf.btnPrevMission = SimUi("BtnMissaoAnterior", mf.pnlMissionRect, false).gameObject;
-			mf.btnNextMission = SimUi("BtnMissaoSeguinte", mf.pnlMissionRect, false).gameObject;
-			mf.btnQuit = SimUi("BtnSair", canvas, false).gameObject;
-			mf.pnlQuit = SimUi("PnlSair", canvas, false).gameObject;
-			mf.loadingTxtCenter = SimUi("CarregandoCentro", canvas, false).gameObject;
+			mf.btnPrevMission = Ui("BtnMissaoAnterior", mf.pnlMissionRect, false).gameObject;
+			mf.btnNextMission = Ui("BtnMissaoSeguinte", mf.pnlMissionRect, false).gameObject;
+			mf.btnQuit = Ui("BtnSair", canvas, false).gameObject;
+			mf.pnlQuit = Ui("PnlSair", canvas, false).gameObject;
+			mf.loadingTxtCenter = Ui("CarregandoCentro", canvas, false).gameObject;
 
-			var controles = SimUi("PnlControles", canvas, false);
+			var controles = Ui("PnlControles", canvas, false);
 			m.pnlControls = controles.gameObject;
 			m.btnControlNewUI = new Button[3];
 			m.btnControlImageNewUI = new Image[3];
@@ -281,20 +281,15 @@ namespace Player
 			return canvas;
 		}
 
-		static RectTransform SimUi(string nome, Transform pai, bool ativo = true)
-		{
-			return Obj(nome, pai, null, ativo).AddComponent<RectTransform>();
-		}
-
 		// ---- the feedback: the panel ShowFeedback opens, its right and wrong icons, and the group Injetar fills with
 		// one text (or "learn more" button) a message, cloned from the two prefabs ----
 		static void SimFeedback(Mouth m, Transform canvas)
 		{
-			var painel = SimUi("PnlFeedback", canvas, false);
+			var painel = Ui("PnlFeedback", canvas, false);
 			m.feedbackWrongPanel = painel.gameObject;
-			m.feedbackCorrectIcon = SimUi("IconeCerto", painel, false).gameObject;
-			m.feedbackWrongIcon = SimUi("IconeErrado", painel, false).gameObject;
-			m.feedbackGroup = SimUi("GrupoFeedback", painel);
+			m.feedbackCorrectIcon = Ui("IconeCerto", painel, false).gameObject;
+			m.feedbackWrongIcon = Ui("IconeErrado", painel, false).gameObject;
+			m.feedbackGroup = Ui("GrupoFeedback", painel);
 			var texto = Engine.NewPrefab("TxtFeedback");
 			texto.AddComponent<RectTransform>();
 			m.feedbackTxtPrefab = texto.AddComponent<Text>();

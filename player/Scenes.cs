@@ -27,6 +27,12 @@ namespace Player
 			return go;
 		}
 
+		/// <summary>A uGUI element: a GameObject whose transform is a RectTransform.</summary>
+		public static RectTransform Ui(string name, Transform parent = null, bool active = true)
+		{
+			return Add<RectTransform>(name, parent, null, active);
+		}
+
 		public static T Add<T>(string name, Transform parent = null, string tag = null, bool active = true) where T : Component
 		{
 			return Obj(name, parent, tag, active).AddComponent<T>();
