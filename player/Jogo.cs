@@ -232,7 +232,11 @@ namespace Player
 		{
 			int dot = target.LastIndexOf('.');
 			string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
-			if (refused.Contains(method)) { Console.WriteLine("player: " + method + " is refused: purchases come only from the store, and there is none here"); return; }
+			if (refused.Contains(method))
+			{
+				Console.WriteLine("player: " + method + " is refused: " + (method == "BeginTrial" ? "a free try starts only through UseTrial's count" : "purchases come only from the store, and there is none here"));
+				return;
+			}
 			var c = Find(typeName);
 			var m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
 				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
