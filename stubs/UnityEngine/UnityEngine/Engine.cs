@@ -49,7 +49,6 @@ namespace UnityEngine
 		}
 
 		public static void RegisterScene(int buildIndex, Action definition) { scenes[buildIndex] = definition; }
-		public static bool HasScene(int buildIndex) { return scenes.ContainsKey(buildIndex); }
 
 		internal static void LoadLevel(int index)
 		{
@@ -161,10 +160,7 @@ namespace UnityEngine
 
 		internal static void SendMessage(GameObject go, string name, object arg, bool hasArg)
 		{
-			bool received = false;
-			foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
-				if (!mb.destroyed) received |= Call(mb, name, arg, hasArg);
-			if (!received) Debug.LogError("SendMessage " + name + " has no receiver!");
+			if (!Send(go, name, arg, hasArg)) Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
 
 		/// <summary>What the engine sends when it raises an event (touch, trigger, collision): no error without a receiver.</summary>
@@ -177,10 +173,13 @@ namespace UnityEngine
 		}
 
 		/// <summary>SendMessage that requires no receiver (as a tween's callbacks are sent).</summary>
-		public static void Send(GameObject go, string name, object arg)
+		public static bool Send(GameObject go, string name, object arg) { return Send(go, name, arg, arg != null); }
+		static bool Send(GameObject go, string name, object arg, bool hasArg)
 		{
+			bool received = false;
 			foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
-				if (!mb.destroyed) Call(mb, name, arg, arg != null);
+				if (!mb.destroyed) received |= Call(mb, name, arg, hasArg);
+			return received;
 		}
 
 		// ---- coroutines and Invoke ----
@@ -219,10 +218,8 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour mb) { foreach (var c in coroutines.Where(c => c.owner == mb)) c.done = true; }
 		internal static void Invoke(MonoBehaviour mb, string name, float t) { invokes.Add((mb, name, time + t)); }
-		internal static void CancelInvoke(MonoBehaviour mb, string name) { invokes.RemoveAll(i => i.mb == mb && (name == null || i.method == name)); }
-		internal static bool IsInvoking(MonoBehaviour mb, string name) { return invokes.Any(i => i.mb == mb && i.method == name); }
+		internal static void CancelInvoke(MonoBehaviour mb, string name) { invokes.RemoveAll(i => i.mb == mb && i.method == name); }
 
 		// ---- destroy and clone ----
 		internal static void DestroyObject(GameObject go)

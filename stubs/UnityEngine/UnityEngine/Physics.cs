@@ -23,7 +23,6 @@ namespace UnityEngine
 		float halfHeight(float depth) { return orthographic ? orthographicSize : depth * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
 
 		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
-		public Vector3 ViewportToScreenPoint(Vector3 p) { return new Vector3(p.x * Screen.width, p.y * Screen.height, p.z); }
 		public Vector3 ViewportToWorldPoint(Vector3 v)
 		{
 			float h = halfHeight(v.z);
@@ -38,7 +37,6 @@ namespace UnityEngine
 			return new Vector3(local.x / (h * aspect) * 0.5f + 0.5f, local.y / h * 0.5f + 0.5f, local.z);
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(ScreenToViewportPoint(p)); }
-		public Vector3 WorldToScreenPoint(Vector3 w) { return ViewportToScreenPoint(WorldToViewportPoint(w)); }
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			Vector3 v = ScreenToViewportPoint(p);
@@ -58,8 +56,6 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one;
 	}
 	public class BoxCollider : Collider { }
-	public class SphereCollider : Collider { }
-	public class MeshCollider : Collider { }
 	public class CapsuleCollider : Collider { }
 
 	public class Collision

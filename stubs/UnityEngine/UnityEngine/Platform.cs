@@ -74,7 +74,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log("Error: " + message); }
 	}
 
@@ -103,7 +102,7 @@ namespace UnityEngine
 				var p = line.Split('\t');
 				if (p.Length != 3) continue;
 				string v = Unescape(p[2]);
-				values[Unescape(p[1])] = p[0] == "i" ? (object)int.Parse(v) : p[0] == "f" ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : v;
+				values[Unescape(p[1])] = p[0] == "i" ? (object)int.Parse(v) : v;
 			}
 		}
 
@@ -114,22 +113,15 @@ namespace UnityEngine
 		{
 			if (path == null) return;
 			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
-			File.WriteAllLines(path, values.Select(kv => (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Escape(kv.Key) + "\t" +
-				Escape(kv.Value is float f ? f.ToString(System.Globalization.CultureInfo.InvariantCulture) : kv.Value.ToString())));
+			File.WriteAllLines(path, values.Select(kv => (kv.Value is int ? "i" : "s") + "\t" + Escape(kv.Key) + "\t" + Escape(kv.Value.ToString())));
 		}
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue) { return values.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; Write(); }
-		public static void SetFloat(string key, float value) { values[key] = value; Write(); }
 		public static void SetString(string key, string value) { values[key] = value ?? ""; Write(); }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); Write(); }
-		public static void Save() { Write(); }
 		/// <summary>Every key and value, sorted by key (what the player's `prefs` command prints).</summary>
 		public static IEnumerable<KeyValuePair<string, object>> All() { return values.OrderBy(kv => kv.Key, StringComparer.Ordinal).ToList(); }
 	}

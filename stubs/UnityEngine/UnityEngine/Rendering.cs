@@ -49,7 +49,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		Material mat;
 		public Material material { get { return mat ?? (mat = new Material { name = name }); } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 	public class MeshRenderer : Renderer { }
 

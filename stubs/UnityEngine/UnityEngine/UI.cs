@@ -23,10 +23,6 @@ namespace UnityEngine.UI
 		public float fillAmount = 1f;
 		public bool fillClockwise = true;
 	}
-	public class RawImage : MaskableGraphic
-	{
-		public Texture texture;
-	}
 
 	public struct ColorBlock
 	{

@@ -53,7 +53,6 @@ namespace UnityEngine
 		public bool isDone { get { return task.IsCompleted; } }
 		public string error { get { WaitDone(); return err; } }
 		public string text { get { WaitDone(); return System.Text.Encoding.UTF8.GetString(body); } }
-		public byte[] bytes { get { WaitDone(); return body; } }
 		public Texture2D texture
 		{
 			get
