@@ -160,14 +160,12 @@ namespace Player
 			}
 			string head = parts[0];
 			Type type = FindType(head.Split('#')[0]);
-			object cur;
-			int start = 1;
-			if (typeof(Component).IsAssignableFrom(type)) cur = Find(head);
-			else cur = null;
+			// A component's path starts at the scene's component; any other type's at its static members.
+			object cur = typeof(Component).IsAssignableFrom(type) ? Find(head) : null;
 			object owner = null, index = null;
 			MemberInfo member = null;
 			Type curType = type;
-			for (int i = start; i < parts.Count; i++)
+			for (int i = 1; i < parts.Count; i++)
 			{
 				owner = cur;
 				if (parts[i].StartsWith("["))
