@@ -19,12 +19,14 @@ namespace Player
 			// ---- tutorial: the panel (the older panel's OK button may already stand under it) and its text ----
 			if (!m.tutorialPanel) m.tutorialPanel = Ui("PnlTutorial", canvas, false).gameObject;
 			m.tutorialPanelTxt = Add<Text>("TxtTutorial", m.tutorialPanel.transform);
+			Chama(Ui("BtnTutorialOK", m.tutorialPanel.transform), mf, "BtnTutorialOK");
 
 			// ---- practice mode: transparency ----
 			var transparencia = Ui("PnlTransparencia", canvas, false);
 			m.pnlTransparency = transparencia.gameObject;
 			var tecidoMole = Ui("SliderTecidoMole", transparencia);
-			m.transparencySlider = tecidoMole.gameObject.AddComponent<Slider>();
+			// Each slider's value change and pointer down and up run Mouth's methods, as the scene's events do.
+			m.transparencySlider = Chama(Chama(Chama(tecidoMole.gameObject.AddComponent<Slider>(), m, "SetTransparency"), m, "TransparencyMouseDown"), m, "TransparencyMouseUp");
 			m.transparencySlider.value = 1;
 			m.transparencySlider.onValueChanged.AddListener(v => m.SetTransparency());
 			mf.transparencySlider = tecidoMole;
@@ -34,7 +36,7 @@ namespace Player
 			mf.txtSoftIssueTransparency = rotulo.AddComponent<ChangeLanguage>();
 			mf.txtSoftIssueTransparency.translations = new[] { "Transparência", "Transparency", "Transparencia", "Providnost" };
 			// The bone slider shows in view mode only (GoToViewMode turns it on).
-			m.transparencyBoneSlider = Ui("SliderOsso", transparencia, false).gameObject.AddComponent<Slider>();
+			m.transparencyBoneSlider = Chama(Chama(Chama(Ui("SliderOsso", transparencia, false).gameObject.AddComponent<Slider>(), m, "SetTransparencyBone"), m, "TransparencyMouseDown"), m, "TransparencyMouseUp");
 			m.transparencyBoneSlider.value = 1;
 			m.transparencyBoneSlider.onValueChanged.AddListener(v => m.SetTransparencyBone());
 
@@ -78,12 +80,6 @@ namespace Player
 			fora.nameStr = new[] { "", "", "", "" };
 			fora.transform.localPosition = new Vector3(0, 0, 20);
 			fora.gameObject.AddComponent<BoxCollider>().size = new Vector3(200, 200, 1);
-		}
-
-		// A uGUI object of the study part: a RectTransform under its parent.
-		static Material[] EstudoMateriais(string name)
-		{
-			return new[] { new Material { name = name }, new Material { name = name + "Transparente" } };
 		}
 
 		static GameObject EstudoPino(ViewModeManager vmm, Transform parent, string name, Vector3 pos, string pt, string en, string es, string sr)

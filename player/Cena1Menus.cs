@@ -29,10 +29,10 @@ namespace Player
 			subtitulo.anchoredPosition = new Vector2(0, -19f);
 			mf.pnlSubtitle = subtitulo.gameObject;
 			mf.txtSubtitle = Add<Text>("TxtSubtitulo", subtitulo);
-			mf.btnBack = Ui("BtnVoltar", barra, false).gameObject;
+			mf.btnBack = Chama(Ui("BtnVoltar", barra, false), mf, "Back").gameObject;
 			mf.txtBeta = Ui("Beta", barra, false);
 			mf.txtBeta.gameObject.AddComponent<Text>().text = "Beta";
-			mf.btnSobre = Ui("BtnSobre", barra);
+			mf.btnSobre = Chama(Ui("BtnSobre", barra), mf, "ShowAboutPanel");
 			mf.btnSobre.anchoredPosition = new Vector2(0, -44f);
 			MenuRotulo(mf.btnSobre, "Sobre", "About", "Acerca de", "O aplikaciji");
 			var iconeBarra = Add<Image>("IconeBarra", barra);
@@ -46,13 +46,13 @@ namespace Player
 			// ---- main menu ----
 			var principal = Ui("PnlMainMenu", canvas);
 			mf.pnlMainMenu = principal.gameObject;
-			mf.btnStart = Ui("BtnStart", principal).gameObject;
+			mf.btnStart = Chama(Ui("BtnStart", principal), mf, "StartBtn").gameObject;
 			MenuRotulo(mf.btnStart.transform, "Iniciar", "Start", "Iniciar", "Započni");
-			mf.showTutorial = Add<Toggle>("ToggleTutorial", principal);
+			mf.showTutorial = Chama(Add<Toggle>("ToggleTutorial", principal), mf, "ChangedShowTutorial");
 			MenuRotulo(mf.showTutorial.transform, "Mostrar tutorial", "Show tutorial", "Mostrar tutorial", "Prikaži uputstvo");
-			mf.btnGoToUniversityMode = Ui("BtnModoUniversidade", principal).gameObject;
+			mf.btnGoToUniversityMode = Chama(Ui("BtnModoUniversidade", principal), mf, "GoToUniversityMode").gameObject;
 			MenuRotulo(mf.btnGoToUniversityMode.transform, "Modo Universidade", "University mode", "Modo Universidad", "Univerzitetski režim");
-			mf.btnGoToNormalMode = Ui("BtnModoNormal", principal, false).gameObject;
+			mf.btnGoToNormalMode = Chama(Ui("BtnModoNormal", principal, false), mf, "GoToNormalMode").gameObject;
 			MenuRotulo(mf.btnGoToNormalMode.transform, "Sair do modo Universidade", "Leave university mode", "Salir del modo Universidad", "Napusti univerzitetski režim");
 			string[] linguas = { "pt", "en", "es", "sr" };
 			mf.langButtons = new Image[4];
@@ -60,44 +60,48 @@ namespace Player
 			mf.langSelectedTextures = new Sprite[4];
 			for (int i = 0; i < 4; i++)
 			{
-				mf.langButtons[i] = Add<Image>("BtnLingua_" + linguas[i], principal);
+				mf.langButtons[i] = Chama(Add<Image>("BtnLingua_" + linguas[i], principal), mf, "SelectLanguage", i);
 				mf.langTextures[i] = MenuSprite("bandeira_" + linguas[i]);
 				mf.langSelectedTextures[i] = MenuSprite("bandeira_" + linguas[i] + "_selecionada");
 			}
 
 			// ---- procedures ----
 			mf.pnlProcidures = Ui("PnlProcedimentos", canvas, false).gameObject;
-			MenuRotulo(mf.pnlProcidures.transform, "Anestesia", "Anesthesia", "Anestesia", "Anestezija");
+			MenuRotulo(Chama(Ui("BtnAnestesia", mf.pnlProcidures.transform), mf, "ShowMenu", 2), "Anestesia", "Anesthesia", "Anestesia", "Anestezija");
 			var anestesia = Ui("PnlAnestesia", canvas, false);
 			mf.pnlAnesthesia = anestesia.gameObject;
-			var btnNAI = Ui("BtnNAI", anestesia);
+			var btnNAI = Chama(Ui("BtnNAI", anestesia), mf, "RequestNAI");
 			MenuRotulo(btnNAI, "Bloqueio do Nervo Alveolar Inferior", "Inferior Alveolar Nerve Block", "Bloqueo del Nervio Alveolar Inferior", "Blok anestezija za n. alveolaris inferior");
-			var btnINF = Ui("BtnINF", anestesia);
+			var btnINF = Chama(Ui("BtnINF", anestesia), mf, "RequestINF");
 			MenuRotulo(btnINF, "Anestesia Local Infiltrativa para a Maxila", "Maxillary Infiltration", "Anestesia Infiltrativa Local para la Maxila", "Pleksus anestezija");
-			MenuRotulo(Ui("BtnModoVisualizacao", anestesia), "Modo Visualização", "View Mode", "Modo Visualización", "Režim za gledanje");
+			MenuRotulo(Chama(Ui("BtnModoVisualizacao", anestesia), mf, "ShowMenu", 13), "Modo Visualização", "View Mode", "Modo Visualización", "Režim za gledanje");
 			// locks[0] on INF, locks[1] on NAI, as VeriftAndUnlockINF/NAI read them.
 			mf.locks = new[] { Ui("Cadeado", btnINF).gameObject, Ui("Cadeado", btnNAI).gameObject };
-			mf.pnlPrincipalViewMode = Ui("PnlPrincipalModoVisualizacao", canvas, false).gameObject;
+			var principalVisualizacao = Ui("PnlPrincipalModoVisualizacao", canvas, false);
+			mf.pnlPrincipalViewMode = principalVisualizacao.gameObject;
+			MenuRotulo(Chama(Ui("BtnVisualizar", principalVisualizacao), mf, "GoToViewMode"), "Visualizar", "View", "Visualizar", "Pogledaj");
+			MenuRotulo(Chama(Ui("BtnRealidadeAumentada", principalVisualizacao), mf, "ShowMenu", 6), "Realidade Aumentada", "Augmented Reality", "Realidad Aumentada", "Proširena stvarnost");
 
 			var menuProcedimento = Ui("PnlPrincipal", canvas, false);
 			mf.pnlPrincipal = menuProcedimento.gameObject;
-			MenuRotulo(Ui("BtnModoEstudo", menuProcedimento), "Modo Estudo", "Study Mode", "Modo de Estudio", "Režim za učenje");
-			MenuRotulo(Ui("BtnSimulacao", menuProcedimento), "Simulação", "Simulation", "Simulación", "Simulacija");
-			MenuRotulo(Ui("BtnRealidadeAumentada", menuProcedimento), "Realidade Aumentada", "Augmented Reality", "Realidad Aumentada", "Proširena stvarnost");
+			MenuRotulo(Chama(Ui("BtnModoEstudo", menuProcedimento), mf, "ShowMenuEstudo"), "Modo Estudo", "Study Mode", "Modo de Estudio", "Režim za učenje");
+			MenuRotulo(Chama(Ui("BtnSimulacao", menuProcedimento), mf, "StartSimulation"), "Simulação", "Simulation", "Simulación", "Simulacija");
+			MenuRotulo(Chama(Ui("BtnRealidadeAumentada", menuProcedimento), mf, "ShowMenu", 6), "Realidade Aumentada", "Augmented Reality", "Realidad Aumentada", "Proširena stvarnost");
 
 			// ---- study mode ----
 			var estudo = Ui("PnlModoEstudo", canvas, false);
 			mf.pnlModoEstudo = estudo.gameObject;
-			MenuRotulo(Ui("BtnDescricaoTecnica", estudo), "Descrição técnica", "Technique description", "Descripción de la Técnica", "Opis tehnike");
-			MenuRotulo(Ui("BtnPraticar", estudo), "Praticar", "Practice", "Practicar", "Vežbaj");
-			MenuRotulo(Ui("BtnVideoClinico", estudo), "Vídeo clínico", "Clinical video", "Video clínico", "Klinički video");
-			MenuRotulo(Ui("BtnAnimacao", estudo), "Animação", "Animation", "Animación", "Animacija");
+			MenuRotulo(Chama(Ui("BtnDescricaoTecnica", estudo), mf, "ShowMenuTecnica"), "Descrição técnica", "Technique description", "Descripción de la Técnica", "Opis tehnike");
+			MenuRotulo(Chama(Ui("BtnPraticar", estudo), mf, "StartStudy"), "Praticar", "Practice", "Practicar", "Vežbaj");
+			MenuRotulo(Chama(Ui("BtnVideoClinico", estudo), mf, "PlayVideo"), "Vídeo clínico", "Clinical video", "Video clínico", "Klinički video");
+			MenuRotulo(Chama(Ui("BtnAnimacao", estudo), mf, "PlayAnimacao"), "Animação", "Animation", "Animación", "Animacija");
 			var tecnica = Ui("PnlMenuTecnica", canvas, false);
 			mf.pnlMenuTecnica = tecnica.gameObject;
-			MenuRotulo(Ui("BtnDescricao", tecnica), "Descrição", "Description", "Descripción", "Opis");
-			MenuRotulo(Ui("BtnAnatomia", tecnica), "Anatomia", "Anatomy", "Anatomía", "Anatomija");
-			MenuRotulo(Ui("BtnAspiracao", tecnica), "Aspiração", "Aspiration", "Aspiración", "Aspiracija");
-			mf.btnVariacoes = Ui("BtnVariacoes", tecnica).gameObject;
+			MenuRotulo(Chama(Ui("BtnVoltar", tecnica), mf, "ShowMenuEstudo"), "Voltar", "Back", "Volver", "Nazad");
+			MenuRotulo(Chama(Ui("BtnDescricao", tecnica), mf, "ShowDescTecnica"), "Descrição", "Description", "Descripción", "Opis");
+			MenuRotulo(Chama(Ui("BtnAnatomia", tecnica), mf, "ShowAnatomia"), "Anatomia", "Anatomy", "Anatomía", "Anatomija");
+			MenuRotulo(Chama(Ui("BtnAspiracao", tecnica), mf, "ShowAspiracao"), "Aspiração", "Aspiration", "Aspiración", "Aspiracija");
+			mf.btnVariacoes = Chama(Ui("BtnVariacoes", tecnica), mf, "ShowVariacoes").gameObject;
 			MenuRotulo(mf.btnVariacoes.transform, "Variações anatômicas", "Anatomical variations", "Variaciones anatómicas", "Anatomske varijacije");
 			mf.pnlDescTecnica = Ui("PnlDescTecnica", canvas, false).gameObject;
 			mf.pnlDescTecnicaINF = Ui("PnlDescTecnicaINF", canvas, false).gameObject;
@@ -108,33 +112,38 @@ namespace Player
 			mf.pnlVasopressora = Ui("PnlVasopressora", canvas, false).gameObject;
 			mf.pnlAspiracao2 = Ui("PnlAspiracao2", canvas, false).gameObject;
 			mf.pnlResistenciaOssea = Ui("PnlResistenciaOssea", canvas, false).gameObject;
+			// Each text's back button: to the technique menu, or from a "read more" text to the description.
+			foreach (var leitura in new[] { mf.pnlDescTecnica, mf.pnlDescTecnicaINF, mf.pnlAnatomia, mf.pnlAnatomiaINF, mf.pnlAspiracao, mf.pnlVariacoes })
+				MenuRotulo(Chama(Ui("BtnVoltar", leitura.transform), mf, "ShowMenuTecnica"), "Voltar", "Back", "Volver", "Nazad");
+			foreach (var leitura in new[] { mf.pnlVasopressora, mf.pnlAspiracao2, mf.pnlResistenciaOssea })
+				MenuRotulo(Chama(Ui("BtnVoltar", leitura.transform), mf, "ShowDescTecnica"), "Voltar", "Back", "Volver", "Nazad");
 			// The "read more" buttons sit on the NAI description only: the LeiaMais methods hide that panel alone.
 			var descNAI = mf.pnlDescTecnica.transform;
-			MenuRotulo(Ui("BtnLeiaMaisVasopressora", descNAI), "Leia mais: vasoconstritor", "Read more: vasoconstrictor", "Leer más: vasoconstrictor", "Pročitaj više: vazokonstriktor");
-			MenuRotulo(Ui("BtnLeiaMaisAspiracao", descNAI), "Leia mais: aspiração", "Read more: aspiration", "Leer más: aspiración", "Pročitaj više: aspiracija");
-			MenuRotulo(Ui("BtnLeiaMaisResistenciaOssea", descNAI), "Leia mais: resistência óssea", "Read more: bone resistance", "Leer más: resistencia ósea", "Pročitaj više: otpor kosti");
+			MenuRotulo(Chama(Ui("BtnLeiaMaisVasopressora", descNAI), mf, "LeiaMaisVasopressora"), "Leia mais: vasoconstritor", "Read more: vasoconstrictor", "Leer más: vasoconstrictor", "Pročitaj više: vazokonstriktor");
+			MenuRotulo(Chama(Ui("BtnLeiaMaisAspiracao", descNAI), mf, "LeiaMaisAspiracao"), "Leia mais: aspiração", "Read more: aspiration", "Leer más: aspiración", "Pročitaj više: aspiracija");
+			MenuRotulo(Chama(Ui("BtnLeiaMaisResistenciaOssea", descNAI), mf, "LeiaMaisResistenciaOssea"), "Leia mais: resistência óssea", "Read more: bone resistance", "Leer más: resistencia ósea", "Pročitaj više: otpor kosti");
 
 			// ---- choices before a run: side, finger, tooth ----
 			var lado = Ui("PnlLado", canvas, false);
 			mf.pnlSide = lado.gameObject;
-			MenuRotulo(Ui("BtnLadoDireito", lado), "Lado direito", "Right side", "Lado derecho", "Desna strana");
-			MenuRotulo(Ui("BtnLadoEsquerdo", lado), "Lado esquerdo", "Left side", "Lado izquierdo", "Leva strana");
+			MenuRotulo(Chama(Ui("BtnLadoDireito", lado), mf, "ChooseSide", 0), "Lado direito", "Right side", "Lado derecho", "Desna strana");
+			MenuRotulo(Chama(Ui("BtnLadoEsquerdo", lado), mf, "ChooseSide", 1), "Lado esquerdo", "Left side", "Lado izquierdo", "Leva strana");
 			var dedo = Ui("PnlDedo", canvas, false);
 			mf.pnlFinger = dedo.gameObject;
-			MenuRotulo(Ui("BtnPolegar", dedo), "Polegar", "Thumb", "Pulgar", "Palac");
-			MenuRotulo(Ui("BtnIndicador", dedo), "Indicador", "Index finger", "Índice", "Kažiprst");
+			MenuRotulo(Chama(Ui("BtnPolegar", dedo), mf, "ChooseFinger", 0), "Polegar", "Thumb", "Pulgar", "Palac");
+			MenuRotulo(Chama(Ui("BtnIndicador", dedo), mf, "ChooseFinger", 1), "Indicador", "Index finger", "Índice", "Kažiprst");
 			var dente = Ui("PnlDente", canvas, false);
 			mf.pnlTooth = dente.gameObject;
-			foreach (int d in new[] { 12, 16, 22, 26 }) Add<Text>("BtnDente" + d, dente).text = d.ToString();
+			foreach (int d in new[] { 12, 16, 22, 26 }) Chama(Add<Text>("BtnDente" + d, dente), mf, "ChooseTooth", d).text = d.ToString();
 
 			// ---- augmented reality ----
 			var ra = Ui("PnlRA", canvas, false);
 			mf.pnlAR = ra.gameObject;
-			MenuRotulo(Ui("BtnIniciarRA", ra), "Iniciar", "Start", "Iniciar", "Započni");
-			MenuRotulo(Ui("BtnComoUsar", ra), "Como usar", "How to use", "Cómo usar", "Kako koristiti");
-			MenuRotulo(Ui("BtnBaixarMarcadores", ra), "Baixar marcadores", "Download trackers", "Descargar marcadores", "Preuzmi markere");
+			MenuRotulo(Chama(Ui("BtnIniciarRA", ra), mf, "LoadAR"), "Iniciar", "Start", "Iniciar", "Započni");
+			MenuRotulo(Chama(Ui("BtnComoUsar", ra), mf, "PlayVideoHowToUseAR"), "Como usar", "How to use", "Cómo usar", "Kako koristiti");
+			MenuRotulo(Chama(Ui("BtnBaixarMarcadores", ra), mf, "DownloadTrackers"), "Baixar marcadores", "Download trackers", "Descargar marcadores", "Preuzmi markere");
 			var oculos = Add<UpdateTextVRGlasses>("BtnOculosVR", ra);
-			oculos.btn = oculos.gameObject.AddComponent<Button>();
+			oculos.btn = Chama(oculos.gameObject.AddComponent<Button>(), mf, "LoadVR");
 			oculos.txt = Add<Text>("Texto", oculos.transform);
 			oculos.translations = new[] { "Óculos de RV", "VR glasses", "Gafas de RV", "VR naočare" };
 			oculos.translationsDisabled = new[] { "Óculos de RV (indisponível)", "VR glasses (unavailable)", "Gafas de RV (no disponible)", "VR naočare (nedostupno)" };
@@ -147,19 +156,21 @@ namespace Player
 			var teste = Ui("PnlTesteGratis", canvas, false);
 			mf.pnlTryForFree = teste.gameObject;
 			mf.lbDialogTry = Add<Text>("TxtDialogo", teste);
-			mf.btnTryYes = Add<Button>("BtnSim", teste);
+			mf.btnTryYes = Chama(Add<Button>("BtnSim", teste), mf, "TryForFreeYes");
 			MenuRotulo(mf.btnTryYes.transform, "Sim", "Yes", "Sí", "Da");
-			mf.btnTryNo = Ui("BtnNao", teste).gameObject;
+			mf.btnTryNo = Chama(Ui("BtnNao", teste), mf, "TryForFreeNo").gameObject;
 			MenuRotulo(mf.btnTryNo.transform, "Não", "No", "No", "Ne");
-			mf.btnTryOk = Ui("BtnOk", teste, false).gameObject;
+			mf.btnTryOk = Chama(Ui("BtnOk", teste, false), mf, "TryForFreeNo").gameObject;
 			MenuRotulo(mf.btnTryOk.transform, "OK", "OK", "OK", "OK");
 			mf.loadingTryForFree = Ui("Carregando", teste, false).gameObject;
 
 			// ---- about ----
 			var sobre = Ui("PnlSobre", canvas, false);
 			mf.pnlSobre = sobre.gameObject;
-			MenuRotulo(Ui("BtnAvaliar", sobre), "Avalie o aplicativo", "Rate the app", "Califica la aplicación", "Oceni aplikaciju");
-			MenuRotulo(Ui("BtnFacebook", sobre), "Curta no Facebook", "Like us on Facebook", "Síguenos en Facebook", "Lajkujte nas na Facebook-u");
+			MenuRotulo(Chama(Ui("BtnVoltar", sobre), mf, "ShowMenu", -1), "Voltar", "Back", "Volver", "Nazad");
+			MenuRotulo(Chama(Ui("BtnSite", sobre), mf, "OpenURL", "http://www.app-media.example/"), "Site", "Website", "Sitio web", "Sajt");
+			MenuRotulo(Chama(Ui("BtnAvaliar", sobre), mf, "RateTheApp"), "Avalie o aplicativo", "Rate the app", "Califica la aplicación", "Oceni aplikaciju");
+			MenuRotulo(Chama(Ui("BtnFacebook", sobre), mf, "OpenFacebook"), "Curta no Facebook", "Like us on Facebook", "Síguenos en Facebook", "Lajkujte nas na Facebook-u");
 
 			// ---- the blur overlays and loading notes ----
 			mf.alphaBG = Add<Image>("AlphaBG", canvas);
@@ -182,11 +193,10 @@ namespace Player
 			texturas.langTextures = new Texture[4];
 			for (int i = 0; i < 4; i++) texturas.langTextures[i] = new Texture2D(512, 128) { name = "titulo_" + linguas[i] };
 
-			// The button handler that opens the AR scene straight from the menu.
-			Add<MainMenu>("MainMenu");
+			// The button handler that opens the AR scene straight from the AR menu.
+			Chama(Ui("BtnJogarRA", ra), Add<MainMenu>("MainMenu", ra), "GoToGame");
 		}
 
-		// A uGUI object: a RectTransform under its parent.
 		// A label that ChangeLanguage fills from the saved language: pt, en, es, sr.
 		static ChangeLanguage MenuRotulo(Transform parent, string pt, string en, string es, string sr)
 		{
@@ -214,9 +224,12 @@ namespace Player
 		static GameObject MenuCompra(MenuFunctions mf, Transform canvas, string name, int procedimento)
 		{
 			var p = Ui(name, canvas, false);
+			// The buy button runs the store, and there is none here: nothing is recorded on it.
 			MenuRotulo(Ui("BtnComprar", p), "Comprar", "Buy", "Comprar", "Kupi");
-			MenuRotulo(Ui("BtnVideo", p), "Assista ao vídeo", "Watch the video", "Mira el video", "Pogledaj video");
-			mf.btnTryForFree[procedimento] = Add<Button>("BtnTesteGratis", p);
+			MenuRotulo(Chama(Ui("BtnVoltar", p), mf, "BackFromIAP"), "Voltar", "Back", "Volver", "Nazad");
+			MenuRotulo(Chama(Ui("BtnBloquearCompras", p), mf, "LockAllPurchases"), "Bloquear compras", "Lock purchases", "Bloquear compras", "Zaključaj kupovine");
+			MenuRotulo(Chama(Ui("BtnVideo", p), mf, procedimento == 2 ? "PlayVideoIAP_NAI" : "PlayVideoIAP_INF"), "Assista ao vídeo", "Watch the video", "Mira el video", "Pogledaj video");
+			mf.btnTryForFree[procedimento] = Chama(Add<Button>("BtnTesteGratis", p), mf, "ShowTryForFreeDialog");
 			mf.lbBtnTryForFree[procedimento] = Add<Text>("Texto", mf.btnTryForFree[procedimento].transform);
 			return p.gameObject;
 		}

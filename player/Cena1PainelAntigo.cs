@@ -23,7 +23,7 @@
 //   log out:   tap BtnMenuTxt#deslogar, tap BtnMenu#sairNao | tap BtnMenu#sairSim, frames 2
 //   others:    tap BtnMenu#help, #ajudaOK, #dir, #esq, #recomecar, #sair, #comecar, #restartSyringe, #tutorial,
 //              #tutorialOK (under the tutorial panel), #polegar, #indicador, #next, #prev; key Escape
-// Call Field#name.Press to refresh a field's placeholder after typing, as the text field's change event does.
+// `call Field#name.Press` refreshes a field's placeholder after typing, as the text field's change event does.
 using UnityEngine;
 
 namespace Player
@@ -179,7 +179,9 @@ namespace Player
 		// A Field: the text field (its SpriteText under it) and the placeholder beside it.
 		static Field Campo(string nome, string placeholder, GameObject painel)
 		{
+			// A press on the field (its change event) refreshes the placeholder.
 			var f = Add<Field>(nome, painel.transform);
+			Scenes.Chama(f, f, "Press");
 			f.textField = Add<UITextField>("TextField", f.transform);
 			Texto("Texto", "", f.textField.transform);
 			f.initialTextObj = Texto("Placeholder", placeholder, f.transform);

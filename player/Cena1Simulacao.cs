@@ -261,10 +261,12 @@ namespace Player
 			mf.pnlMissionRect = Ui("PnlMissao", canvas, false);
 			mf.pnlMission = mf.pnlMissionRect.gameObject;
 			mf.objetivoTxt = Add<Text>("TxtObjetivo", mf.pnlMissionRect);
-			mf.btnPrevMission = Ui("BtnMissaoAnterior", mf.pnlMissionRect, false).gameObject;
-			mf.btnNextMission = Ui("BtnMissaoSeguinte", mf.pnlMissionRect, false).gameObject;
-			mf.btnQuit = Ui("BtnSair", canvas, false).gameObject;
+			mf.btnPrevMission = Chama(Ui("BtnMissaoAnterior", mf.pnlMissionRect, false), mf, "ControlMission", 0).gameObject;
+			mf.btnNextMission = Chama(Ui("BtnMissaoSeguinte", mf.pnlMissionRect, false), mf, "ControlMission", 1).gameObject;
+			mf.btnQuit = Chama(Ui("BtnSair", canvas, false), mf, "Quit").gameObject;
 			mf.pnlQuit = Ui("PnlSair", canvas, false).gameObject;
+			Chama(Ui("BtnSim", mf.pnlQuit.transform), mf, "QuitYes");
+			Chama(Ui("BtnNao", mf.pnlQuit.transform), mf, "QuitNo");
 			mf.loadingTxtCenter = Ui("CarregandoCentro", canvas, false).gameObject;
 
 			var controles = Ui("PnlControles", canvas, false);
@@ -273,11 +275,11 @@ namespace Player
 			m.btnControlImageNewUI = new Image[3];
 			for (int i = 0; i < 3; i++)
 			{
-				m.btnControlNewUI[i] = Add<Button>("BtnModo" + i, controles);
+				m.btnControlNewUI[i] = Chama(Add<Button>("BtnModo" + i, controles), m, "SelectMode", i);
 				m.btnControlImageNewUI[i] = m.btnControlNewUI[i].gameObject.AddComponent<Image>();
 			}
-			m.btnAspirarNewUI = Add<Button>("BtnAspirarUI", controles, null, false);
-			m.btnInjetarNewUI = Add<Button>("BtnInjetarUI", controles, null, false);
+			m.btnAspirarNewUI = Chama(Add<Button>("BtnAspirarUI", controles, null, false), m, "Aspirar");
+			m.btnInjetarNewUI = Chama(Add<Button>("BtnInjetarUI", controles, null, false), m, "Injetar");
 			return canvas;
 		}
 

@@ -1,5 +1,5 @@
-// Scene 4: the animation variant. MouthAnimacao has an empty Update: each step is reached through its public
-// methods, as the scene's buttons and animation events call them (NextMission, SelectMode, NeedleIsInside,
+// Scene 4 (and 5, its tutorial on): the animation variant. MouthAnimacao has an empty Update: each step is reached
+// through its public methods, as the scene's animation events call them, recorded on the object Animacao (NextMission, SelectMode, NeedleIsInside,
 // IsInTarget, IsInVein, BoneTouch, Aspirar, Injetar...). RotateCameraAnimacao orbits and zooms the camera.
 // Made here: what those methods move, show or read (renderers, colliders, the syringe's pivots, points, targets).
 using UnityEngine;
@@ -9,9 +9,10 @@ namespace Player
 {
 	public static partial class Scenes
 	{
-		static partial void Cena4Objetos()
+		static partial void Cena4Objetos(bool tutorial)
 		{
 			var boca = Add<MouthAnimacao>("PacienteVirtualAnimacao");
+			boca.isTutorial = tutorial;
 			// No step of MouthAnimacao starts a play (in scene 1 the menu clears Mouth.gameOver): the scene holds
 			// it cleared, so the modes answer from the start.
 			boca.gameOver = false;
@@ -96,9 +97,17 @@ namespace Player
 			boca.feedbackTxt = Add<SpriteText>("TextoFeedback", boca.feedbackWrongPanel.transform);
 
 			// The transparency slider (shown in study mode), opaque at the start.
-			boca.transparencySlider = Add<Slider>("SliderTransparencia", null, null, false);
+			boca.transparencySlider = Chama(Chama(Chama(Add<Slider>("SliderTransparencia", null, null, false), boca, "SetTransparency"), boca, "TransparencyMouseDown"), boca, "TransparencyMouseUp");
 			boca.transparencySlider.value = 1;
 			boca.transparencySlider.onValueChanged.AddListener(v => boca.SetTransparency());
+
+			// The animation's events: each step of the variant, as the animation calls MouthAnimacao's methods.
+			var animacao = Obj("Animacao").transform;
+			foreach (var metodo in new[] { "NextMission", "PrevMission", "FinishedReferenceFingerPosition", "FinishedSyringePosition", "RestartSyringe", "Aspirar", "Injetar", "ShowFeedback", "NextTutorialStep" })
+				Chama(animacao, boca, metodo);
+			foreach (var metodo in new[] { "SetIsRightSide", "SetIsThumb", "NeedleIsInside", "BoneTouch", "IsInTarget", "IsInVein" })
+				foreach (var b in new[] { true, false }) Chama(animacao, boca, metodo, b);
+			for (int i = 0; i < 3; i++) Chama(animacao, boca, "SelectMode", i);
 		}
 
 		// A 3D button or text: a renderer (and a collider to touch), off until the missions turn them on.

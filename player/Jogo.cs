@@ -6,13 +6,12 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Player
 {
 	public class Jogo
 	{
-		// The store's callbacks and what only UseTrial's count may reach: there is no store here.
-		static readonly string[] refused = { "BuyNAI", "BuyINF", "BeginTrial" };
 		static readonly Assembly[] assemblies = { typeof(MenuFunctions).Assembly, typeof(GameObject).Assembly };
 
 		/// <summary>A fresh engine with the scenes registered; prefsPath null takes the PLAYERPREFS_FILE setting.</summary>
@@ -22,7 +21,12 @@ namespace Player
 			Scenes.Register();
 		}
 
-		public void Open(int scene) { Application.LoadLevel(scene); }
+		/// <summary>Opens a start: scene 0, as the built game; 4, the animation variant, a build of its own; 5, the same with its tutorial on.</summary>
+		public void Open(int scene)
+		{
+			if (scene != 0 && scene != 4 && scene != 5) throw new ArgumentException("scene " + scene + " is not a start: the game starts at 0 (4 and 5 are the animation variant, 5 with its tutorial)");
+			Application.LoadLevel(scene);
+		}
 
 		/// <summary>Runs each line of the text as a command.</summary>
 		public void Run(string commands)
@@ -39,7 +43,7 @@ namespace Player
 			{
 				Command(words[0], words.Skip(1).ToArray(), line);
 			}
-			catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is FormatException || e is IndexOutOfRangeException)
+			catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is InvalidCastException || e is FormatException || e is IndexOutOfRangeException)
 			{
 				Console.WriteLine("player: " + e.Message);
 			}
@@ -148,7 +152,7 @@ namespace Player
 		}
 
 		// Path: Type[#name].member[.member|[index]]... or a static member.
-		static (object owner, MemberInfo member, object index, object value) Walk(string path)
+		static (object owner, MemberInfo member, object index, object value, bool publico) Walk(string path)
 		{
 			var parts = new List<string>();
 			foreach (var seg in path.Split('.'))
@@ -164,6 +168,7 @@ namespace Player
 			object cur = typeof(Component).IsAssignableFrom(type) ? Find(head) : null;
 			object owner = null, index = null;
 			MemberInfo member = null;
+			bool publico = cur != null;
 			Type curType = type;
 			for (int i = 1; i < parts.Count; i++)
 			{
@@ -180,12 +185,13 @@ namespace Player
 					Type t = cur?.GetType() ?? curType;
 					member = (MemberInfo)t.GetField(parts[i], flags | BindingFlags.FlattenHierarchy) ?? t.GetProperty(parts[i], flags | BindingFlags.FlattenHierarchy);
 					if (member == null) throw new ArgumentException(path + ": no member " + parts[i]);
+					publico &= member is FieldInfo fi ? fi.IsPublic && !fi.IsStatic : ((PropertyInfo)member).GetGetMethod() is MethodInfo g && !g.IsStatic;
 					index = null;
 					cur = member is FieldInfo f ? f.GetValue(cur) : ((PropertyInfo)member).GetValue(cur);
 				}
 				curType = cur?.GetType();
 			}
-			return (owner, member, index, cur);
+			return (owner, member, index, cur, publico);
 		}
 
 		public static object Resolve(string path) { return Walk(path).value; }
@@ -216,30 +222,54 @@ namespace Player
 			return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 		}
 
+		// What a user enters or a device moves: typed text, a toggle, a slider, a tracked or animated pose, a component's checkbox.
+		static readonly string[] poses = { "position", "localPosition", "rotation", "localRotation", "eulerAngles", "localEulerAngles" };
+		static bool DoUsuario(object owner, MemberInfo member)
+		{
+			string n = member?.Name;
+			return (owner is InputField || owner is UITextField) && n == "text" || owner is Toggle && n == "isOn" || owner is Slider && n == "value"
+				|| owner is Transform && poses.Contains(n) || owner is Component && n == "enabled";
+		}
+
 		static void Set(string path, string value)
 		{
-			var (owner, member, index, _) = Walk(path);
+			var (owner, member, _, _, publico) = Walk(path);
+			if (!publico || !DoUsuario(owner, member)) { Console.WriteLine("player: " + path + " is not something a user enters or a device moves"); return; }
 			if (member is FieldInfo f) f.SetValue(owner, Parse(value, f.FieldType));
-			else if (member is PropertyInfo p) p.SetValue(owner, Parse(value, p.PropertyType));
-			else if (owner is IList list && index is int i) list[i] = Parse(value, owner.GetType().GetElementType() ?? typeof(object));
-			else throw new ArgumentException("cannot set " + path);
+			else ((PropertyInfo)member).SetValue(owner, Parse(value, ((PropertyInfo)member).PropertyType));
 		}
 
 		// ---- events ----
+		// A press: the first control on screen (active, and interactable where it is a Selectable) whose recorded call is
+		// that method of that component with those arguments.
 		static void Call(string target, string[] args)
 		{
 			int dot = target.LastIndexOf('.');
 			string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
-			if (refused.Contains(method))
+			string[] tn = typeName.Split('#');
+			Type type = FindType(tn[0]);
+			foreach (Controle ctl in Components(typeof(Controle), null))
 			{
-				Console.WriteLine("player: " + method + " is refused: " + (method == "BeginTrial" ? "a free try starts only through UseTrial's count" : "purchases come only from the store, and there is none here"));
-				return;
+				var sel = ctl.gameObject.GetComponent<Selectable>();
+				if (!ctl.gameObject.activeInHierarchy || sel != null && !sel.interactable) continue;
+				for (int k = 0; k < ctl.alvos.Length; k++)
+				{
+					var c = ctl.alvos[k];
+					if (ctl.metodos[k] != method || !c || !type.IsInstanceOfType(c) || !Named(c, tn.Length > 1 ? tn[1] : null)) continue;
+					string[] fixo = ctl.argumentos[k] == null ? new string[0] : new[] { ctl.argumentos[k] };
+					var m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == fixo.Length);
+					if (m == null || args.Length != fixo.Length) continue;
+					var values = m.GetParameters().Select((p, i) => Parse(fixo[i], p.ParameterType)).ToArray();
+					if (!values.SequenceEqual(m.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)))) continue;
+					Invoke(c, m, values);
+					return;
+				}
 			}
-			var c = Find(typeName);
-			var m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-			if (m == null) throw new ArgumentException("no public " + method + " with " + args.Length + " arguments on " + typeName);
-			var values = m.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray();
+			Console.WriteLine("player: no control on screen calls " + string.Join(" ", new[] { target }.Concat(args)));
+		}
+
+		static void Invoke(Component c, MethodInfo m, object[] values)
+		{
 			object r;
 			try { r = m.Invoke(c, values); }
 			catch (TargetInvocationException e) { Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message); return; }
@@ -248,9 +278,11 @@ namespace Player
 
 		static void Tap(string target)
 		{
-			var go = Find(target).gameObject;
-			var col = go.GetComponent<Collider>();
-			if (col != null && !col.enabled) { Console.WriteLine("player: the collider of " + target + " is off: the touch does nothing"); return; }
+			Find(target);
+			string[] tn = target.Split('#');
+			var go = Components(FindType(tn[0]), tn.Length > 1 ? tn[1] : null).Select(c => c.gameObject)
+				.FirstOrDefault(g => g.activeInHierarchy && g.GetComponent<Collider>() is Collider col && col.enabled);
+			if (go == null) { Console.WriteLine("player: no " + target + " on screen with its collider on: the touch does nothing"); return; }
 			foreach (var msg in new[] { "OnMouseEnter", "OnMouseDown", "OnMouseUpAsButton", "OnMouseUp", "OnMouseExit" })
 				Engine.Raise(go, msg, null);
 		}

@@ -14,11 +14,14 @@ namespace Player
 				if (int.TryParse(a, out int n)) scene = n;
 				else file = a;
 			var jogo = new Jogo(null);
-			jogo.Open(scene);
+			try { jogo.Open(scene); }
+			catch (ArgumentException e) { Console.WriteLine("player: " + e.Message); return 1; }
 			TextReader input = file != null ? new StreamReader(file) : Console.In;
 			string line;
 			while ((line = input.ReadLine()) != null)
 				jogo.Execute(line);
+			// As a phone that keeps running would, the requests still in flight are sent (within a few seconds).
+			UnityEngine.WWW.WaitInFlight(TimeSpan.FromSeconds(5));
 			return 0;
 		}
 	}

@@ -1,5 +1,5 @@
 // The scene definitions, registered by build index as the built game's settings list them:
-// 0 splash, 1 menu and 3D simulator, 2 AR, 3 VR, 4 the animation variant. Each makes its objects and
+// 0 splash, 1 menu and 3D simulator, 2 AR, 3 VR, 4 the animation variant (a build of its own), 5 the same with its tutorial on. Each makes its objects and
 // the links a scene file would hold; the engine stand-in then fills what stays unassigned.
 using System;
 using UnityEngine;
@@ -14,7 +14,8 @@ namespace Player
 			Engine.RegisterScene(1, () => Cena1());
 			Engine.RegisterScene(2, () => CenaRA(false));
 			Engine.RegisterScene(3, () => CenaRA(true));
-			Engine.RegisterScene(4, Cena4);
+			Engine.RegisterScene(4, () => Cena4Objetos(false));
+			Engine.RegisterScene(5, () => Cena4Objetos(true));
 		}
 
 		// ---- helpers ----
@@ -46,7 +47,6 @@ namespace Player
 		static partial void CenaRAObjetos(bool vr);
 		static void CenaRA(bool vr) { CenaRAObjetos(vr); }
 
-		static partial void Cena4Objetos();
-		static void Cena4() { Cena4Objetos(); }
+		static partial void Cena4Objetos(bool tutorial);
 	}
 }

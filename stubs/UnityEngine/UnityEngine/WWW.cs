@@ -33,6 +33,16 @@ namespace UnityEngine
 		{
 			this.url = url;
 			task = Fetch(url, form);
+			lock (inFlight) { inFlight.RemoveAll(t => t.IsCompleted); inFlight.Add(task); }
+		}
+
+		static readonly List<Task> inFlight = new List<Task>();
+		/// <summary>Waits, at most that long, for the requests still in flight (the player at the end of its input).</summary>
+		public static void WaitInFlight(TimeSpan most)
+		{
+			Task[] tasks;
+			lock (inFlight) tasks = inFlight.ToArray();
+			try { Task.WaitAll(tasks, most); } catch (AggregateException) { }
 		}
 
 		async Task Fetch(string url, WWWForm form)
@@ -50,7 +60,6 @@ namespace UnityEngine
 		}
 
 		internal void WaitDone() { try { task.Wait(TimeSpan.FromSeconds(15)); } catch { } if (!task.IsCompleted && err == null) err = "Request timeout"; }
-		public bool isDone { get { return task.IsCompleted; } }
 		public string error { get { WaitDone(); return err; } }
 		public string text { get { WaitDone(); return System.Text.Encoding.UTF8.GetString(body); } }
 		public Texture2D texture
