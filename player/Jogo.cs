@@ -143,16 +143,21 @@ namespace Player
 				.OrderBy(c => Engine.IsBlank(c.gameObject) ? 2 : c.gameObject.activeInHierarchy ? 0 : 1).ToList();
 		}
 
-		public static Component Find(string typeAndName)
+		static List<Component> Components(string typeAndName)
 		{
 			string[] p = typeAndName.Split('#');
-			var list = Components(FindType(p[0]), p.Length > 1 ? p[1] : null);
+			return Components(FindType(p[0]), p.Length > 1 ? p[1] : null);
+		}
+
+		public static Component Find(string typeAndName)
+		{
+			var list = Components(typeAndName);
 			if (list.Count == 0) throw new ArgumentException("no " + typeAndName + " in the scene");
 			return list[0];
 		}
 
 		// Path: Type[#name].member[.member|[index]]... or a static member.
-		static (object owner, MemberInfo member, object index, object value, bool publico) Walk(string path)
+		static (object owner, MemberInfo member, object value, bool publico) Walk(string path)
 		{
 			var parts = new List<string>();
 			foreach (var seg in path.Split('.'))
@@ -166,7 +171,7 @@ namespace Player
 			Type type = FindType(head.Split('#')[0]);
 			// A component's path starts at the scene's component; any other type's at its static members.
 			object cur = typeof(Component).IsAssignableFrom(type) ? Find(head) : null;
-			object owner = null, index = null;
+			object owner = null;
 			MemberInfo member = null;
 			bool publico = cur != null;
 			Type curType = type;
@@ -176,7 +181,7 @@ namespace Player
 				if (parts[i].StartsWith("["))
 				{
 					int ix = int.Parse(parts[i].Substring(1));
-					member = null; index = ix;
+					member = null;
 					cur = cur is IList list ? list[ix] : throw new ArgumentException(path + ": not a list");
 				}
 				else
@@ -186,12 +191,11 @@ namespace Player
 					member = (MemberInfo)t.GetField(parts[i], flags | BindingFlags.FlattenHierarchy) ?? t.GetProperty(parts[i], flags | BindingFlags.FlattenHierarchy);
 					if (member == null) throw new ArgumentException(path + ": no member " + parts[i]);
 					publico &= member is FieldInfo fi ? fi.IsPublic && !fi.IsStatic : ((PropertyInfo)member).GetGetMethod() is MethodInfo g && !g.IsStatic;
-					index = null;
 					cur = member is FieldInfo f ? f.GetValue(cur) : ((PropertyInfo)member).GetValue(cur);
 				}
 				curType = cur?.GetType();
 			}
-			return (owner, member, index, cur, publico);
+			return (owner, member, cur, publico);
 		}
 
 		public static object Resolve(string path) { return Walk(path).value; }
@@ -233,7 +237,7 @@ namespace Player
 
 		static void Set(string path, string value)
 		{
-			var (owner, member, _, _, publico) = Walk(path);
+			var (owner, member, _, publico) = Walk(path);
 			if (!publico || !DoUsuario(owner, member)) { Console.WriteLine("player: " + path + " is not something a user enters or a device moves"); return; }
 			if (member is FieldInfo f) f.SetValue(owner, Parse(value, f.FieldType));
 			else ((PropertyInfo)member).SetValue(owner, Parse(value, ((PropertyInfo)member).PropertyType));
@@ -278,9 +282,7 @@ namespace Player
 
 		static void Tap(string target)
 		{
-			Find(target);
-			string[] tn = target.Split('#');
-			var go = Components(FindType(tn[0]), tn.Length > 1 ? tn[1] : null).Select(c => c.gameObject)
+			var go = Components(target).Select(c => c.gameObject)
 				.FirstOrDefault(g => g.activeInHierarchy && g.GetComponent<Collider>() is Collider col && col.enabled);
 			if (go == null) { Console.WriteLine("player: no " + target + " on screen with its collider on: the touch does nothing"); return; }
 			foreach (var msg in new[] { "OnMouseEnter", "OnMouseDown", "OnMouseUpAsButton", "OnMouseUp", "OnMouseExit" })
