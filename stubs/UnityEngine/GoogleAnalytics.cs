@@ -4,13 +4,11 @@ using UnityEngine;
 public class GoogleAnalytics : MonoBehaviour
 {
 	public static GoogleAnalytics instance;
-	public string lastScreen = "";
 
 	public GoogleAnalytics() { instance = this; }
 
 	public void LogScreen(string title)
 	{
-		lastScreen = title;
 		Debug.Log("GoogleAnalytics: " + title);
 	}
 }

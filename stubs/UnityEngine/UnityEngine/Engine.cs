@@ -257,7 +257,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+			var go = new GameObject(src.name) { tag = src.tag };
 			go.activeSelfValue = src.activeSelfValue;
 			map[src] = go;
 			go.components.Clear();
@@ -398,8 +398,6 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
 	// The components added with this one when it is added (AddComponent), as the engine does.
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute { public readonly Type m_Type0; public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; } }
@@ -408,6 +406,5 @@ namespace UnityEngine
 	{
 		public static float time { get { return Engine.time; } }
 		public static float deltaTime { get { return Engine.FrameTime; } }
-		public static int frameCount { get { return Engine.frameCount; } }
 	}
 }

@@ -9,9 +9,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 	}
 
@@ -43,14 +41,13 @@ namespace UnityEngine
 		/// fingers stand `spread` pixels apart to the right of the pointer.</summary>
 		public static void SetPointer(float x, float y, string action, int touchCount, int button, float spread)
 		{
-			Vector2 old = pointer;
 			pointer = new Vector3(x, y, 0);
 			TouchPhase phase = action == "down" ? TouchPhase.Began : action == "up" ? TouchPhase.Ended : TouchPhase.Moved;
 			if (action == "down") { held[button] = true; down[button] = true; }
 			else if (action == "up") { held[button] = false; up[button] = true; }
 			touches = new Touch[touchCount];
 			for (int i = 0; i < touchCount; i++)
-				touches[i] = new Touch { fingerId = i, position = new Vector2(x + i * spread, y), deltaPosition = (Vector2)pointer - old, phase = phase };
+				touches[i] = new Touch { position = new Vector2(x + i * spread, y), phase = phase };
 		}
 
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
@@ -64,7 +61,7 @@ namespace UnityEngine
 			var kept = new List<Touch>();
 			foreach (var t in touches)
 				if (t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
-					kept.Add(new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Stationary });
+					kept.Add(new Touch { position = t.position, phase = TouchPhase.Stationary });
 			touches = kept.ToArray();
 		}
 	}

@@ -41,7 +41,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Texture mainTexture;
 		public Material() { }
-		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
 	}
 
 	public class Renderer : Component
@@ -74,12 +73,8 @@ namespace UnityEngine
 		public bool isPlaying, isPaused;
 		public void Play() { isPlaying = true; isPaused = false; }
 		public void Pause() { isPlaying = false; isPaused = true; }
-		public void Stop() { isPlaying = false; isPaused = false; }
 	}
 
 	// Legacy particles: only declared by the scripts.
-	public class ParticleEmitter : Component
-	{
-		public bool emit;
-	}
+	public class ParticleEmitter : Component { }
 }

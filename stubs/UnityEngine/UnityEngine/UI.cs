@@ -26,13 +26,13 @@ namespace UnityEngine.UI
 
 	public struct ColorBlock
 	{
-		public Color normalColor, highlightedColor, pressedColor, disabledColor;
+		public Color normalColor, highlightedColor, pressedColor;
 	}
 
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable = true;
-		public ColorBlock colors = new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white, disabledColor = Color.white };
+		public ColorBlock colors = new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white };
 	}
 	public class Button : Selectable { }
 	public class Toggle : Selectable

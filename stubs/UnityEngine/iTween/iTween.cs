@@ -77,18 +77,12 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	// The end value: "position"/"rotation"/"scale" (a Vector3 or a Transform), else x, y, z over the current one.
+	// The end value: "position"/"rotation"/"scale" (a Vector3), else x, y, z over the current one.
 	Vector3 Alvo(Vector3 atual)
 	{
 		string chave = tipo == Tipo.Move || tipo == Tipo.MoveBy ? "position" : tipo == Tipo.Rotate || tipo == Tipo.RotateBy ? "rotation" : "scale";
 		if (tipo == Tipo.MoveBy || tipo == Tipo.RotateBy) atual = Vector3.zero;
-		if (args.ContainsKey(chave))
-		{
-			object v = args[chave];
-			if (v is Transform t) return chave == "position" ? (local ? t.localPosition : t.position) : chave == "rotation" ? (local ? t.localEulerAngles : t.eulerAngles) : t.localScale;
-			return (Vector3)v;
-		}
-		if (args.ContainsKey("amount")) return (Vector3)args["amount"];
+		if (args.ContainsKey(chave)) return (Vector3)args[chave];
 		var r = atual;
 		if (args.ContainsKey("x")) r.x = Numero(args, "x", 0);
 		if (args.ContainsKey("y")) r.y = Numero(args, "y", 0);
@@ -149,11 +143,7 @@ public class iTween : MonoBehaviour
 				transform.localScale = inicio + (fim - inicio) * e;
 				break;
 			case Tipo.Value:
-				if (args.ContainsKey("onupdate"))
-				{
-					GameObject alvo = args["onupdatetarget"] as GameObject ?? gameObject;
-					Engine.Send(alvo, args["onupdate"].ToString(), de + (para - de) * e);
-				}
+				if (args.ContainsKey("onupdate")) Engine.Send(gameObject, args["onupdate"].ToString(), de + (para - de) * e);
 				break;
 		}
 	}
@@ -163,7 +153,7 @@ public class iTween : MonoBehaviour
 		Destroy(this);
 		if (!args.ContainsKey("oncomplete")) return;
 		GameObject alvo = args["oncompletetarget"] as GameObject ?? gameObject;
-		if (alvo) Engine.Send(alvo, args["oncomplete"].ToString(), args["oncompleteparams"]);
+		if (alvo) Engine.Send(alvo, args["oncomplete"].ToString(), null);
 	}
 
 	// ---- ease curves ----
