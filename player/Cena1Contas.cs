@@ -29,7 +29,7 @@ namespace Player
 			mf.btnUpdateApp = Ui("BtnAtualizar", login, false).gameObject;
 			Chama(Ui("BtnEntrar", login), mf, "CheckLoginButtonAction");
 			Chama(Ui("BtnEsqueci", login), mf, "ForgotPassword");
-			mf.dontHaveAnAccountBtn = Chama(Ui("BtnCriarConta", login), mf, "ShowSignupPanel").gameObject;
+			Chama(Ui("BtnInscrever", login), mf, "ShowSignupPanel");
 			mf.signupPanel = Ui("pnlSignup", mf.transform, false).gameObject;
 			var signup = mf.signupPanel.transform;
 			mf.signupFields = new InputField[6];

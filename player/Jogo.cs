@@ -231,6 +231,8 @@ namespace Player
 		static bool DoUsuario(object owner, MemberInfo member)
 		{
 			string n = member?.Name;
+			// A control is entered only while it is on screen.
+			if ((owner is Selectable || owner is UITextField) && !((Component)owner).gameObject.activeInHierarchy) return false;
 			return (owner is InputField || owner is UITextField) && n == "text" || owner is Toggle && n == "isOn" || owner is Slider && n == "value"
 				|| owner is Transform && poses.Contains(n) || owner is Component && n == "enabled";
 		}

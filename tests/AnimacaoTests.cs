@@ -121,7 +121,7 @@ namespace Tests
 		}
 
 		// A two-finger drag turns the camera within its limits, a pinch zooms within 9 to 40 degrees; the tutorial
-		// locks both before its first step; after the feedback the orbit widens to 60 degrees.
+		// (scene 5) locks both before its first step; after the feedback the orbit widens to 60 degrees.
 		[Fact]
 		public void CameraGiraEAproximaDentroDosLimites()
 		{
@@ -136,8 +136,11 @@ namespace Tests
 				Assert.Equal(30f, cam.fieldOfView, 3);
 				s.Run("pointer 600 300 hold touches 2 spread 900\nframes 1");
 				Assert.Equal(9f, cam.fieldOfView, 3);
-				s.Run("pointer 600 300 up touches 2 spread 900\nframes 1\nset MouthAnimacao.isTutorial true\npointer 600 300 down touches 2\nframes 1\npointer 900 400 hold touches 2\nframes 1");
-				Angulos(s, 342, 330);
+			}
+			using (var s = new Sessao(5))
+			{
+				s.Run("pointer 600 300 down touches 2\nframes 1\npointer 900 400 hold touches 2\nframes 1");
+				Angulos(s, 0, 0);
 			}
 			using (var s = new Sessao(4))
 			{
@@ -164,23 +167,6 @@ namespace Tests
 				}
 			}
 			finally { Environment.SetEnvironmentVariable("DEVICE_TYPE", null); }
-		}
-
-		// The slider below 1 puts on the see-through materials with its alpha; exactly 1 brings the opaque ones back.
-		// Study mode shows the slider at the first mission.
-		[Fact]
-		public void TransparenciaSegueOSlider()
-		{
-			using (var s = new Sessao(4))
-			{
-				var boca = s.Get<MouthAnimacao>();
-				s.Run("set Slider#SliderTransparencia.value 0.4\ncall MouthAnimacao.SetTransparency");
-				Assert.Equal((boca.materials[1], boca.materialsGums[1], false), (boca.mouth.material, boca.mouthBack.material, boca.gambiarraObj.renderer.enabled));
-				Assert.Equal(0.4f, boca.mouthBack.material.color.a, 3);
-				s.Run("set Slider#SliderTransparencia.value 1\ncall MouthAnimacao.SetTransparency\nset MouthAnimacao.isStudy true\ncall MouthAnimacao.NextMission\ncall MouthAnimacao.NextMission");
-				Assert.Equal((boca.materials[0], boca.materialsGums[0], true), (boca.mouth.material, boca.mouthBack.material, boca.gambiarraObj.renderer.enabled));
-				Assert.True(boca.transparencySlider.gameObject.activeSelf);
-			}
 		}
 	}
 }

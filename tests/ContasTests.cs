@@ -28,9 +28,10 @@ namespace Tests
 			s.Run($"set MenuFunctions.loginFields[0].text \"{email}\"\nset MenuFunctions.loginFields[1].text \"{senha}\"\ncall MenuFunctions.CheckLoginButtonAction\nframes 4");
 		}
 
+		// From the log-in panel: opens the sign-up panel, fills it and sends.
 		static void Cadastrar(Sessao s, string email, string senha, string confirma, string turma)
 		{
-			s.Run("call MenuFunctions.HideSignupPanel\ncall MenuFunctions.ShowSignupPanel\nset MenuFunctions.signupFields[0].text \"Joao Silva\"\n" +
+			s.Run("call MenuFunctions.ShowSignupPanel\nset MenuFunctions.signupFields[0].text \"Joao Silva\"\n" +
 				$"set MenuFunctions.signupFields[1].text \"{email}\"\nset MenuFunctions.signupFields[2].text \"{senha}\"\nset MenuFunctions.signupFields[3].text \"{confirma}\"\n" +
 				$"set MenuFunctions.signupFields[4].text \"{turma}\"\nset MenuFunctions.signupFields[5].text \"Univ X\"\ncall MenuFunctions.SignupButtonAction\nframes 2");
 		}
@@ -95,11 +96,11 @@ namespace Tests
 					Assert.True(Visivel(mf.signupError));
 					Assert.True(mf.signupPanel.activeSelf);
 					for (int i = 0; i < 6; i++) Assert.Equal(i == tinto, mf.signupFields[i].colors.normalColor == Tinto);
+					s.Run("call MenuFunctions.HideSignupPanel");
 				}
-				mf.signupError.text = "";
 				Cadastrar(s, "ana@aluno", "abc123", "abc123", "ANEST1");
 				Assert.Equal(Tinto, mf.signupFields[1].colors.normalColor);
-				Assert.Equal("", mf.signupError.text);
+				Assert.False(Visivel(mf.signupError));
 				Assert.Single(Ler(d => d.Contas));
 			}
 		}
@@ -191,7 +192,7 @@ namespace Tests
 				Assert.False(mfu.btnAddClassExpanded.activeSelf);
 				Assert.False(mfu.classLoading.activeSelf);
 
-				s.Run("set MenuFunctionsUniversity.inputClass.text NADA1\ncall MenuFunctionsUniversity.BtnAddClass\nframes 3");
+				s.Run("call MenuFunctionsUniversity.ExpandAddClassBtn\nset MenuFunctionsUniversity.inputClass.text NADA1\ncall MenuFunctionsUniversity.BtnAddClass\nframes 3");
 				Assert.Equal(("Class not found", Color.red, true), (mfu.errorClass.text, mfu.errorClass.color, mfu.errorClass.gameObject.activeSelf));
 				Assert.Equal(2, Itens(s).Length);
 				s.Run("set MenuFunctionsUniversity.inputClass.text \"\"\ncall MenuFunctionsUniversity.BtnAddClass\nframes 1");
@@ -234,7 +235,7 @@ namespace Tests
 				Assert.Equal(15, mf.currentMenu);
 				Assert.All(mf.universityProcedures, p => Assert.True(p.activeSelf));
 				Assert.Contains("OpenURL: http://www.classes.example/professor/webservice/professorAccess.php?e=professor%40dentalsim.example&p=prof123",
-					s.Run("call MenuFunctionsUniversity.CreateNewClass"));
+					s.Run("call MenuFunctions.Back\ncall MenuFunctionsUniversity.CreateNewClass"));
 
 				s.Run("call MenuFunctionsUniversity.Refresh\nframes 3");
 				Assert.Equal(3, Itens(s).Length);
@@ -251,9 +252,10 @@ namespace Tests
 			using (var s = Universidade())
 			{
 				NovoAluno("ANEST1");
+				s.Run("set MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial");
 				Entrar(s, "joao@aluno.example", "abc123");
-				s.Run("call MyClassListItem#0.ButtonClick\nset MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial\n" +
-					"call MenuFunctions.RequestNAI\ncall MenuFunctions.ShowTryForFreeDialog\ncall MenuFunctions.TryForFreeYes\nframes 2\n" +
+				// The class's NAI, then a practice run from its study menu.
+				s.Run("call MyClassListItem#0.ButtonClick\ncall MenuFunctions.ShowMenu 3\ncall MenuFunctions.ShowMenuEstudo\ncall MenuFunctions.StartStudy\nframes 2\n" +
 					"call MenuFunctions.ChooseSide 1\ncall MenuFunctions.ChooseFinger 0\nwait 0.5");
 				var mf = s.Get<MenuFunctions>();
 				var mfu = s.Get<MenuFunctionsUniversity>();
@@ -315,7 +317,7 @@ namespace Tests
 				Thread.Sleep(200);
 				Assert.Empty(Ler(d => d.Acoes));
 
-				s.Run("call MenuFunctions.GoToUniversityMode");
+				s.Run("call MenuFunctions.ShowMenu -1\ncall MenuFunctions.GoToUniversityMode");
 				Entrar(s, "professor@dentalsim.example", "prof123");
 				s.Run("call MyClassListItem#0.ButtonClick\ncall MenuFunctions.ShowAboutPanel\nframes 2");
 				var acoes = Recebidos(d => d.Acoes, 2);

@@ -21,6 +21,13 @@ namespace Tests
 			return $"pointer 400 360 down touches 2 spread {de}\nframes 1\npointer 400 360 hold touches 2 spread {para}\nframes 1\npointer 400 360 up touches 2 spread {para}\nframes 2\n";
 		}
 
+		// The NAI simulation, bought (only a test may buy) and requested on the anaesthesia panel; the tutorial on.
+		static void Simulacao(Sessao s)
+		{
+			s.Get<MenuFunctions>().BuyNAI(true);
+			s.Run("call MenuFunctions.StartBtn\nframes 30\ncall MenuFunctions.RequestNAI\nwait 1.2\ncall MenuFunctions.StartSimulation\nwait 1.2");
+		}
+
 		static string Rolagem(int vezes, int delta)
 		{
 			var sb = new StringBuilder();
@@ -28,17 +35,19 @@ namespace Tests
 			return sb.ToString();
 		}
 
-		// J16: a practice NAI play (university mode) shows the transparency panel; the sliders make the soft tissue and
-		// the bone opaque, see-through and hidden; while the slider is held a drag opens nothing; the aspiration trigger
-		// opens its panel; the play is posted as a practice one.
+		// J16: a practice NAI play (university mode) shows the transparency panel; the slider makes the soft tissue
+		// opaque, see-through and hidden (the bone's slider shows in view mode only: tested there); while the slider
+		// is held a drag opens nothing; the aspiration trigger opens its panel; the play is posted as a practice one.
 		[Fact]
 		public void PraticaComTransparencia()
 		{
 			using (var s = new Sessao(0, servidor: true))
 			{
-				s.Run("call MenuFunctions.GoToUniversityMode\nset MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial");
-				s.Get<MenuFunctions>().BuyNAI(true);
-				s.Run("call MenuFunctions.RequestNAI\nwait 1.2\ncall MenuFunctions.StartStudy\nwait 1.2\ncall MenuFunctions.ChooseSide 0\nwait 1.2\ncall MenuFunctions.ChooseFinger 0\nframes 2");
+				// The professor's own area holds every procedure; the practice is on the NAI's study menu.
+				s.Run("call MenuFunctions.GoToUniversityMode\nset MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial\n"
+					+ "set MenuFunctions.loginFields[0].text professor@dentalsim.example\nset MenuFunctions.loginFields[1].text prof123\ncall MenuFunctions.CheckLoginButtonAction\nframes 4\n"
+					+ "call MyClassListItem#0.ButtonClick\ncall MenuFunctions.ShowMenu 3\nwait 1.2\ncall MenuFunctions.ShowMenuEstudo\ncall MenuFunctions.StartStudy\nwait 1.2\n"
+					+ "call MenuFunctions.ChooseSide 0\nwait 1.2\ncall MenuFunctions.ChooseFinger 0\nframes 2");
 				var m = s.Get<Mouth>();
 				Assert.True(m.isStudy);
 				Assert.True(m.pnlTransparency.activeInHierarchy);
@@ -58,19 +67,6 @@ namespace Tests
 				s.Run("set Mouth.transparencySlider.value 0.25\ncall Mouth.SetTransparency");
 				Assert.True(m.mouth.gameObject.activeSelf);
 				Assert.Equal(0.25f, pele.material.color.a);
-
-				var osso = m.bones;
-				s.Run("set Mouth.transparencyBoneSlider.value 1\ncall Mouth.SetTransparencyBone");
-				Assert.Same(m.materialsBone[0], osso[1].renderer.material);
-				s.Run("set Mouth.transparencyBoneSlider.value 0.5\ncall Mouth.SetTransparencyBone");
-				Assert.Same(m.materialsBone[1], osso[0].renderer.material);
-				Assert.Equal(0.5f, osso[1].renderer.material.color.a);
-				s.Run("set Mouth.transparencyBoneSlider.value 0.01\ncall Mouth.SetTransparencyBone");
-				Assert.False(osso[0].activeSelf);
-				Assert.False(osso[1].renderer.enabled);
-				s.Run("set Mouth.transparencyBoneSlider.value 0.3\ncall Mouth.SetTransparencyBone");
-				Assert.True(osso[0].activeSelf);
-				Assert.True(osso[1].renderer.enabled);
 
 				// The tongue fades in view mode only.
 				Assert.Same(m.materialsTongue[0], m.tongue.material);
@@ -102,7 +98,7 @@ namespace Tests
 				var m = s.Get<Mouth>();
 				var mf = s.Get<MenuFunctions>();
 				var pivo = s.Get<RotateCamera>();
-				s.Run("call MenuFunctions.StartBtn\nframes 30\ncall MenuFunctions.ShowMenu 3\nwait 1.2\ncall MenuFunctions.StartSimulation\nwait 1.2");
+				Simulacao(s);
 				Assert.True(m.isTutorial);
 				Assert.True(m.tutorialPanel.activeSelf);
 				s.Run("call MenuFunctions.BtnTutorialOK\nframes 1\n" + Arrasto(640, 360, 40, 0, 17, "button 1"));
@@ -152,7 +148,7 @@ namespace Tests
 		{
 			using (var s = new Sessao(0, "en_US.UTF-8"))
 			{
-				s.Run("call MenuFunctions.StartBtn\nframes 30\ncall MenuFunctions.ShowMenu 3\nwait 1.2\ncall MenuFunctions.StartSimulation\nwait 1.2");
+				Simulacao(s);
 				var m = s.Get<Mouth>();
 				var pivo = s.Get<RotateCamera>();
 				Assert.True(m.tutorialPanel.activeSelf);
@@ -190,7 +186,7 @@ namespace Tests
 
 		// J17: in view mode a pin shows its name in the saved language, the study panel and the line, whose first
 		// point follows the pin as the camera turns; a one-finger tap off the pins hides them, a two-finger one
-		// does not; outside VIEW, pins do nothing.
+		// does not; the bone's transparency slider.
 		[Fact]
 		public void ModoVisualizacaoMostraOPinoEscolhido()
 		{
@@ -219,10 +215,25 @@ namespace Tests
 				Assert.False(vmm.studyPanel.gameObject.activeSelf);
 				Assert.False(vmm.lineStudy.gameObject.activeSelf);
 
-				// Back to the procedures (the procedure is no longer VIEW): neither pins nor the space off them answer.
-				s.Run("tap Pin#PinoLingula\ncall MenuFunctions.Back\nframes 1\ntap Pin#PinoNervoLingual\npointer 100 100 down touches 1\ntap Pin#ForaDosPinos\npointer 100 100 up touches 1\nframes 1");
+				// Another pin shows its own name. (View mode has no Back: Quit reloads the scene, so no user meets the pins outside VIEW.)
+				s.Run("tap Pin#PinoLingula\nframes 1");
 				Assert.Equal("Língula", vmm.studyTxt.text);
 				Assert.True(vmm.studyPanel.gameObject.activeSelf);
+
+				// The bone slider shows in view mode only: the bone opaque, see-through, hidden and back.
+				var m = s.Get<Mouth>();
+				var osso = m.bones;
+				s.Run("set Mouth.transparencyBoneSlider.value 1\ncall Mouth.SetTransparencyBone");
+				Assert.Same(m.materialsBone[0], osso[1].renderer.material);
+				s.Run("set Mouth.transparencyBoneSlider.value 0.5\ncall Mouth.SetTransparencyBone");
+				Assert.Same(m.materialsBone[1], osso[0].renderer.material);
+				Assert.Equal(0.5f, osso[1].renderer.material.color.a);
+				s.Run("set Mouth.transparencyBoneSlider.value 0.01\ncall Mouth.SetTransparencyBone");
+				Assert.False(osso[0].activeSelf);
+				Assert.False(osso[1].renderer.enabled);
+				s.Run("set Mouth.transparencyBoneSlider.value 0.3\ncall Mouth.SetTransparencyBone");
+				Assert.True(osso[0].activeSelf);
+				Assert.True(osso[1].renderer.enabled);
 			}
 		}
 
@@ -231,7 +242,7 @@ namespace Tests
 		[Fact]
 		public void OrbitaEZoomFicamNosLimites()
 		{
-			using (var s = new Sessao(1))
+			using (var s = new Sessao(0))
 			{
 				s.Run("frames 2\ncall MenuFunctions.StartBtn\nwait 1.2");
 				var pivo = s.Get<RotateCamera>();

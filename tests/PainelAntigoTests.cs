@@ -57,7 +57,7 @@ namespace Tests
 		[Fact]
 		public void InscricaoRecusada()
 		{
-			using (var s = new Sessao(1, servidor: true))
+			using (var s = new Sessao(0, servidor: true))
 			{
 				s.Run("tap BtnMenu#naotemconta\ntap BtnMenu#inscrever");
 				foreach (var campo in new[] { "inscreverNome", "inscreverEmail", "inscreverSenha" })
@@ -85,7 +85,7 @@ namespace Tests
 		[Fact]
 		public void EntrarSenhaErradaECertaComLembrar()
 		{
-			using (var s = new Sessao(1, servidor: true))
+			using (var s = new Sessao(0, servidor: true))
 			{
 				s.Run("tap BtnMenu#entrar");
 				Assert.Equal(aviso, s.Get<Field>("entrarEmail").initialTextObj.color);
@@ -108,7 +108,7 @@ namespace Tests
 				Assert.Equal("prof123", s.Run("print Field#perfilSenha.textField.text"));
 				Assert.Equal("professor@dentalsim.example", Texto(s, "editarPerfilEmailTxt.text"));
 			}
-			using (var s = new Sessao(1, servidor: false))
+			using (var s = new Sessao(0, servidor: false))
 			{
 				Entrar(s, "professor@dentalsim.example", "prof123");
 				Assert.Equal("Sem conexão com a internet", Texto(s, "erroEntrar.text"));
@@ -120,7 +120,7 @@ namespace Tests
 		[Fact]
 		public void EsqueciASenha()
 		{
-			using (var s = new Sessao(1, servidor: true))
+			using (var s = new Sessao(0, servidor: true))
 			{
 				s.Run("tap BtnMenuTxt#esqueceu\nwait 1");
 				Assert.Equal(-0.9074237f, Altura(s, "esqueceuSenhaPanel"), 3);
@@ -146,7 +146,7 @@ namespace Tests
 		[Fact]
 		public void EditarPerfil()
 		{
-			using (var s = new Sessao(1, servidor: true))
+			using (var s = new Sessao(0, servidor: true))
 			{
 				Entrar(s, "professor@dentalsim.example", "prof123");
 				s.Run("tap BtnMenu#editPerfil\nwait 1");
@@ -178,9 +178,9 @@ namespace Tests
 		[Fact]
 		public void SairDaConta()
 		{
-			using (var s = new Sessao(1, servidor: true))
+			using (var s = new Sessao(0, servidor: true))
 			{
-				PlayerPrefs.SetInt("UniversityMode", 1);
+				s.Run("call MenuFunctions.GoToUniversityMode");
 				Entrar(s, "professor@dentalsim.example", "prof123");
 				s.Run("tap BtnMenuTxt#deslogar");
 				Assert.False(s.Get<MenuFunctions>().gameObject.activeSelf);
@@ -205,7 +205,7 @@ namespace Tests
 		[Fact]
 		public void BotoesEEscape()
 		{
-			using (var s = new Sessao(1, servidor: true))
+			using (var s = new Sessao(0, servidor: true))
 			{
 				s.Run("tap BtnMenu#dir");
 				Assert.Equal("0", s.Run("print Mouth.sideChosen"));
@@ -230,8 +230,9 @@ namespace Tests
 				Assert.False(antes.gameObject);
 				Assert.Equal("True", Texto(s, "canQuit"));
 
-				PlayerPrefs.SetInt("UniversityMode", 1);
-				PlayerPrefs.SetString("currentUser", "professor@dentalsim.example");
+				// Logged in through the university log-in panel, which leaves canQuit alone.
+				s.Run("call MenuFunctions.GoToUniversityMode\nset MenuFunctions.loginFields[0].text professor@dentalsim.example\n" +
+					"set MenuFunctions.loginFields[1].text prof123\ncall MenuFunctions.CheckLoginButtonAction\nframes 4");
 				Assert.Contains("Application.Quit", s.Run("key Escape\nframes 2"));
 				lock (ServicoWeb.Trava) Assert.Equal("professor@dentalsim.example", ServicoWeb.Dados.Sessoes.Single()["useremail"]);
 				Assert.Equal("", PlayerPrefs.GetString("currentUser"));

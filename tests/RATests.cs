@@ -9,15 +9,22 @@ namespace Tests
 {
 	public class RATests
 	{
-		// The scene opened from the menu with the prefs the AR/VR launch leaves (procedure, tooth, play mode).
+		// From a procedure's button (RequestNAI, RequestINF, the view mode's ShowMenu 13) to its "Augmented Reality"
+		// menu, then Start (AR, scene 2) or the VR glasses (scene 3); INF then chooses its tooth.
+		static string PeloMenu(int cena, string botao, int dente = 0)
+		{
+			return "call MenuFunctions." + botao + "\ncall MenuFunctions.ShowMenu 6\ncall MenuFunctions." + (cena == 2 ? "LoadAR" : "LoadVR") +
+				(dente > 0 ? "\ncall MenuFunctions.ChooseTooth " + dente : "") + "\nframes 15";
+		}
+
+		// The scene opened from the start, the procedure bought by the test.
 		static Sessao Abrir(int cena, string procedimento, int dente = 0)
 		{
 			var s = new Sessao(0);
-			PlayerPrefs.SetString("currentProcedure", procedimento);
-			PlayerPrefs.SetInt("currentTooth", dente);
-			PlayerPrefs.SetString("PlayMode", cena.ToString());
-			Application.LoadLevel(cena);
-			Engine.RunFrames(15);
+			if (procedimento == "NAI") s.Get<MenuFunctions>().BuyNAI(true);
+			if (procedimento == "INF") s.Get<MenuFunctions>().BuyINF(true);
+			s.Run("call MenuFunctions.StartBtn\n" + PeloMenu(cena, procedimento == "VIEW" ? "ShowMenu 13" : "Request" + procedimento, dente));
+			Assert.Equal(cena, Application.loadedLevel);
 			return s;
 		}
 
@@ -143,17 +150,16 @@ namespace Tests
 			}
 		}
 
-		// J23 from the menu: a free try of NAI launched in AR, in university mode; the virtual buttons move the
-		// plunger, transparency toggles, aspirate and inject on target: "Success!", the play posted with PlayMode
-		// as isStudy; quit opens the menu.
+		// J23 from the menu: NAI launched in AR from a class in university mode (the professor's area); the virtual
+		// buttons move the plunger, transparency toggles, aspirate and inject on target: "Success!", the play posted
+		// with PlayMode as isStudy; quit opens the menu.
 		[Fact]
 		public void J23_PeloMenuAspirarEInjetarNoAlvoPostaAJogada()
 		{
 			using (var s = new Sessao(0, servidor: true))
 			{
-				PlayerPrefs.SetInt("UniversityMode", 1);
-				PlayerPrefs.SetString("currentUser", "aluno@dentalsim.example");
-				s.Run("call MenuFunctions.RequestNAI\ncall MenuFunctions.TryForFreeYes\nframes 5\ncall MenuFunctions.LoadAR\nframes 15");
+				s.Run("call MenuFunctions.GoToUniversityMode\nset MenuFunctions.loginFields[0].text professor@dentalsim.example\n" +
+					"set MenuFunctions.loginFields[1].text prof123\ncall MenuFunctions.CheckLoginButtonAction\nframes 4\ncall MyClassListItem#0.ButtonClick\n" + PeloMenu(2, "ShowMenu 3"));
 				Assert.Equal(2, Application.loadedLevel);
 				var aim = s.Get<AimButton>();
 				var embolo = aim.seringaPresser.transform;
@@ -172,7 +178,7 @@ namespace Tests
 				Assert.True(aim.feedbackText[1].gameObject.activeSelf);
 				var jogada = WebService.ServicoWeb.Dados.Jogadas.Last();
 				Assert.Equal("sendUserPlay", jogada.Rota);
-				Assert.Equal(new[] { "NAI", "1", "2", "0", "aluno@dentalsim.example" },
+				Assert.Equal(new[] { "NAI", "1", "2", "0", "professor@dentalsim.example" },
 					new[] { jogada["procedure"], jogada["sucess"], jogada["isStudy"], jogada["totalErrors"], jogada["useremail"] });
 
 				s.Run(Olhar(-60, 1.1f));
@@ -276,14 +282,13 @@ namespace Tests
 				s.Run("wait 1");
 				Perto((antes + 30) % 360, modelo.eulerAngles.y, 0.05f);
 
-				string d = s.Run("set dist.enabled true\nframes 1");
-				float esperado = Vector3.Distance(s.Get<dist>().alvo.transform.position, s.Get<dist>().transform.position);
-				Perto(esperado, float.Parse(d.Split('\n').Last(), System.Globalization.CultureInfo.InvariantCulture));
-				Assert.Equal("OnMouseDown\nOnMouseUp", s.Run("set dist.enabled false\ntap TransparencyTouch"));
+				// dist would log its distance every frame: the scene holds it off and nothing in the game turns it on.
+				Assert.False(s.Get<dist>().enabled);
+				Assert.Equal("OnMouseDown\nOnMouseUp", s.Run("frames 1\ntap TransparencyTouch"));
 
-				PlayerPrefs.SetInt("lang", 2);
-				Application.LoadLevel(3);
-				Engine.RunFrames(2);
+				// Back in the menu by BtnQuit, the Spanish flag, and the VR glasses again.
+				s.Run(Olhar(-60, 1.1f) + "call MenuFunctions.SelectLanguage 2\nframes 2\ncall MenuFunctions.StartBtn\n" + PeloMenu(3, "RequestNAI"));
+				Assert.Equal(3, Application.loadedLevel);
 				Assert.Equal("Coloque el teléfono en las gafas de RV", s.Get<UpdateTextVRGlasses>().txt.text);
 			}
 		}

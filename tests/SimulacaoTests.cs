@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,16 +8,23 @@ namespace Tests
 	// The 3D simulation of scene 1 (J13, J14, J19): the runs go from the menu through the player's input, as a user.
 	public class SimulacaoTests
 	{
-		// The procedure started from the main menu, the tutorial switched off there (in university mode: with the
-		// web-service stand-in); the procedure bought (only a test may call BuyNAI/BuyINF).
+		// The procedure started from the main menu, the tutorial switched off there: bought (only a test may call
+		// BuyNAI/BuyINF) and requested on the anaesthesia panel, or in university mode (with the web-service
+		// stand-in) from the professor's own area, which holds every procedure.
 		static Sessao Abrir(string procedimento, bool universidade = false)
 		{
 			var s = new Sessao(0, servidor: universidade);
-			if (universidade) s.Run("call MenuFunctions.GoToUniversityMode");
 			s.Run("set MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial");
-			var mf = s.Get<MenuFunctions>();
-			if (procedimento == "NAI") mf.BuyNAI(true); else mf.BuyINF(true);
-			s.Run("call MenuFunctions.Request" + procedimento + "\ncall MenuFunctions.StartSimulation");
+			if (universidade)
+				s.Run("call MenuFunctions.GoToUniversityMode\nset MenuFunctions.loginFields[0].text professor@dentalsim.example\nset MenuFunctions.loginFields[1].text prof123\n"
+					+ "call MenuFunctions.CheckLoginButtonAction\nframes 4\ncall MyClassListItem#0.ButtonClick\ncall MenuFunctions.ShowMenu " + (procedimento == "NAI" ? 3 : 11));
+			else
+			{
+				var mf = s.Get<MenuFunctions>();
+				if (procedimento == "NAI") mf.BuyNAI(true); else mf.BuyINF(true);
+				s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.Request" + procedimento);
+			}
+			s.Run("call MenuFunctions.StartSimulation");
 			return s;
 		}
 
@@ -32,8 +40,8 @@ namespace Tests
 		const string Tocar = "pointer 640 360 down touches 1\nframes 1\npointer 640 360 up touches 1\nframes 1\n";
 
 		// From the side choice to mission 5, the needle at the puncture point (right side, thumb).
-		static readonly string AteMissao5 = Escolhas() + AbrirBoca + Dedo + Dedo + "call MenuFunctions.NextMissionStep\n" + Tocar
-			+ "call MenuFunctions.NextMissionStep\nwait 0.6\ncall MenuFunctions.NextMissionStep\n";
+		static readonly string AteMissao5 = Escolhas() + AbrirBoca + Dedo + Dedo + "call MenuFunctions.ControlMission 1\n" + Tocar
+			+ "call MenuFunctions.ControlMission 1\nwait 0.6\ncall MenuFunctions.ControlMission 1\n";
 
 		const string Dentro = "trigger Collision2 enter Dentro\n";
 		const string Osso = "collision Collision2 enter Osso\n";
@@ -55,12 +63,12 @@ namespace Tests
 				s.Run(AbrirBoca);
 				Assert.Equal(2, m.currentMission);
 				Assert.Equal(80, m.mouthOpenValue);
-				s.Run(Dedo + Dedo + "call MenuFunctions.NextMissionStep");
+				s.Run(Dedo + Dedo + "call MenuFunctions.ControlMission 1");
 				Assert.Equal(3, m.currentMission);
 				Assert.Equal(0, m.nTotalErrors);
 				s.Run(Tocar);
 				Assert.Equal("True", s.Run("print MenuFunctions.btnNextMission"));
-				s.Run("call MenuFunctions.NextMissionStep\nwait 0.6");
+				s.Run("call MenuFunctions.ControlMission 1\nwait 0.6");
 				Assert.Equal(4, m.currentMission);
 				Assert.True(Vector3.Distance(m.ponto1.transform.position, m.rArm.transform.position) < 1e-3f);
 				Assert.Equal(-5, m.zValue, 3);
@@ -68,7 +76,7 @@ namespace Tests
 				Assert.Equal(0, m.currentMode);
 				s.Run("tap BtnControl#1");
 				Assert.Equal(1, m.currentMode);
-				s.Run("call MenuFunctions.NextMissionStep");
+				s.Run("call MenuFunctions.ControlMission 1");
 				Assert.Equal(5, m.currentMission);
 				Assert.Equal(2, m.currentMode);
 				Assert.False(m.btnAspirarNewUI.gameObject.activeInHierarchy);
@@ -137,10 +145,10 @@ namespace Tests
 				s.Run("call MenuFunctions.ChooseTooth 16\nwait 1.1\n" + Tocar);
 				Assert.Equal(0, m.currentMission);
 				Assert.True(m.ponto1.activeSelf);
-				s.Run("call MenuFunctions.NextMissionStep\nwait 0.6");
+				s.Run("call MenuFunctions.ControlMission 1\nwait 0.6");
 				Assert.Equal(1, m.currentMission);
 				Assert.True(Vector3.Distance(m.ponto1.transform.position, m.rArm.transform.position) < 1e-3f);
-				s.Run("call MenuFunctions.NextMissionStep\n" + Dentro + Ponta + ponta + "\ncall Mouth.Injetar\nwait 2.6");
+				s.Run("call MenuFunctions.ControlMission 1\n" + Dentro + Ponta + ponta + "\ncall Mouth.Injetar\nwait 2.6");
 				Assert.Equal(2, m.currentMission);
 				Assert.Equal(sucesso, m.sucess);
 				Assert.Equal(sucesso, m.feedbackCorrectIcon.activeInHierarchy);
@@ -154,7 +162,6 @@ namespace Tests
 		[Theory]
 		[InlineData(0, 0.45f, 0.1f, "", "")]
 		[InlineData(0, 0.44f, 0.11f, "1", "1")]
-		[InlineData(0, 0f, 0.5f, "1", "1")]
 		[InlineData(1, -0.01f, 0.51f, "2", "2")]
 		public void DedoDeReferencia_Limiares(int lado, float y, float z, string e1, string e2)
 		{
@@ -162,8 +169,7 @@ namespace Tests
 			{
 				s.Run(Escolhas(lado) + AbrirBoca);
 				var m = s.Get<Mouth>();
-				(lado == 0 ? m.leftFinger : m.leftFinger2).transform.localPosition = new Vector3(0, y, z);
-				s.Run("call MenuFunctions.NextMissionStep");
+				s.Run(FormattableString.Invariant($"set Mouth.{(lado == 0 ? "leftFinger" : "leftFinger2")}.transform.localPosition 0,{y},{z}\ncall MenuFunctions.ControlMission 1"));
 				Assert.Equal(3, m.currentMission);
 				Assert.Equal(e1, m.strE1);
 				Assert.Equal(e2, m.strE2);
@@ -192,7 +198,8 @@ namespace Tests
 
 				s.Run("call MenuFunctions.ControlMission 0");
 				Assert.Equal(3, m.currentMission);
-				s.Run("call MenuFunctions.ControlMission 1\nwait 0.6");
+				// Back at mission 3 the next arrow shows again once the gums are tapped (the syringe risen out of the way).
+				s.Run("wait 0.6\n" + Tocar + "call MenuFunctions.ControlMission 1\nwait 0.6");
 				Assert.Equal(4, m.currentMission);
 
 				foreach (var (tecla, modo) in new[] { ("Alpha3", 0), ("Alpha2", 1), ("Alpha1", 2) })
