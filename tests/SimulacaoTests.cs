@@ -48,7 +48,7 @@ namespace Tests
 		const string Aspirar = "call Mouth.Aspirar\nwait 0.5\n";
 		const string Ponta = "trigger Collision4_pontaAgulha ";
 
-		static string[] Textos(Mouth m) { return m.feedbackGroup.Cast<Transform>().Select(t => t.GetComponent<UnityEngine.UI.Text>().text).ToArray(); }
+		static string[] Textos(Mouth m) { return m.feedbackGroup.GetComponentsInChildren<UnityEngine.UI.Text>(true).Select(t => t.text).ToArray(); }
 
 		// J13: side and finger, the mouth opened, the finger placed, the gums tapped, the syringe adjusted and pushed in,
 		// aspirated and injected on target with bone contact: success, no error listed, the play posted (university mode).
