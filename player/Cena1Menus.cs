@@ -79,8 +79,8 @@ namespace Player
 			mf.locks = new[] { Ui("Cadeado", btnINF).gameObject, Ui("Cadeado", btnNAI).gameObject };
 			var principalVisualizacao = Ui("PnlPrincipalModoVisualizacao", canvas, false);
 			mf.pnlPrincipalViewMode = principalVisualizacao.gameObject;
-			MenuRotulo(Chama(Ui("BtnVisualizar", principalVisualizacao), mf, "GoToViewMode"), "Visualizar", "View", "Visualizar", "Pogledaj");
-			MenuRotulo(Chama(Ui("BtnRealidadeAumentada", principalVisualizacao), mf, "ShowMenu", 6), "Realidade Aumentada", "Augmented Reality", "Realidad Aumentada", "Proširena stvarnost");
+			Chama(Ui("BtnVisualizar", principalVisualizacao), mf, "GoToViewMode");
+			Chama(Ui("BtnRealidadeAumentada", principalVisualizacao), mf, "ShowMenu", 6);
 
 			var menuProcedimento = Ui("PnlPrincipal", canvas, false);
 			mf.pnlPrincipal = menuProcedimento.gameObject;
@@ -97,7 +97,7 @@ namespace Player
 			MenuRotulo(Chama(Ui("BtnAnimacao", estudo), mf, "PlayAnimacao"), "Animação", "Animation", "Animación", "Animacija");
 			var tecnica = Ui("PnlMenuTecnica", canvas, false);
 			mf.pnlMenuTecnica = tecnica.gameObject;
-			MenuRotulo(Chama(Ui("BtnVoltar", tecnica), mf, "ShowMenuEstudo"), "Voltar", "Back", "Volver", "Nazad");
+			Chama(Ui("BtnVoltar", tecnica), mf, "ShowMenuEstudo");
 			MenuRotulo(Chama(Ui("BtnDescricao", tecnica), mf, "ShowDescTecnica"), "Descrição", "Description", "Descripción", "Opis");
 			MenuRotulo(Chama(Ui("BtnAnatomia", tecnica), mf, "ShowAnatomia"), "Anatomia", "Anatomy", "Anatomía", "Anatomija");
 			MenuRotulo(Chama(Ui("BtnAspiracao", tecnica), mf, "ShowAspiracao"), "Aspiração", "Aspiration", "Aspiración", "Aspiracija");
@@ -114,9 +114,9 @@ namespace Player
 			mf.pnlResistenciaOssea = Ui("PnlResistenciaOssea", canvas, false).gameObject;
 			// Each text's back button: to the technique menu, or from a "read more" text to the description.
 			foreach (var leitura in new[] { mf.pnlDescTecnica, mf.pnlDescTecnicaINF, mf.pnlAnatomia, mf.pnlAnatomiaINF, mf.pnlAspiracao, mf.pnlVariacoes })
-				MenuRotulo(Chama(Ui("BtnVoltar", leitura.transform), mf, "ShowMenuTecnica"), "Voltar", "Back", "Volver", "Nazad");
+				Chama(Ui("BtnVoltar", leitura.transform), mf, "ShowMenuTecnica");
 			foreach (var leitura in new[] { mf.pnlVasopressora, mf.pnlAspiracao2, mf.pnlResistenciaOssea })
-				MenuRotulo(Chama(Ui("BtnVoltar", leitura.transform), mf, "ShowDescTecnica"), "Voltar", "Back", "Volver", "Nazad");
+				Chama(Ui("BtnVoltar", leitura.transform), mf, "ShowDescTecnica");
 			// The "read more" buttons sit on the NAI description only: the LeiaMais methods hide that panel alone.
 			var descNAI = mf.pnlDescTecnica.transform;
 			MenuRotulo(Chama(Ui("BtnLeiaMaisVasopressora", descNAI), mf, "LeiaMaisVasopressora"), "Leia mais: vasoconstritor", "Read more: vasoconstrictor", "Leer más: vasoconstrictor", "Pročitaj više: vazokonstriktor");
@@ -167,8 +167,8 @@ namespace Player
 			// ---- about ----
 			var sobre = Ui("PnlSobre", canvas, false);
 			mf.pnlSobre = sobre.gameObject;
-			MenuRotulo(Chama(Ui("BtnVoltar", sobre), mf, "ShowMenu", -1), "Voltar", "Back", "Volver", "Nazad");
-			MenuRotulo(Chama(Ui("BtnSite", sobre), mf, "OpenURL", "http://www.app-media.example/"), "Site", "Website", "Sitio web", "Sajt");
+			Chama(Ui("BtnVoltar", sobre), mf, "ShowMenu", -1);
+			Chama(Ui("BtnSite", sobre), mf, "OpenURL", "http://www.app-media.example/");
 			MenuRotulo(Chama(Ui("BtnAvaliar", sobre), mf, "RateTheApp"), "Avalie o aplicativo", "Rate the app", "Califica la aplicación", "Oceni aplikaciju");
 			MenuRotulo(Chama(Ui("BtnFacebook", sobre), mf, "OpenFacebook"), "Curta no Facebook", "Like us on Facebook", "Síguenos en Facebook", "Lajkujte nas na Facebook-u");
 
@@ -226,8 +226,8 @@ namespace Player
 			var p = Ui(name, canvas, false);
 			// The buy button runs the store, and there is none here: nothing is recorded on it.
 			MenuRotulo(Ui("BtnComprar", p), "Comprar", "Buy", "Comprar", "Kupi");
-			MenuRotulo(Chama(Ui("BtnVoltar", p), mf, "BackFromIAP"), "Voltar", "Back", "Volver", "Nazad");
-			MenuRotulo(Chama(Ui("BtnBloquearCompras", p), mf, "LockAllPurchases"), "Bloquear compras", "Lock purchases", "Bloquear compras", "Zaključaj kupovine");
+			Chama(Ui("BtnVoltar", p), mf, "BackFromIAP");
+			Chama(Ui("BtnBloquearCompras", p), mf, "LockAllPurchases");
 			MenuRotulo(Chama(Ui("BtnVideo", p), mf, procedimento == 2 ? "PlayVideoIAP_NAI" : "PlayVideoIAP_INF"), "Assista ao vídeo", "Watch the video", "Mira el video", "Pogledaj video");
 			mf.btnTryForFree[procedimento] = Chama(Add<Button>("BtnTesteGratis", p), mf, "ShowTryForFreeDialog");
 			mf.lbBtnTryForFree[procedimento] = Add<Text>("Texto", mf.btnTryForFree[procedimento].transform);

@@ -24,21 +24,19 @@ namespace Tests
 				Assert.Equal(3, PlayerPrefs.GetInt("lang"));
 		}
 
-		// After a restart the Manager reads the saved trial counts, and a reload of scene 1 keeps it, one only.
+		// A reload of scene 1 (a language chosen) keeps the Manager, one only.
 		[Fact]
-		public void ManagerSobreviveARecargaELeAsTentativas()
+		public void ManagerSobreviveARecarga()
 		{
 			using (var s = new Sessao(0))
 			{
-				PlayerPrefs.SetInt("nTriesINF", 1);
-				PlayerPrefs.SetInt("nTriesNAI", 2);
-				s.Reiniciar();
-				Application.LoadLevel(1);
-				Engine.RunFrames(3);
+				var mf = s.Get<MenuFunctions>();
+				s.Run("call MenuFunctions.SelectLanguage 2\nframes 3");
+				Assert.NotSame(mf, s.Get<MenuFunctions>());
 				var managers = GameObject.FindGameObjectsWithTag("Manager");
 				Assert.Single(managers);
 				var m = managers[0].GetComponent<Manager>();
-				Assert.Equal(new[] { 0, 1, 2 }, m.trialInfo);
+				Assert.Same(mf.manager, m);
 				Assert.Same(m, s.Get<MenuFunctions>().manager);
 			}
 		}

@@ -11,8 +11,14 @@ namespace Tests
 		static MenuFunctions MF(Sessao s) { return s.Get<MenuFunctions>(); }
 		static bool Ativo(GameObject go) { return go.activeInHierarchy; }
 
+		// A log-in in university mode as a user makes it: the stand-in's professor account typed, then Log in.
+		static void Entrar(Sessao s)
+		{
+			s.Run("set MenuFunctions.loginFields[0].text \"professor@dentalsim.example\"\nset MenuFunctions.loginFields[1].text prof123\ncall MenuFunctions.CheckLoginButtonAction\nframes 4");
+		}
+
 		// J2: StartBtn blurs and darkens the scene and opens the procedures; NAI gives its panel and titles;
-		// the main menu takes the blur away again; About and HideMenus.
+		// the main menu takes the blur away again; About and its Back.
 		[Fact]
 		public void NavegacaoAbrePaineisComTitulosEBlur()
 		{
@@ -28,13 +34,14 @@ namespace Tests
 				Assert.Equal(0.22f, mf.alphaBG.color.a, 3);
 				Assert.True(mf.cameraBlur.enabled);
 
-				s.Run("call MenuFunctions.ShowMenu 3");
+				mf.BuyNAI(true);
+				s.Run("call MenuFunctions.RequestNAI");
 				Assert.True(Ativo(mf.pnlPrincipal) && !Ativo(mf.pnlAnesthesia));
 				Assert.Equal("Anesthesia", mf.titleTxt.text);
 				Assert.Equal("Inferior Alveolar Nerve Block", mf.txtSubtitle.text);
 				Assert.Equal("NAI", mf.pacienteVirtual.currentProcedure);
 
-				s.Run("call MenuFunctions.ShowMenu -1\nwait 0.5");
+				s.Run("call MenuFunctions.Back\ncall MenuFunctions.Back\nwait 0.5");
 				Assert.True(Ativo(mf.pnlMainMenu) && Ativo(mf.btnStart) && !Ativo(mf.btnBack) && !Ativo(mf.loginPanel));
 				Assert.Equal(0f, mf.cameraBlur.blurSize, 3);
 				Assert.Equal(0f, mf.alphaBG.color.a, 3);
@@ -42,7 +49,7 @@ namespace Tests
 
 				s.Run("call MenuFunctions.ShowAboutPanel");
 				Assert.True(Ativo(mf.pnlSobre) && !Ativo(mf.pnlMainMenu));
-				s.Run("call MenuFunctions.HideMenus true");
+				s.Run("call MenuFunctions.ShowMenu -1");
 				Assert.False(Ativo(mf.pnlSobre));
 			}
 		}
@@ -51,41 +58,45 @@ namespace Tests
 		[Fact]
 		public void VoltarSegueOMapaDosMenus()
 		{
-			using (var s = new Sessao(0))
+			using (var s = new Sessao(0, servidor: true))
 			{
 				var mf = MF(s);
-				int Volta(string menus)
+				// From the main menu, the buttons that open the menus (MenuFunctions', or a class's), then Back.
+				int Volta(string botoes)
 				{
-					foreach (var id in menus.Split(' ')) s.Run("call MenuFunctions.ShowMenu " + id);
+					for (int i = 0; i < 6 && mf.currentMenu != -1; i++) s.Run("call MenuFunctions.Back");
+					foreach (var b in botoes.Split(',')) s.Run("call " + (b.Contains('.') ? b : "MenuFunctions." + b));
 					s.Run("call MenuFunctions.Back\nframes 1");
 					return mf.currentMenu;
 				}
-				Assert.Equal(-1, Volta("1"));
-				Assert.Equal(-1, Volta("2"));
-				Assert.Equal(2, Volta("3"));
-				Assert.Equal(3, Volta("3 4"));
-				Assert.Equal(11, Volta("11 4"));
-				Assert.Equal(3, Volta("3 4 5"));
-				Assert.Equal(3, Volta("3 6"));
-				Assert.Equal(11, Volta("11 6"));
-				Assert.Equal(13, Volta("13 6"));
-				Assert.Equal(3, Volta("3 7"));
-				Assert.Equal(7, Volta("3 7 8"));
-				Assert.Equal(2, Volta("11"));
-				Assert.Equal(11, Volta("11 12"));
-				Assert.Equal(2, Volta("13"));
-				Assert.Equal(-1, Volta("14"));
-				Assert.Equal(14, Volta("15"));
-				s.Run("set Mouth.isStudy true");
-				Assert.Equal(4, Volta("3 7"));
-				Assert.Equal(4, Volta("11 12"));
-				s.Run("set MenuFunctions.isARmenu true");
-				Assert.Equal(6, Volta("11 12"));
+				mf.BuyNAI(true);
+				mf.BuyINF(true);
+				s.Run("set MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial");
+				Assert.Equal(-1, Volta("StartBtn"));
+				Assert.Equal(2, Volta("StartBtn,RequestNAI"));
+				Assert.Equal(3, Volta("StartBtn,RequestNAI,ShowMenuEstudo"));
+				Assert.Equal(11, Volta("StartBtn,RequestINF,ShowMenuEstudo"));
+				Assert.Equal(3, Volta("StartBtn,RequestNAI,ShowMenu 6"));
+				Assert.Equal(11, Volta("StartBtn,RequestINF,ShowMenu 6"));
+				Assert.Equal(13, Volta("StartBtn,ShowMenu 13,ShowMenu 6"));
+				Assert.Equal(3, Volta("StartBtn,RequestNAI,StartSimulation"));
+				Assert.Equal(7, Volta("StartBtn,RequestNAI,StartSimulation,ChooseSide 0"));
+				Assert.Equal(2, Volta("StartBtn,RequestINF"));
+				Assert.Equal(11, Volta("StartBtn,RequestINF,StartSimulation"));
+				Assert.Equal(2, Volta("StartBtn,ShowMenu 13"));
+				// Practice: side and tooth go back to the study menu.
+				Assert.Equal(4, Volta("StartBtn,RequestNAI,ShowMenuEstudo,StartStudy"));
+				Assert.Equal(4, Volta("StartBtn,RequestINF,ShowMenuEstudo,StartStudy"));
+				// INF in AR asks for the tooth, which goes back to AR.
+				Assert.Equal(6, Volta("StartBtn,RequestINF,ShowMenu 6,LoadAR"));
 				Assert.Equal("Augmented Reality", mf.titleTxt.text);
-				s.Run("call MenuFunctions.GoToUniversityMode");
-				Assert.Equal(15, Volta("3"));
-				Assert.Equal(15, Volta("11"));
-				Assert.Equal(15, Volta("13"));
+				s.Run("call MenuFunctions.Back\ncall MenuFunctions.Back\ncall MenuFunctions.Back\ncall MenuFunctions.GoToUniversityMode");
+				Entrar(s);
+				Assert.Equal(-1, Volta("StartBtn"));
+				Assert.Equal(14, Volta("StartBtn,MyClassListItem#0.ButtonClick"));
+				Assert.Equal(15, Volta("StartBtn,MyClassListItem#0.ButtonClick,ShowMenu 3"));
+				Assert.Equal(15, Volta("StartBtn,MyClassListItem#0.ButtonClick,ShowMenu 11"));
+				Assert.Equal(15, Volta("StartBtn,MyClassListItem#0.ButtonClick,ShowMenu 13"));
 			}
 		}
 
@@ -93,21 +104,23 @@ namespace Tests
 		[Fact]
 		public void InicioLeLembrarMeETutorial()
 		{
-			using (var s = new Sessao(0))
+			using (var s = new Sessao(0, servidor: true))
 			{
 				var mf = MF(s);
 				Assert.True(mf.showTutorial.isOn && mf.loginRemeberMe.isOn);
 				Assert.Equal("", mf.loginFields[0].text);
 				s.Run("set MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial");
 				Assert.Equal(0, PlayerPrefs.GetInt("showTutorial"));
-				PlayerPrefs.SetString("email", "ana@exemplo.org");
-				PlayerPrefs.SetString("senha", "segredo");
+				// A log-in with "remember me" on; the restart's splash ends the session.
+				s.Run("call MenuFunctions.GoToUniversityMode");
+				Entrar(s);
 				s.Reiniciar();
 				mf = MF(s);
 				Assert.False(mf.showTutorial.isOn);
-				Assert.Equal("ana@exemplo.org", mf.loginFields[0].text);
-				Assert.Equal("segredo", mf.loginFields[1].text);
-				PlayerPrefs.SetInt("lembreme", 0);
+				Assert.Equal("professor@dentalsim.example", mf.loginFields[0].text);
+				Assert.Equal("prof123", mf.loginFields[1].text);
+				s.Run("set MenuFunctions.loginRemeberMe.isOn false");
+				Entrar(s);
 				s.Reiniciar();
 				Assert.False(MF(s).loginRemeberMe.isOn);
 				Assert.Equal("", MF(s).loginFields[0].text);
@@ -131,13 +144,14 @@ namespace Tests
 				Assert.Equal("titulo_es", s.Run("print ChangeTextureLang.renderer.material.mainTexture.name"));
 				Assert.Equal("Prueba gratis (2)", mf.lbBtnTryForFree[2].text);
 				Assert.Same(mf.langSelectedTextures[2], mf.langButtons[2].sprite);
-				s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.ShowMenu 3\ncall MenuFunctions.ShowMenu 6\nframes 1");
-				Assert.Equal("Realidad Aumentada", mf.titleTxt.text);
-				Assert.Equal("Gafas de RV", s.Run("print UpdateTextVRGlasses.txt.text"));
-
 				s.Run("call MenuFunctions.SelectLanguage 2\nframes 3");
 				Assert.Same(mf, MF(s));
 				Assert.False(Ativo(mf.loadingTxt));
+
+				mf.BuyNAI(true);
+				s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.RequestNAI\ncall MenuFunctions.ShowMenu 6\nframes 1");
+				Assert.Equal("Realidad Aumentada", mf.titleTxt.text);
+				Assert.Equal("Gafas de RV", s.Run("print UpdateTextVRGlasses.txt.text"));
 			}
 		}
 
@@ -145,7 +159,7 @@ namespace Tests
 		[Fact]
 		public void ModoUniversidadeLigaEDesliga()
 		{
-			using (var s = new Sessao(0))
+			using (var s = new Sessao(0, servidor: true))
 			{
 				var mf = MF(s);
 				s.Run("call MenuFunctions.GoToUniversityMode");
@@ -154,21 +168,20 @@ namespace Tests
 				Assert.Same(mf.imgsToBeChanged_university[0], mf.imgsToBeChanged[0].sprite);
 				Assert.Equal("Dental Simulator University", mf.titleTxt.text);
 				Assert.True(Ativo(mf.loginPanel) && !Ativo(mf.btnStart) && Ativo(mf.btnGoToNormalMode) && !Ativo(mf.btnGoToUniversityMode));
-				s.Run("call MenuFunctions.StartBtn");
-				Assert.Equal(14, mf.currentMenu);
-
 				s.Run("call MenuFunctions.GoToNormalMode");
 				Assert.Equal(0, PlayerPrefs.GetInt("UniversityMode"));
 				Assert.True(mf.barObj.color == mf.barNormalColor && mf.imgsIcon[0].color == mf.barNormalColor);
 				Assert.Equal("Dental Simulator", mf.titleTxt.text);
 				Assert.True(!Ativo(mf.loginPanel) && Ativo(mf.btnStart) && Ativo(mf.btnGoToUniversityMode));
 
-				// Kept across a restart; someone logged in sees the menu, not the login.
+				// Kept across a restart; a log-in opens my classes, and the main menu then shows Start, not the login.
 				s.Run("call MenuFunctions.GoToUniversityMode");
-				PlayerPrefs.SetString("currentUser", "ana@exemplo.org");
-				s.Reiniciar(1);
+				s.Reiniciar();
 				mf = MF(s);
 				Assert.Equal("Dental Simulator University", mf.titleTxt.text);
+				Entrar(s);
+				Assert.Equal(14, mf.currentMenu);
+				s.Run("call MenuFunctions.Back");
 				Assert.True(!Ativo(mf.loginPanel) && Ativo(mf.btnStart) && Ativo(mf.pnlLogged));
 			}
 		}
@@ -185,7 +198,9 @@ namespace Tests
 				Assert.True(Ativo(mf.pnlIAP_NAI) && !Ativo(mf.pnlAnesthesia) && mf.locks[1].activeSelf);
 				Assert.Equal(2, mf.currentMenu);
 				Assert.Equal("Try for free (2)", mf.lbBtnTryForFree[2].text);
-				s.Run("call MenuFunctions.ShowTryForFreeDialog");
+				s.Run("call MenuFunctions.BackFromIAP");
+				Assert.True(Ativo(mf.pnlAnesthesia) && !Ativo(mf.pnlIAP_NAI));
+				s.Run("call MenuFunctions.RequestNAI\ncall MenuFunctions.ShowTryForFreeDialog");
 				Assert.Equal("You can try it for free only 2 times.\nWould you like to try it now?", mf.lbDialogTry.text);
 				s.Run("call MenuFunctions.TryForFreeYes\nwait 0.5");
 				Assert.Equal(1, PlayerPrefs.GetInt("nTriesNAI"));
@@ -194,8 +209,6 @@ namespace Tests
 				Assert.True(mf.isTrial && mf.pacienteVirtual.isStudy);
 				Assert.Equal("NAI", mf.pacienteVirtual.currentProcedure);
 				Assert.Equal(0f, mf.cameraBlur.blurSize, 3);
-				s.Run("call MenuFunctions.BackFromIAP");
-				Assert.True(Ativo(mf.pnlAnesthesia) && !Ativo(mf.pnlIAP_NAI));
 			}
 		}
 
@@ -209,7 +222,7 @@ namespace Tests
 				{
 					s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.Request" + proc + "\ncall MenuFunctions.ShowTryForFreeDialog");
 					string dialogo = MF(s).lbDialogTry.text;
-					if (Ativo(MF(s).btnTryYes.gameObject)) s.Run("call MenuFunctions.TryForFreeYes\nframes 2\ncall MenuFunctions.QuitYes\nframes 3");
+					if (Ativo(MF(s).btnTryYes.gameObject)) s.Run("call MenuFunctions.TryForFreeYes\nframes 2\ncall MenuFunctions.BtnTutorialOK\ncall MenuFunctions.Quit\ncall MenuFunctions.QuitYes\nframes 3");
 					return dialogo;
 				}
 				Assert.StartsWith("You can try it for free only 2 times.", Tenta("NAI"));
@@ -220,12 +233,12 @@ namespace Tests
 				Assert.Equal("Try for free (0)", mf.lbBtnTryForFree[2].text);
 				Assert.Equal("You've already used your free trial for this procedure.", Tenta("NAI"));
 				Assert.True(!Ativo(mf.btnTryYes.gameObject) && Ativo(mf.btnTryOk));
-				// A third use that reaches UseTrial all the same is refused by its count.
-				s.Run("call MenuFunctions.TryForFreeYes\nframes 2");
-				Assert.Equal(3, PlayerPrefs.GetInt("nTriesNAI"));
+				// Its OK only closes the dialog: no third practice run, the count stays.
+				s.Run("call MenuFunctions.TryForFreeNo\nframes 2");
+				Assert.Equal(2, PlayerPrefs.GetInt("nTriesNAI"));
 				Assert.False(mf.isTrial);
 				Assert.Equal(2, mf.currentMenu);
-				Assert.Equal("You've already used your free trial for this procedure.", mf.lbDialogTry.text);
+				Assert.False(Ativo(mf.pnlTryForFree));
 				// Each procedure counts apart.
 				s.Reiniciar();
 				Assert.StartsWith("You can try it for free only 2 times.", Tenta("INF"));
@@ -241,7 +254,8 @@ namespace Tests
 			using (var s = new Sessao(0))
 			{
 				var mf = MF(s);
-				Assert.Contains("BuyNAI is refused", s.Run("call MenuFunctions.BuyNAI true"));
+				Assert.Contains("no control on screen calls MenuFunctions.BuyNAI", s.Run("call MenuFunctions.BuyNAI true"));
+				// A purchase record from another device.
 				PlayerPrefs.SetString("INF", "outro-aparelho");
 				s.Reiniciar();
 				mf = MF(s);
@@ -250,18 +264,22 @@ namespace Tests
 				Assert.True(Ativo(mf.pnlIAP_INF));
 				Assert.Equal(1, mf.currentIAPprocedure);
 
+				// LockAllPurchases, on the purchase panel, locks what was bought too.
+				mf.BuyNAI(true);
+				Assert.False(mf.locks[1].activeSelf);
+				s.Run("call MenuFunctions.LockAllPurchases\ncall MenuFunctions.BackFromIAP\ncall MenuFunctions.RequestNAI");
+				Assert.True(mf.locks[0].activeSelf && mf.locks[1].activeSelf && Ativo(mf.pnlIAP_NAI));
+				Assert.Equal(2, mf.currentMenu);
+				Assert.Equal("", PlayerPrefs.GetString("INF"));
+
+				s.Run("call MenuFunctions.BackFromIAP\ncall MenuFunctions.RequestINF");
 				mf.BuyNAI(true);
 				mf.BuyINF(true);
 				Assert.False(mf.locks[0].activeSelf || mf.locks[1].activeSelf || Ativo(mf.pnlIAP_INF));
 				s.Run("call MenuFunctions.RequestNAI");
 				Assert.Equal(3, mf.currentMenu);
-				s.Run("call MenuFunctions.ShowMenu 2\ncall MenuFunctions.RequestINF");
+				s.Run("call MenuFunctions.Back\ncall MenuFunctions.RequestINF");
 				Assert.Equal(11, mf.currentMenu);
-
-				s.Run("call MenuFunctions.LockAllPurchases\ncall MenuFunctions.ShowMenu 2\ncall MenuFunctions.RequestNAI");
-				Assert.True(mf.locks[0].activeSelf && mf.locks[1].activeSelf && Ativo(mf.pnlIAP_NAI));
-				Assert.Equal(2, mf.currentMenu);
-				Assert.Equal("", PlayerPrefs.GetString("INF"));
 			}
 		}
 
@@ -272,10 +290,12 @@ namespace Tests
 			using (var s = new Sessao(0))
 			{
 				var mf = MF(s);
-				foreach (var (menu, proc) in new[] { ("3", "NAI"), ("11", "INF") })
+				mf.BuyNAI(true);
+				mf.BuyINF(true);
+				foreach (var proc in new[] { "NAI", "INF" })
 				{
 					bool nai = proc == "NAI";
-					s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.ShowMenu " + menu + "\ncall MenuFunctions.ShowMenuEstudo\ncall MenuFunctions.ShowMenuTecnica");
+					s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.Request" + proc + "\ncall MenuFunctions.ShowMenuEstudo\ncall MenuFunctions.ShowMenuTecnica");
 					Assert.Equal("Technique description", mf.titleTxt.text);
 					Assert.True(Ativo(mf.pnlMenuTecnica) && !Ativo(mf.pnlModoEstudo) && !Ativo(mf.btnBack));
 					Assert.Equal(nai, Ativo(mf.btnVariacoes));
@@ -295,12 +315,14 @@ namespace Tests
 					Assert.True(Ativo(nai ? mf.pnlAnatomia : mf.pnlAnatomiaINF));
 					s.Run("call MenuFunctions.ShowMenuTecnica\ncall MenuFunctions.ShowAspiracao");
 					Assert.True(Ativo(mf.pnlAspiracao));
+					// INF's technique menu has no variations button.
 					s.Run("call MenuFunctions.ShowMenuTecnica\ncall MenuFunctions.ShowVariacoes");
-					Assert.True(Ativo(mf.pnlVariacoes));
+					Assert.Equal(nai, Ativo(mf.pnlVariacoes));
+					s.Run((nai ? "call MenuFunctions.ShowMenuTecnica\n" : "") + "call MenuFunctions.ShowMenuEstudo");
 					string videos = s.Run("call MenuFunctions.PlayVideo\ncall MenuFunctions.PlayAnimacao");
 					Assert.Equal("PlayFullScreenMovie: http://www.app-media.example/videosApp/DentalSimulator_" + proc + ".mp4\n"
 						+ "PlayFullScreenMovie: http://www.app-media.example/videosApp/DentalSimulator_" + proc + "_Simul.mp4", videos);
-					s.Run("call MenuFunctions.ShowMenuPrincipal\ncall MenuFunctions.ShowMenu -1");
+					s.Run("call MenuFunctions.Back\ncall MenuFunctions.Back\ncall MenuFunctions.Back");
 				}
 			}
 		}
@@ -315,23 +337,32 @@ namespace Tests
 				string[] video = { "PT", "US", "ES", "US" }, pdf = { "PT", "EN", "ES", "EN" };
 				for (int lang = 0; lang < 4; lang++)
 				{
-					PlayerPrefs.SetInt("lang", lang);
-					var saida = s.Run("call MenuFunctions.PlayVideoIAP_NAI\ncall MenuFunctions.PlayVideoIAP_INF\ncall MenuFunctions.DownloadTrackers").Split('\n');
+					s.Run("call MenuFunctions.SelectLanguage " + lang + "\nframes 3");
+					// The two purchase panels, then the view mode's AR panel; back to the main menu.
+					var saida = s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.RequestNAI\ncall MenuFunctions.PlayVideoIAP_NAI\ncall MenuFunctions.BackFromIAP\n"
+						+ "call MenuFunctions.RequestINF\ncall MenuFunctions.PlayVideoIAP_INF\ncall MenuFunctions.BackFromIAP\ncall MenuFunctions.ShowMenu 13\ncall MenuFunctions.ShowMenu 6\n"
+						+ "call MenuFunctions.DownloadTrackers\ncall MenuFunctions.Back\ncall MenuFunctions.Back\ncall MenuFunctions.Back").Split('\n');
 					Assert.EndsWith("/videosApp/DentalSimulator_IAP_NAI_" + video[lang] + ".mp4", saida[0]);
 					Assert.EndsWith("/videosApp/DentalSimulator_IAP_INF_" + video[lang] + ".mp4", saida[1]);
 					Assert.Equal("OpenURL: http://www.app-media.example/download/DentalSimulatorTrackers_" + pdf[lang] + ".pdf", saida[2]);
 				}
+				// INF's study screen, its AR panel's video, then the about panel's links.
+				MF(s).BuyINF(true);
+				s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.RequestINF\ncall MenuFunctions.ShowMenuEstudo\ncall MenuFunctions.ShowMenuTecnica\ncall MenuFunctions.ShowMenuEstudo\ncall MenuFunctions.Back\nframes 1");
 				Assert.Equal("PlayFullScreenMovie: http://www.app-media.example/videosApp/DentalSimulator_HowTo_AR.mp4\n"
-					+ "OpenURL: http://www.app-media.example/facebook.php\nOpenURL: http://exemplo.org/ajuda",
-					s.Run("call MenuFunctions.PlayVideoHowToUseAR\ncall MenuFunctions.OpenFacebook\ncall MenuFunctions.OpenURL http://exemplo.org/ajuda"));
+					+ "OpenURL: http://www.app-media.example/facebook.php\nOpenURL: http://www.app-media.example/",
+					s.Run("call MenuFunctions.ShowMenu 6\ncall MenuFunctions.PlayVideoHowToUseAR\ncall MenuFunctions.Back\ncall MenuFunctions.Back\ncall MenuFunctions.Back\n"
+						+ "call MenuFunctions.ShowAboutPanel\ncall MenuFunctions.OpenFacebook\ncall MenuFunctions.OpenURL http://www.app-media.example/\nframes 2"));
 				Assert.EndsWith("OpenURL: https://play.google.com/store/apps/details?id=YOUR_APP_ID", s.Run("call MenuFunctions.RateTheApp"));
-
-				s.Run("call MenuFunctions.ShowMenu 3\ncall MenuFunctions.ShowDescTecnica\nframes 2");
+				// None of it is reported outside university mode.
 				Assert.Empty(WebService.ServicoWeb.Dados.Acoes);
-				s.Run("call MenuFunctions.GoToUniversityMode");
-				s.Run("call MenuFunctions.ShowMenu 11\ncall MenuFunctions.ShowMenuTecnica\ncall MenuFunctions.ShowAnatomia\ncall MenuFunctions.PlayVideo\ncall MenuFunctions.DownloadTrackers\nframes 2");
+
+				s.Run("call MenuFunctions.ShowMenu -1\ncall MenuFunctions.GoToUniversityMode");
+				Entrar(s);
+				s.Run("call MyClassListItem#0.ButtonClick\ncall MenuFunctions.ShowMenu 11\ncall MenuFunctions.ShowMenu 6\ncall MenuFunctions.DownloadTrackers\ncall MenuFunctions.Back\n"
+					+ "call MenuFunctions.ShowMenuEstudo\ncall MenuFunctions.PlayVideo\ncall MenuFunctions.ShowMenuTecnica\ncall MenuFunctions.ShowAnatomia\nframes 2");
 				var acoes = WebService.ServicoWeb.Dados.Acoes.Select(a => a["action"] + " " + a["v1"]).OrderBy(a => a).ToArray();
-				Assert.Equal(new[] { "DownloadTrackers INF", "MenuTechnique INF", "PlayClinicalVideo INF", "ReadAnatomy INF" }, acoes);
+				Assert.Equal(new[] { "DownloadTrackers INF", "Login ", "MenuTechnique INF", "PlayClinicalVideo INF", "ReadAnatomy INF" }, acoes);
 			}
 		}
 
@@ -341,19 +372,21 @@ namespace Tests
 		{
 			using (var s = new Sessao(0))
 			{
-				s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.ShowMenu 3\ncall MenuFunctions.ShowMenu 6\ncall MenuFunctions.LoadAR\nframes 2");
+				MF(s).BuyNAI(true);
+				s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.RequestNAI\ncall MenuFunctions.ShowMenu 6\ncall MenuFunctions.LoadAR\nframes 2");
 				Assert.Equal(2, Application.loadedLevel);
 				Assert.Equal("2", PlayerPrefs.GetString("PlayMode"));
 				Assert.Equal("NAI", PlayerPrefs.GetString("currentProcedure"));
 
 				s.Reiniciar();
-				s.Run("call MenuFunctions.ShowMenu 3\ncall MenuFunctions.ShowMenu 6\ncall MenuFunctions.LoadVR\nframes 2");
+				s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.RequestNAI\ncall MenuFunctions.ShowMenu 6\ncall MenuFunctions.LoadVR\nframes 2");
 				Assert.Equal(3, Application.loadedLevel);
 				Assert.Equal("3", PlayerPrefs.GetString("PlayMode"));
 
 				s.Reiniciar();
 				var mf = MF(s);
-				s.Run("call MenuFunctions.ShowMenu 11\ncall MenuFunctions.ShowMenu 6\ncall MenuFunctions.LoadAR\nframes 2");
+				mf.BuyINF(true);
+				s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.RequestINF\ncall MenuFunctions.ShowMenu 6\ncall MenuFunctions.LoadAR\nframes 2");
 				Assert.Equal(1, Application.loadedLevel);
 				Assert.Equal(12, mf.currentMenu);
 				Assert.True(Ativo(mf.pnlTooth) && !Ativo(mf.pnlAR));
@@ -363,7 +396,7 @@ namespace Tests
 				Assert.Equal("INF", PlayerPrefs.GetString("currentProcedure"));
 
 				s.Reiniciar();
-				s.Run("call MainMenu.GoToGame\nframes 2");
+				s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.RequestNAI\ncall MenuFunctions.ShowMenu 6\ncall MainMenu.GoToGame\nframes 2");
 				Assert.Equal(2, Application.loadedLevel);
 			}
 		}
