@@ -1,7 +1,7 @@
 // Scene 1, the older EZ-GUI account panel (J21): MenuCam's panels, its Field objects, the remember-me BtnCheck,
 // one BtnMenu for each id BtnMenu dispatches and a BtnMenuTxt for "esqueceu" and "deslogar", all pointing at MenuCam.
 //
-// Typical commands (the player opened at scene 0 or 1; a web request is answered in the frame after the tap):
+// Typical commands (the player started at scene 0, `frames 3` loading the menu; a web request is answered in the frame after the tap):
 //   sign up:   tap BtnMenu#naotemconta
 //              set Field#inscreverNome.textField.text Maria
 //              set Field#inscreverEmail.textField.text maria@exemplo.org
