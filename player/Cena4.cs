@@ -97,7 +97,7 @@ namespace Player
 			boca.feedbackTxt = Add<SpriteText>("TextoFeedback", boca.feedbackWrongPanel.transform);
 
 			// The transparency slider (shown in study mode), opaque at the start.
-			boca.transparencySlider = Chama(Chama(Chama(Add<Slider>("SliderTransparencia", null, null, false), boca, "SetTransparency"), boca, "TransparencyMouseDown"), boca, "TransparencyMouseUp");
+			boca.transparencySlider = Add<Slider>("SliderTransparencia", null, null, false);
 			boca.transparencySlider.value = 1;
 			boca.transparencySlider.onValueChanged.AddListener(v => boca.SetTransparency());
 
