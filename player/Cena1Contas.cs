@@ -22,7 +22,8 @@ namespace Player
 			// Log in (the main menu shows it in university mode while no one is logged in), sign up, forgot password.
 			mf.loginPanel = Ui("pnlLogin", mf.transform, false).gameObject;
 			var login = mf.loginPanel.transform;
-			mf.loginFields = new[] { UiCom<InputField>("InputEmail", login), UiCom<InputField>("InputSenha", login) };
+			// Each field's end-of-edit event clears its error tint (and upper-cases a class code).
+			mf.loginFields = new[] { AoEditar(UiCom<InputField>("InputEmail", login), mf, "RestoreLoginField", 0), AoEditar(UiCom<InputField>("InputSenha", login), mf, "RestoreLoginField", 1) };
 			mf.loginRemeberMe = UiCom<Toggle>("ToggleLembrar", login);
 			mf.loginError = UiCom<Text>("TxtErro", Ui("PnlErro", login, false));
 			mf.loginLoading = Ui("Carregando", login, false).gameObject;
@@ -34,14 +35,14 @@ namespace Player
 			var signup = mf.signupPanel.transform;
 			mf.signupFields = new InputField[6];
 			string[] campos = { "Nome", "Email", "Senha", "ConfirmarSenha", "Turma", "Universidade" };
-			for (int i = 0; i < campos.Length; i++) mf.signupFields[i] = UiCom<InputField>("Input" + campos[i], signup);
+			for (int i = 0; i < campos.Length; i++) mf.signupFields[i] = AoEditar(UiCom<InputField>("Input" + campos[i], signup), mf, "RestoreSignupField", i);
 			mf.signupError = UiCom<Text>("TxtErro", Ui("PnlErro", signup, false));
 			mf.signupLoading = Ui("Carregando", signup, false).gameObject;
 			Chama(Ui("BtnInscrever", signup), mf, "SignupButtonAction");
 			Chama(Ui("BtnVoltar", signup), mf, "HideSignupPanel");
 			mf.forgotPanel = Ui("pnlForgot", mf.transform, false).gameObject;
 			var esqueci = mf.forgotPanel.transform;
-			mf.forgotFields = new[] { UiCom<InputField>("InputEmail", esqueci) };
+			mf.forgotFields = new[] { AoEditar(UiCom<InputField>("InputEmail", esqueci), mf, "RestoreForgotField", 0) };
 			mf.forgotError = UiCom<Text>("TxtErro", Ui("PnlErro", esqueci, false));
 			Chama(Ui("BtnEnviar", esqueci), mf, "ForgotButtonAction");
 			Chama(Ui("BtnVoltar", esqueci), mf, "HideForgotPasswordPnl");
@@ -53,7 +54,7 @@ namespace Player
 			var lista = mfu.classesScrollList.transform;
 			mfu.btnAddClass = Chama(Ui("BtnAddClass", lista), mfu, "ExpandAddClassBtn").gameObject;
 			mfu.btnAddClassExpanded = Ui("BtnAddClassExpanded", lista, false).gameObject;
-			mfu.inputClass = UiCom<InputField>("InputClass", mfu.btnAddClassExpanded.transform);
+			mfu.inputClass = AoEditar(UiCom<InputField>("InputClass", mfu.btnAddClassExpanded.transform), mfu, "RestoreClassField");
 			Chama(Ui("BtnEnviarTurma", mfu.btnAddClassExpanded.transform), mfu, "BtnAddClass");
 			mfu.classLoading = Ui("ClassLoading", mfu.btnAddClassExpanded.transform, false).gameObject;
 			mfu.errorClass = UiCom<Text>("ErrorClass", mfu.btnAddClassExpanded.transform, false);

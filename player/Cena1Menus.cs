@@ -32,9 +32,6 @@ namespace Player
 			mf.btnBack = Chama(Ui("BtnVoltar", barra, false), mf, "Back").gameObject;
 			mf.txtBeta = Ui("Beta", barra, false);
 			mf.txtBeta.gameObject.AddComponent<Text>().text = "Beta";
-			mf.btnSobre = Chama(Ui("BtnSobre", barra), mf, "ShowAboutPanel");
-			mf.btnSobre.anchoredPosition = new Vector2(0, -44f);
-			MenuRotulo(mf.btnSobre, "Sobre", "About", "Acerca de", "O aplikaciji");
 			var iconeBarra = Add<Image>("IconeBarra", barra);
 			mf.imgsBar = new[] { mf.barObj };
 			mf.imgsIcon = new[] { iconeBarra };
@@ -46,6 +43,10 @@ namespace Player
 			// ---- main menu ----
 			var principal = Ui("PnlMainMenu", canvas);
 			mf.pnlMainMenu = principal.gameObject;
+			// About sits on the main menu, the one panel ShowAboutPanel hides and its Back (ShowMenu -1) returns to.
+			mf.btnSobre = Chama(Ui("BtnSobre", principal), mf, "ShowAboutPanel");
+			mf.btnSobre.anchoredPosition = new Vector2(0, -44f);
+			MenuRotulo(mf.btnSobre, "Sobre", "About", "Acerca de", "O aplikaciji");
 			mf.btnStart = Chama(Ui("BtnStart", principal), mf, "StartBtn").gameObject;
 			MenuRotulo(mf.btnStart.transform, "Iniciar", "Start", "Iniciar", "Započni");
 			mf.showTutorial = Chama(Add<Toggle>("ToggleTutorial", principal), mf, "ChangedShowTutorial");

@@ -1,6 +1,6 @@
 // Scene 4 (and 5, its tutorial on): the animation variant. MouthAnimacao has an empty Update: each step is reached
 // through its public methods, as the scene's animation events call them, recorded on the object Animacao (NextMission, SelectMode, NeedleIsInside,
-// IsInTarget, IsInVein, BoneTouch, Aspirar, Injetar...). RotateCameraAnimacao orbits and zooms the camera.
+// IsInTarget, IsInVein, BoneTouch, Aspirar, Injetar, FinishTutorialStep...). RotateCameraAnimacao orbits and zooms the camera.
 // Made here: what those methods move, show or read (renderers, colliders, the syringe's pivots, points, targets).
 using UnityEngine;
 using UnityEngine.UI;
@@ -108,6 +108,9 @@ namespace Player
 			foreach (var metodo in new[] { "SetIsRightSide", "SetIsThumb", "NeedleIsInside", "BoneTouch", "IsInTarget", "IsInVein" })
 				foreach (var b in new[] { true, false }) Chama(animacao, boca, metodo, b);
 			for (int i = 0; i < 3; i++) Chama(animacao, boca, "SelectMode", i);
+			for (int i = 1; i <= 6; i++) Chama(animacao, boca, "FinishTutorialStep", i);
+			// The quit button: reports the play as abandoned and returns to the menu.
+			Chama(Add<Button>("BtnSair"), boca, "SendUnfinishedPlay");
 		}
 
 		// A 3D button or text: a renderer (and a collider to touch), off until the missions turn them on.

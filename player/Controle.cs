@@ -24,6 +24,14 @@ namespace Player
 		}
 	}
 
+	// What a text field's end-of-edit event records: the player's `set` of the field's text runs it, as that event would.
+	public class Edicao : Component
+	{
+		public Component alvo;
+		public string metodo;
+		public string argumento;
+	}
+
 	public static partial class Scenes
 	{
 		/// <summary>Records on the control object that its event runs that public method of that component, with
@@ -33,6 +41,16 @@ namespace Player
 			var c = controle.GetComponent<Controle>() ?? controle.gameObject.AddComponent<Controle>();
 			c.Adiciona(alvo, metodo, argumento == null ? null : System.Convert.ToString(argumento, System.Globalization.CultureInfo.InvariantCulture));
 			return controle;
+		}
+
+		/// <summary>Records the method (and fixed argument) that the text field's end-of-edit event runs.</summary>
+		public static T AoEditar<T>(T campo, Component alvo, string metodo, object argumento = null) where T : Component
+		{
+			var e = campo.gameObject.AddComponent<Edicao>();
+			e.alvo = alvo;
+			e.metodo = metodo;
+			e.argumento = System.Convert.ToString(argumento, System.Globalization.CultureInfo.InvariantCulture);
+			return campo;
 		}
 	}
 }

@@ -243,6 +243,12 @@ namespace Player
 			if (!publico || !DoUsuario(owner, member)) { Console.WriteLine("player: " + path + " is not something a user enters or a device moves"); return; }
 			if (member is FieldInfo f) f.SetValue(owner, Parse(value, f.FieldType));
 			else ((PropertyInfo)member).SetValue(owner, Parse(value, ((PropertyInfo)member).PropertyType));
+			// A text field's end-of-edit event runs what it records.
+			if (owner is InputField campo && campo.GetComponent<Edicao>() is Edicao e)
+			{
+				var m = e.alvo.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).First(x => x.Name == e.metodo && x.GetParameters().Length == (e.argumento == "" ? 0 : 1));
+				Invoke(e.alvo, m, m.GetParameters().Select(p => Parse(e.argumento, p.ParameterType)).ToArray());
+			}
 		}
 
 		// ---- events ----

@@ -51,6 +51,39 @@ namespace Tests
 			}
 		}
 
+		// Quitting a play reports it abandoned (sucess -1) and opens the menu, its procedures still locked.
+		[Fact]
+		public void SairDaJogadaPostaAbandonoEVoltaAoMenu()
+		{
+			using (var s = new Sessao(4, servidor: true))
+			{
+				s.Run(AteAgulha + "call MouthAnimacao.SendUnfinishedPlay\nwait 1");
+				Assert.Equal("-1", WebService.ServicoWeb.Dados.Jogadas.Single()["sucess"]);
+				Assert.Equal(1, Application.loadedLevel);
+				var mf = s.Get<MenuFunctions>();
+				Assert.True(mf.pnlMainMenu.activeInHierarchy && mf.locks.All(l => l.activeSelf));
+			}
+		}
+
+		// Scene 5: the tutorial's finished steps 1 to 3 slide in their panel with its text; 4 to 6 move straight on.
+		[Fact]
+		public void TutorialDaAnimacaoMostraCadaPasso()
+		{
+			using (var s = new Sessao(5))
+			{
+				var boca = s.Get<MouthAnimacao>();
+				Assert.False(boca.tutorialPanel.activeSelf);
+				s.Run("call MouthAnimacao.NextTutorialStep\ncall MouthAnimacao.FinishTutorialStep 1\nwait 1");
+				Assert.True(boca.tutorialPanel.activeSelf);
+				Assert.Equal(0f, boca.tutorialPanel.transform.localPosition.y, 3);
+				Assert.StartsWith("Muito bem. Lembre-se que pode mudar o ângulo de visão a qualquer momento arrastando 2 dedos.", boca.tutorialPanelTxt.text);
+				s.Run("call MouthAnimacao.FinishTutorialStep 3");
+				Assert.Equal("Muito bem.\n\nVamos aprender agora a controlar a seringa.", boca.tutorialPanelTxt.text);
+				s.Run("call MouthAnimacao.FinishTutorialStep 4");
+				Assert.Equal(1, boca.currentMission);
+			}
+		}
+
 		// Where its scoring differs from Mouth's: no aspiration is an error of its own (4), in a vein and on the target
 		// too, and every error is recorded as "1"; no bone contact is recorded but fails nothing.
 		[Theory]

@@ -101,6 +101,10 @@ namespace Tests
 				Cadastrar(s, "ana@aluno", "abc123", "abc123", "ANEST1");
 				Assert.Equal(Tinto, mf.signupFields[1].colors.normalColor);
 				Assert.False(Visivel(mf.signupError));
+				// Typing clears a field's tint; the class code is upper-cased.
+				s.Run("set MenuFunctions.signupFields[1].text ana@aluno.example\nset MenuFunctions.signupFields[4].text anest1");
+				Assert.Equal(Color.white, mf.signupFields[1].colors.normalColor);
+				Assert.Equal("ANEST1", mf.signupFields[4].text);
 				Assert.Single(Ler(d => d.Contas));
 			}
 		}
@@ -144,6 +148,9 @@ namespace Tests
 				Entrar(s, "professor@dentalsim.example", "");
 				Assert.Equal(Tinto, mf.loginFields[1].colors.normalColor);
 				Assert.NotEqual(Tinto, mf.loginFields[0].colors.normalColor);
+				// Typing into a tinted field clears it (its end-of-edit event).
+				s.Run("set MenuFunctions.loginFields[1].text prof123");
+				Assert.Equal(Color.white, mf.loginFields[1].colors.normalColor);
 				Entrar(s, "professor", "prof123");
 				Assert.Equal(Tinto, mf.loginFields[0].colors.normalColor);
 				Assert.Equal(0, Ler(d => d.UltimaSessao));
@@ -156,7 +163,7 @@ namespace Tests
 			}
 		}
 
-		// J7: a known e-mail gets the server's "sent" message in blue, an unknown one its error in red.
+		// J7: a known e-mail gets the server's "sent" message in blue, an unknown one its error in red, a malformed one a tint.
 		[Fact]
 		public void EsqueciASenhaParaEmailConhecidoEDesconhecido()
 		{
@@ -169,11 +176,16 @@ namespace Tests
 				Assert.True(Visivel(mf.forgotError));
 				s.Run("set MenuFunctions.forgotFields[0].text ninguem@x.example\ncall MenuFunctions.ForgotButtonAction\nframes 2");
 				Assert.Equal(("E-mail not found", Color.red), (mf.forgotError.text, mf.forgotError.color));
+				// A malformed e-mail is tinted until the field is typed into again.
+				s.Run("set MenuFunctions.forgotFields[0].text ninguem\ncall MenuFunctions.ForgotButtonAction\nframes 1");
+				Assert.Equal(Tinto, mf.forgotFields[0].colors.normalColor);
+				s.Run("set MenuFunctions.forgotFields[0].text ninguem@x.example");
+				Assert.Equal(Color.white, mf.forgotFields[0].colors.normalColor);
 			}
 		}
 
 		// J8: a student's list holds one item a class; a code adds a class (list refreshed), an unknown code
-		// shows the error, an empty field is tinted; selecting a class shows only its procedures.
+		// shows the error, an empty field is tinted (typing clears it, the code upper-cased); selecting a class shows only its procedures.
 		[Fact]
 		public void AlunoAdicionaESelecionaTurmas()
 		{
@@ -197,6 +209,8 @@ namespace Tests
 				Assert.Equal(2, Itens(s).Length);
 				s.Run("set MenuFunctionsUniversity.inputClass.text \"\"\ncall MenuFunctionsUniversity.BtnAddClass\nframes 1");
 				Assert.Equal(Tinto, mfu.inputClass.colors.normalColor);
+				s.Run("set MenuFunctionsUniversity.inputClass.text livre3");
+				Assert.Equal(("LIVRE3", Color.white), (mfu.inputClass.text, mfu.inputClass.colors.normalColor));
 
 				s.Run("call MyClassListItem#0.ButtonClick");
 				Assert.Equal((15, "Clinica Integrada", "12"), (mf.currentMenu, mf.titleTxt.text, PlayerPrefs.GetString("currentturmaid")));
@@ -319,7 +333,7 @@ namespace Tests
 
 				s.Run("call MenuFunctions.ShowMenu -1\ncall MenuFunctions.GoToUniversityMode");
 				Entrar(s, "professor@dentalsim.example", "prof123");
-				s.Run("call MyClassListItem#0.ButtonClick\ncall MenuFunctions.ShowAboutPanel\nframes 2");
+				s.Run("call MyClassListItem#0.ButtonClick\ncall MenuFunctions.Back\ncall MenuFunctions.Back\ncall MenuFunctions.ShowAboutPanel\nframes 2");
 				var acoes = Recebidos(d => d.Acoes, 2);
 				Assert.Equal(new[] { "Login", "AboutScreen" }, acoes.Select(a => a["action"]));
 				Assert.Equal("useremail userid turmaid action v1 v2 v3 appVersion", string.Join(" ", acoes[1].Campos.Keys));

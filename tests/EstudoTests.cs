@@ -87,7 +87,8 @@ namespace Tests
 			}
 		}
 
-		// J15: the whole tutorial from StartSimulation: each step finishes on its own input and shows the next text;
+		// J15: the whole tutorial from StartSimulation: nothing moves before the first step; each step finishes on its own
+		// input only (a right-button drag of half the screen, a zoom, a one-finger drag opening the mouth fully) and shows the next text;
 		// the syringe steps count only a drag in the mode they teach; the reset ends it with ConfigCameraClamp's
 		// limits, then the OK turns the tutorial off and the side choice follows.
 		[Fact]
@@ -101,11 +102,33 @@ namespace Tests
 				Simulacao(s);
 				Assert.True(m.isTutorial);
 				Assert.True(m.tutorialPanel.activeSelf);
-				s.Run("call MenuFunctions.BtnTutorialOK\nframes 1\n" + Arrasto(640, 360, 40, 0, 17, "button 1"));
+				Assert.StartsWith("Welcome!", m.tutorialPanelTxt.text);
+				s.Run(Arrasto(640, 360, 20, 20, 5) + Pinca(100, 300));
+				Assert.Equal(Vector3.zero, pivo.transform.localEulerAngles);
+				Assert.Equal(40, pivo.cam.fieldOfView, 3);
+
+				s.Run("call MenuFunctions.BtnTutorialOK\nframes 1");
+				Assert.Equal(0, m.currentMission);
+				Assert.False(m.tutorialPanel.activeSelf);
+				Assert.Equal("Drag two fingers on the screen to change the camera angle.", mf.objetivoTxt.text);
+				s.Run(Arrasto(640, 360, 40, 0, 20, "touches 1") + Arrasto(640, 360, 40, 0, 10, "button 1"));
+				Assert.False(m.tutorialPanel.activeSelf);
+				s.Run(Arrasto(640, 360, 40, 0, 7, "button 1"));
+				Assert.True(m.tutorialPanel.activeSelf);
 				Assert.StartsWith("Very well! Remember that you can change the angle", m.tutorialPanelTxt.text);
-				s.Run("call MenuFunctions.BtnTutorialOK\nframes 1\n" + Pinca(100, 1100));
-				Assert.StartsWith("Very well! Remember that you can pinch", m.tutorialPanelTxt.text);
-				s.Run("call MenuFunctions.BtnTutorialOK\nwait 1.1\n" + Arrasto(640, 700, 0, -120, 5, "touches 1"));
+
+				s.Run("call MenuFunctions.BtnTutorialOK\nframes 1\n" + Arrasto(640, 360, -40, 0, 20, "button 1") + Arrasto(640, 360, 20, 0, 10));
+				Assert.False(m.tutorialPanel.activeSelf);
+				s.Run(Pinca(100, 1100) + Pinca(1100, 100));
+				Assert.True(m.tutorialPanel.activeSelf);
+				Assert.StartsWith("Very well! Remember that you can pinch to zoom", m.tutorialPanelTxt.text);
+
+				s.Run("call MenuFunctions.BtnTutorialOK\nwait 1.1\n" + Arrasto(640, 100, 0, 60, 10) + Arrasto(640, 700, 0, -60, 5, "touches 1"));
+				Assert.Equal(40, pivo.cam.fieldOfView, 3);
+				Assert.False(m.tutorialPanel.activeSelf);
+				Assert.True(m.mouthOpenValue < 80);
+				s.Run(Arrasto(640, 700, 0, -60, 5, "touches 1"));
+				Assert.Equal(80, m.mouthOpenValue);
 				Assert.Equal("Very well!\n\nLet's see how to control the serynge.", m.tutorialPanelTxt.text);
 
 				// Depth (mode 2), angle (mode 1), position (mode 0): a drag in the mode left from before counts nothing.
@@ -138,49 +161,6 @@ namespace Tests
 				Assert.False(mf.showTutorial.isOn);
 				Assert.Equal(7, mf.currentMenu);
 				Assert.True(mf.pnlSide.activeInHierarchy);
-			}
-		}
-
-		// The tutorial's first steps: nothing moves before the first; each finishes on its own input only (a right-button
-		// drag of half the screen, a zoom, a one-finger drag opening the mouth fully) and shows the next text.
-		[Fact]
-		public void PassosDoTutorialPedemSuaEntrada()
-		{
-			using (var s = new Sessao(0, "en_US.UTF-8"))
-			{
-				Simulacao(s);
-				var m = s.Get<Mouth>();
-				var pivo = s.Get<RotateCamera>();
-				Assert.True(m.tutorialPanel.activeSelf);
-				Assert.StartsWith("Welcome!", m.tutorialPanelTxt.text);
-				s.Run(Arrasto(640, 360, 20, 20, 5) + Pinca(100, 300));
-				Assert.Equal(Vector3.zero, pivo.transform.localEulerAngles);
-				Assert.Equal(40, pivo.cam.fieldOfView, 3);
-
-				s.Run("call MenuFunctions.BtnTutorialOK\nframes 1");
-				Assert.Equal(0, m.currentMission);
-				Assert.False(m.tutorialPanel.activeSelf);
-				Assert.Equal("Drag two fingers on the screen to change the camera angle.", s.Get<MenuFunctions>().objetivoTxt.text);
-				s.Run(Arrasto(640, 360, 40, 0, 20, "touches 1") + Arrasto(640, 360, 40, 0, 10, "button 1"));
-				Assert.False(m.tutorialPanel.activeSelf);
-				s.Run(Arrasto(640, 360, 40, 0, 7, "button 1"));
-				Assert.True(m.tutorialPanel.activeSelf);
-				Assert.StartsWith("Very well! Remember that you can change the angle", m.tutorialPanelTxt.text);
-
-				s.Run("call MenuFunctions.BtnTutorialOK\nframes 1\n" + Arrasto(640, 360, -40, 0, 20, "button 1") + Arrasto(640, 360, 20, 0, 10));
-				Assert.False(m.tutorialPanel.activeSelf);
-				s.Run(Pinca(100, 1100) + Pinca(1100, 100));
-				Assert.True(m.tutorialPanel.activeSelf);
-				Assert.StartsWith("Very well! Remember that you can pinch to zoom", m.tutorialPanelTxt.text);
-
-				s.Run("call MenuFunctions.BtnTutorialOK\nwait 1.1\n" + Arrasto(640, 100, 0, 60, 10) + Arrasto(640, 700, 0, -60, 5, "touches 1"));
-				Assert.Equal(40, pivo.cam.fieldOfView, 3);
-				Assert.False(m.tutorialPanel.activeSelf);
-				Assert.True(m.mouthOpenValue < 80);
-				s.Run(Arrasto(640, 700, 0, -60, 5, "touches 1"));
-				Assert.Equal(80, m.mouthOpenValue);
-				Assert.True(m.tutorialPanel.activeSelf);
-				Assert.Equal("Very well!\n\nLet's see how to control the serynge.", m.tutorialPanelTxt.text);
 			}
 		}
 

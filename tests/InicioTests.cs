@@ -24,21 +24,5 @@ namespace Tests
 				Assert.Equal(3, PlayerPrefs.GetInt("lang"));
 		}
 
-		// A reload of scene 1 (a language chosen) keeps the Manager, one only.
-		[Fact]
-		public void ManagerSobreviveARecarga()
-		{
-			using (var s = new Sessao(0))
-			{
-				var mf = s.Get<MenuFunctions>();
-				s.Run("call MenuFunctions.SelectLanguage 2\nframes 3");
-				Assert.NotSame(mf, s.Get<MenuFunctions>());
-				var managers = GameObject.FindGameObjectsWithTag("Manager");
-				Assert.Single(managers);
-				var m = managers[0].GetComponent<Manager>();
-				Assert.Same(mf.manager, m);
-				Assert.Same(m, s.Get<MenuFunctions>().manager);
-			}
-		}
 	}
 }

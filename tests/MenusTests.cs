@@ -127,7 +127,7 @@ namespace Tests
 			}
 		}
 
-		// J3: Spanish is saved, the scene reloads, labels and titles come back in Spanish; the same language does nothing.
+		// J3: Spanish is saved, the scene reloads (the Manager kept), labels and titles come back in Spanish; the same language does nothing.
 		[Fact]
 		public void LinguaEscolhidaRecarregaOsRotulos()
 		{
@@ -139,6 +139,9 @@ namespace Tests
 				Assert.Equal(2, PlayerPrefs.GetInt("lang"));
 				var mf = MF(s);
 				Assert.NotSame(antes, mf);
+				// The Manager outlives the reload, one only.
+				Assert.Same(antes.manager, Assert.Single(GameObject.FindGameObjectsWithTag("Manager")).GetComponent<Manager>());
+				Assert.Same(antes.manager, mf.manager);
 				Assert.Equal("Acerca de", s.Run("print ChangeLanguage#Rotulo_About.txt.text"));
 				Assert.Equal("Ayuda", s.Run("print ChangeLanguageSpriteText#Rotulo_Help.txt.text"));
 				Assert.Equal("titulo_es", s.Run("print ChangeTextureLang.renderer.material.mainTexture.name"));
@@ -186,7 +189,8 @@ namespace Tests
 			}
 		}
 
-		// J10: a locked procedure shows its purchase panel; a free try starts the practice run without Back.
+		// J10: a locked procedure shows its purchase panel; a free try starts the practice run without Back. Two tries a
+		// procedure, the third refused, the counts kept across a restart of the player, each procedure apart.
 		[Fact]
 		public void ProcedimentoBloqueadoOfereceTesteGratis()
 		{
@@ -209,26 +213,20 @@ namespace Tests
 				Assert.True(mf.isTrial && mf.pacienteVirtual.isStudy);
 				Assert.Equal("NAI", mf.pacienteVirtual.currentProcedure);
 				Assert.Equal(0f, mf.cameraBlur.blurSize, 3);
-			}
-		}
 
-		// The trial counts 0, 1, 2 and 3 per procedure, kept across a restart of the player.
-		[Fact]
-		public void TesteGratisDuasVezesPorProcedimento()
-		{
-			using (var s = new Sessao(0))
-			{
+				// A practice run played and quit; then the next try of that procedure.
+				string JogaESai(string proc) { return (proc == "NAI" ? "call MenuFunctions.ChooseSide 0\ncall MenuFunctions.ChooseFinger 0" : "call MenuFunctions.ChooseTooth 12") + "\nframes 3\ncall MenuFunctions.Quit\ncall MenuFunctions.QuitYes\nframes 3"; }
 				string Tenta(string proc)
 				{
 					s.Run("call MenuFunctions.StartBtn\ncall MenuFunctions.Request" + proc + "\ncall MenuFunctions.ShowTryForFreeDialog");
 					string dialogo = MF(s).lbDialogTry.text;
-					if (Ativo(MF(s).btnTryYes.gameObject)) s.Run("call MenuFunctions.TryForFreeYes\nframes 2\ncall MenuFunctions.BtnTutorialOK\ncall MenuFunctions.Quit\ncall MenuFunctions.QuitYes\nframes 3");
+					if (Ativo(MF(s).btnTryYes.gameObject)) s.Run("call MenuFunctions.TryForFreeYes\nwait 0.5\n" + JogaESai(proc));
 					return dialogo;
 				}
-				Assert.StartsWith("You can try it for free only 2 times.", Tenta("NAI"));
+				s.Run(JogaESai("NAI"));
 				Assert.StartsWith("This is your last free trial.", Tenta("NAI"));
 				s.Reiniciar();
-				var mf = MF(s);
+				mf = MF(s);
 				Assert.Equal(2, mf.manager.trialInfo[2]);
 				Assert.Equal("Try for free (0)", mf.lbBtnTryForFree[2].text);
 				Assert.Equal("You've already used your free trial for this procedure.", Tenta("NAI"));

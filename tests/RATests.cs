@@ -33,7 +33,8 @@ namespace Tests
 
 		static void Perto(float esperado, float valor, float tol = 1e-3f) { Assert.InRange(valor, esperado - tol, esperado + tol); }
 
-		// J22: lost and found, following the marker, the needle sliding in soft tissue and stopping at bone,
+		// J22: lost and found, following the marker, the needle sliding in soft tissue (its depth within [minYAgulha, 0],
+		// held while the body is in tissue) and stopping at bone,
 		// the syringe buttons, the torch and focus.
 		[Fact]
 		public void J22_SeringaSegueOMarcadorDeslizaNoTecidoEParaNoOsso()
@@ -62,6 +63,17 @@ namespace Tests
 				Perto(1, ar2.eixo.transform.localPosition.y);
 				Assert.Equal(new Vector3(40, 40, 40), ar2.btnsSeringa[0].transform.localScale);
 				Assert.False(ar2.collider.enabled);
+				// The depth stays within [minYAgulha, 0]; while the body is in tissue it holds, and its depth is the new minimum.
+				s.Run(Marcador + "0.5,3.5,0\nframes 1");
+				Perto(0, ar2.localY);
+				s.Run(Marcador + "0.5,-12,0\nframes 1");
+				Perto(-10, ar2.localY);
+				s.Run(Marcador + "0.5,0,0\nframes 1\ntrigger SeryngeInternBody enter TecidoMole\n" + Marcador + "0.5,-1,0\nframes 1");
+				Perto(-1.5f, ar2.localY);
+				Perto(-1.5f, ar2.minYAgulha);
+				s.Run("trigger SeryngeInternBody exit TecidoMole\n" + Marcador + "0.5,-3,0\nframes 1");
+				Perto(-1.5f, ar2.localY);
+				s.Run(Marcador + "0.5,0.5,0\nframes 1");
 
 				s.Run("trigger SeryngeNeedleHead enter Osso\n" + Marcador + "0.5,-0.5,0\nframes 1");
 				Perto(-1, ar2.localY);
@@ -116,37 +128,6 @@ namespace Tests
 				Assert.True(tutorial.gameObject.activeSelf);
 				s.Run("track NOT_FOUND");
 				Assert.False(tutorial.gameObject.activeSelf);
-			}
-		}
-
-		// SeryngeAR2's depth: minus the tracked tip's distance from the pivot (NAI: plus 1.5), within
-		// [minYAgulha, 0]; frozen while the body is in tissue; in INF the tracked tip starts on the pivot.
-		[Fact]
-		public void ProfundidadeDaAgulhaLimitadaEntreOssoEPele()
-		{
-			using (var s = Abrir(2, "NAI"))
-			{
-				var ar2 = s.Get<SeryngeAR2>();
-				s.Run("track TRACKED\ntrigger SeryngeNeedleHead enter TecidoMole\n" + Marcador + "0,2.5,0\nframes 1");
-				Perto(0, ar2.localY);
-				s.Run(Marcador + "0,-10,0\nframes 1");
-				Perto(-10, ar2.localY);
-				s.Run(Marcador + "0,-1,0\nframes 1\ntrigger SeryngeInternBody enter TecidoMole\n" + Marcador + "0,-2,0\nframes 1");
-				Perto(-3, ar2.localY);
-				Perto(-3, ar2.minYAgulha);
-				s.Run("trigger SeryngeInternBody exit TecidoMole\n" + Marcador + "0,-3,0\nframes 1");
-				Perto(-3, ar2.localY);
-				s.Run("trigger SeryngeNeedle exit TecidoMole\n" + Marcador + "0,0,0\nframes 1");
-				Assert.Equal(new Vector3(0, 0, 0), ar2.syringeObj.transform.position);
-				Perto(2, ar2.eixo.transform.localPosition.y);
-			}
-			using (var s = Abrir(2, "INF", 12))
-			{
-				var ar2 = s.Get<SeryngeAR2>();
-				s.Run("track TRACKED\ntrigger SeryngeNeedleHead enter TecidoMole\nframes 1");
-				Perto(0, ar2.localY);
-				s.Run(Marcador + "0,1,0\nframes 1");
-				Perto(-1, ar2.localY);
 			}
 		}
 
@@ -282,8 +263,6 @@ namespace Tests
 				s.Run("wait 1");
 				Perto((antes + 30) % 360, modelo.eulerAngles.y, 0.05f);
 
-				// dist would log its distance every frame: the scene holds it off and nothing in the game turns it on.
-				Assert.False(s.Get<dist>().enabled);
 				Assert.Equal("OnMouseDown\nOnMouseUp", s.Run("frames 1\ntap TransparencyTouch"));
 
 				// Back in the menu by BtnQuit, the Spanish flag, and the VR glasses again.

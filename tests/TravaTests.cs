@@ -17,11 +17,11 @@ namespace Tests
 				var mf = s.Get<MenuFunctions>();
 				string antes = s.Run("prefs");
 				string recusas = s.Run("wait 0.5\ncall MenuFunctions.StartBtn\n" +
-					// a procedure's menu straight from the main menu, the store's callbacks, a hidden control
-					"call MenuFunctions.ShowMenu 3\ncall MenuFunctions.BuyNAI true\ncall MenuFunctions.SendPurchase NAI\ncall MenuFunctions.BtnTutorialOK\ncall MenuFunctions.TryForFreeYes\n" +
+					// a procedure's menu straight from the main menu, About off the main menu, the store's callbacks, a hidden control
+					"call MenuFunctions.ShowMenu 3\ncall MenuFunctions.ShowAboutPanel\ncall MenuFunctions.BuyNAI true\ncall MenuFunctions.SendPurchase NAI\ncall MenuFunctions.BtnTutorialOK\ncall MenuFunctions.TryForFreeYes\n" +
 					// game fields, a value of the wrong kind, a non-public static
 					"set MenuFunctions.currentIAPprocedure 0\nset Mouth.currentProcedure NAI\nset MenuFunctions.loginPanel x\nset PlayerPrefs.path /tmp/outro");
-				Assert.Equal(5, recusas.Split("player: no control on screen calls").Length - 1);
+				Assert.Equal(6, recusas.Split("player: no control on screen calls").Length - 1);
 				Assert.Equal(4, recusas.Split("is not something a user enters or a device moves").Length - 1);
 				Assert.Equal(2, mf.currentMenu);
 				Assert.Equal("", mf.pacienteVirtual.currentProcedure);
