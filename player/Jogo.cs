@@ -246,8 +246,8 @@ namespace Player
 			// A text field's end-of-edit event runs what it records.
 			if (owner is InputField campo && campo.GetComponent<Edicao>() is Edicao e)
 			{
-				var m = e.alvo.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).First(x => x.Name == e.metodo && x.GetParameters().Length == (e.argumento == "" ? 0 : 1));
-				Invoke(e.alvo, m, m.GetParameters().Select(p => Parse(e.argumento, p.ParameterType)).ToArray());
+				var (m, values) = Registrado(e.alvo, e.metodo, e.argumento == "" ? new string[0] : new[] { e.argumento });
+				Invoke(e.alvo, m, values);
 			}
 		}
 
@@ -269,15 +269,21 @@ namespace Player
 					var c = ctl.alvos[k];
 					if (ctl.metodos[k] != method || !c || !type.IsInstanceOfType(c) || !Named(c, tn.Length > 1 ? tn[1] : null)) continue;
 					string[] fixo = ctl.argumentos[k] == null ? new string[0] : new[] { ctl.argumentos[k] };
-					var m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == fixo.Length);
+					var (m, values) = Registrado(c, method, fixo);
 					if (m == null || args.Length != fixo.Length) continue;
-					var values = m.GetParameters().Select((p, i) => Parse(fixo[i], p.ParameterType)).ToArray();
 					if (!values.SequenceEqual(m.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)))) continue;
 					Invoke(c, m, values);
 					return;
 				}
 			}
 			Console.WriteLine("player: no control on screen calls " + string.Join(" ", new[] { target }.Concat(args)));
+		}
+
+		// The public method a recorded call names (as many parameters as fixed arguments), with those arguments parsed; null where none.
+		static (MethodInfo, object[]) Registrado(Component c, string metodo, string[] fixo)
+		{
+			var m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.Name == metodo && x.GetParameters().Length == fixo.Length);
+			return (m, m?.GetParameters().Select((p, i) => Parse(fixo[i], p.ParameterType)).ToArray());
 		}
 
 		static void Invoke(Component c, MethodInfo m, object[] values)

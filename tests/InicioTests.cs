@@ -23,6 +23,5 @@ namespace Tests
 			using (var s = new Sessao(0, "sr_RS.UTF-8"))
 				Assert.Equal(3, PlayerPrefs.GetInt("lang"));
 		}
-
 	}
 }
