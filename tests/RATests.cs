@@ -169,7 +169,7 @@ namespace Tests
 
 		// AimButton: a press needs a full second on one button and fires once until the gaze leaves; each
 		// injection is scored (vein, no aspiration in NAI, off target); after it only reset and quit answer.
-		// Mouth2 takes the procedure and tooth from the prefs; INF on target needs no aspiration.
+		// Mouth2 takes the procedure and tooth from the prefs; INF's depth has no offset; INF on target needs no aspiration.
 		[Fact]
 		public void AimButtonPermanenciaEPontuacao()
 		{
@@ -218,6 +218,12 @@ namespace Tests
 				Assert.False(mouth2.collidersINF12[0].activeSelf || mouth2.collidersNAIdir[0].activeSelf || mouth2.collidersToDisable[0].activeSelf);
 				Assert.False(mouth2.armModel.activeSelf);
 				Assert.Equal(100, mouth2.mouth.GetBlendShapeWeight(1));
+				// INF's depth has no offset: the tracked tip starts on the pivot.
+				var ar2 = s.Get<SeryngeAR2>();
+				s.Run("track TRACKED\ntrigger SeryngeNeedleHead enter TecidoMole\nframes 1");
+				Perto(0, ar2.localY);
+				s.Run(Marcador + "0,1,0\nframes 1");
+				Perto(-1, ar2.localY);
 				s.Run("trigger SeryngeNeedleHead enter Alvo\n" + Olhar(30, 1.1f));
 				Assert.Equal("Success!", aim.feedbackText[0].text);
 			}
