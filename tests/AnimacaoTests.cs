@@ -51,7 +51,8 @@ namespace Tests
 			}
 		}
 
-		// Quitting a play reports it abandoned (sucess -1) and opens the menu, its procedures still locked.
+		// Quitting a play reports it abandoned (sucess -1) and opens the menu, its procedures still locked; with no
+		// server the menu opens all the same.
 		[Fact]
 		public void SairDaJogadaPostaAbandonoEVoltaAoMenu()
 		{
@@ -62,6 +63,11 @@ namespace Tests
 				Assert.Equal(1, Application.loadedLevel);
 				var mf = s.Get<MenuFunctions>();
 				Assert.True(mf.pnlMainMenu.activeInHierarchy && mf.locks.All(l => l.activeSelf));
+			}
+			using (var s = new Sessao(4))
+			{
+				s.Run(AteAgulha + "call MouthAnimacao.SendUnfinishedPlay\nwait 1");
+				Assert.Equal(1, Application.loadedLevel);
 			}
 		}
 

@@ -219,6 +219,11 @@ namespace Tests
 				s.Run("call MenuFunctions.Back\ncall MyClassListItem#1.ButtonClick");
 				Assert.Equal(new[] { false, false, false }, mf.universityProcedures.Select(p => p.activeSelf));
 				Assert.True(mf.universityProcedures_NothingAvailable.activeSelf);
+
+				// Taken out of both classes: the list refreshed by the next class added holds no item for them.
+				lock (ServicoWeb.Trava) conta.Turmas.Clear();
+				s.Run("call MenuFunctions.Back\ncall MenuFunctionsUniversity.ExpandAddClassBtn\nset MenuFunctionsUniversity.inputClass.text ANEST1\ncall MenuFunctionsUniversity.BtnAddClass\nframes 4");
+				Assert.Equal("ANEST1", Itens(s).Single().code);
 			}
 		}
 

@@ -199,6 +199,12 @@ namespace Tests
 				s.Run("tap Pin#PinoLingula\nframes 1");
 				Assert.Equal("Língula", vmm.studyTxt.text);
 				Assert.True(vmm.studyPanel.gameObject.activeSelf);
+				// On a desktop a mouse click off the pins, with no touch, hides them too.
+				Environment.SetEnvironmentVariable("DEVICE_TYPE", "Desktop");
+				try { s.Run("pointer 100 100 down\ntap Pin#ForaDosPinos\npointer 100 100 up\nframes 1"); }
+				finally { Environment.SetEnvironmentVariable("DEVICE_TYPE", null); }
+				Assert.Null(vmm.selectedPin);
+				s.Run("tap Pin#PinoLingula\nframes 1");
 
 				// The bone slider shows in view mode only: the bone opaque, see-through, hidden and back.
 				var m = s.Get<Mouth>();

@@ -111,14 +111,14 @@ namespace Tests
 				Assert.Equal("", mf.loginFields[0].text);
 				s.Run("set MenuFunctions.showTutorial.isOn false\ncall MenuFunctions.ChangedShowTutorial");
 				Assert.Equal(0, PlayerPrefs.GetInt("showTutorial"));
-				// A log-in with "remember me" on; the restart's splash ends the session.
+				// A log-in with "remember me" on keeps the e-mail, not the password; the restart's splash ends the session.
 				s.Run("call MenuFunctions.GoToUniversityMode");
 				Entrar(s);
 				s.Reiniciar();
 				mf = MF(s);
 				Assert.False(mf.showTutorial.isOn);
 				Assert.Equal("professor@dentalsim.example", mf.loginFields[0].text);
-				Assert.Equal("prof123", mf.loginFields[1].text);
+				Assert.Equal("", mf.loginFields[1].text);
 				s.Run("set MenuFunctions.loginRemeberMe.isOn false");
 				Entrar(s);
 				s.Reiniciar();

@@ -95,6 +95,9 @@ namespace Tests
 				Assert.Equal("Senha e/ou e-mail incorretos", Texto(s, "erroEntrar.text"));
 				Assert.True(s.Get<MenuCam>().erroEntrar.renderer.enabled);
 				Assert.Equal("", PlayerPrefs.GetString("currentUser"));
+				// No e-mail logs in without the server's check.
+				Entrar(s, "apple@exemplo.org", "qualquer");
+				Assert.Equal("", PlayerPrefs.GetString("currentUser"));
 
 				s.Run("tap BtnCheck");
 				Entrar(s, "professor@dentalsim.example", "prof123");
@@ -103,7 +106,7 @@ namespace Tests
 				Assert.Equal("1", PlayerPrefs.GetString("userid"));
 				Assert.Equal(1, PlayerPrefs.GetInt("lembreme"));
 				Assert.Equal("professor@dentalsim.example", PlayerPrefs.GetString("email"));
-				Assert.Equal("prof123", PlayerPrefs.GetString("senha"));
+				Assert.Equal("", PlayerPrefs.GetString("senha"));
 				Assert.Equal("Ana Souza", s.Run("print Field#perfilNome.textField.text"));
 				Assert.Equal("prof123", s.Run("print Field#perfilSenha.textField.text"));
 				Assert.Equal("professor@dentalsim.example", Texto(s, "editarPerfilEmailTxt.text"));

@@ -105,6 +105,9 @@ namespace Tests
 				Assert.Equal(new[] { 0, 0, 0 }, new[] { ar2.nCollisions, ar2.nCollisionsNeedle, ar2.nInternCollisions });
 				Assert.False(ar2.seryngeheadIsTouching || ar2.seryngeheadIsTouchingBone || ar2.seryngeIsCollidingSoftTissue || ar2.seryngeNeedleIsCollidingSoftTissue);
 				Assert.Equal(-10, ar2.minYAgulha);
+				// The contacts from before the loss end after the reset: the counts stay at zero.
+				s.Run("trigger SeryngeAR2 exit TecidoMole\ntrigger SeryngeInternBody exit TecidoMole");
+				Assert.Equal(new[] { 0, 0 }, new[] { ar2.nCollisions, ar2.nInternCollisions });
 				s.Run(Marcador + "1,1,1\nframes 1");
 				Assert.Equal(new Vector3(1, 1, 1), ar2.syringeObj.transform.position);
 
@@ -248,6 +251,11 @@ namespace Tests
 				s.Run("set AR_Interaction.transform.eulerAngles 0,30,0\nframes 2");
 				Assert.False(mira.pressButton);
 				Assert.Equal(0, mira.aimProgress[1].fillAmount);
+				// A collider that is no AR_Button (the gaze button BtnTransparencia, seen from the camera) only resets the reticle.
+				s.Run("set AR_Interaction.transform.eulerAngles 0,0,0\nwait 0.5\nset AR_Interaction.transform.position 0,0,-10\nset AR_Interaction.transform.eulerAngles 0,60,0\nframes 2");
+				Assert.Equal(("", 0f), (mira.currentColliderId, mira.aimProgress[0].fillAmount));
+				Assert.DoesNotContain("NullReferenceException", s.Saida);
+				s.Run("set AR_Interaction.transform.position 0,30,-10");
 
 				// LoadingUI: fills clockwise over a second, empties the other way, and again.
 				var carregando = s.Get<LoadingUI>().loadingImg;

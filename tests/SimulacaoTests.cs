@@ -151,6 +151,7 @@ namespace Tests
 				s.Run("call MenuFunctions.ControlMission 1\n" + Dentro + Ponta + ponta + "\ncall Mouth.Injetar\nwait 2.6");
 				Assert.Equal(2, m.currentMission);
 				Assert.Equal(sucesso, m.sucess);
+				Assert.Equal(sucesso ? "1" : "0", m.strSucess);
 				Assert.Equal(sucesso, m.feedbackCorrectIcon.activeInHierarchy);
 				Assert.Equal(erro, m.strE6);
 				Assert.Equal(sucesso ? 0 : 1, Textos(m).Length);

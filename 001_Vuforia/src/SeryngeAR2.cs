@@ -207,7 +207,9 @@ public class SeryngeAR2 : MonoBehaviour {
 	void OnTriggerExit(Collider col){
 		if (!gameOver) {
 			if (col.tag == "Osso" || col.tag == "CantPass" || col.tag == "TecidoMole" || col.tag == "Pele") {
-				nCollisions--;
+				// A contact that the tracker's reset already cleared is not counted again.
+				if (nCollisions > 0)
+					nCollisions--;
 
 				// Leaving a contact widens the bounds to ±10000, which is effectively unbounded.
 				clampToPositionMax = new Vector3 (10000, 10000, 10000);

@@ -28,7 +28,9 @@ public class SeryngeInternBody : MonoBehaviour {
 	void OnTriggerExit(Collider col){
 		if (!seringa.gameOver) {
 			if (col.tag == "CantPass" || col.tag == "TecidoMole" || col.tag == "Pele") {
-				seringa.nInternCollisions --;
+				// A contact that the tracker's reset already cleared is not counted again.
+				if (seringa.nInternCollisions > 0)
+					seringa.nInternCollisions --;
 			}
 		}
 		

@@ -28,15 +28,14 @@ public class AR_Interaction : UnityEngine.MonoBehaviour
         ray = new UnityEngine.Ray(this.transform.position, this.transform.forward);
         UnityEngine.RaycastHit hit;
         hit = new UnityEngine.RaycastHit();
-        // Every hit collider must carry an AR_Button, or the cast result is null and reading id
-        // throws.
+        // A hit collider without an AR_Button, such as the floor, counts as a target with an empty id.
         if (UnityEngine.Physics.Raycast(ray, out hit, 100f))
         {
             // The previous frame's id is kept so dwell time only accumulates while the same target
             // stays under the ray.
             this.lastColliderId = this.currentColliderId;
             AR_Button button = (AR_Button)hit.collider.gameObject.GetComponent("AR_Button");
-            this.currentColliderId = button.id;
+            this.currentColliderId = button ? button.id : string.Empty;
             // Only buttons whose id equals the literal "AR_Button" accumulate dwell time; other
             // ids only reset it.
             if (this.currentColliderId == "AR_Button")

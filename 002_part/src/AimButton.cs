@@ -581,6 +581,15 @@ public class AimButton : UnityEngine.MonoBehaviour
         iTween.MoveTo(this.seringaPresser, iTween.Hash("y", -1.389494f, "time", 0.1f, "easetype", "linear", "islocal", true));
         this.isInVein = false;
         this.isInTarget = false;
+        // The next attempt is graded and timed afresh, as after Start.
+        this.aspirou = false;
+        this.teveAspiracao = "0";
+        this.strSucess = "inacabado";
+        this.nTotalErrors = 0;
+        this.strE4 = string.Empty;
+        this.strE5 = string.Empty;
+        this.strE6 = string.Empty;
+        this.playStart = UnityEngine.Time.time;
     }
 
     public virtual void BackBtn()

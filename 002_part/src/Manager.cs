@@ -46,6 +46,7 @@ public class Manager : MonoBehaviour
 			if(!string.IsNullOrEmpty(download.error)) 
 			{
 				print("Error: " + download.error);
+				download.Dispose();
 				yield break;
 			}
 			else
@@ -109,6 +110,7 @@ public class Manager : MonoBehaviour
 			if(!string.IsNullOrEmpty(download.error)) 
 			{
 				print("Error: " + download.error);
+				download.Dispose();
 				yield break;
 			}
 			
@@ -144,8 +146,8 @@ public class Manager : MonoBehaviour
 			form.AddField("e6", e6);
 			
 			form.AddField("appVersion", PlayerPrefs.GetString("appVersion"));
-			// Two decimals in the current culture: 3.456 becomes "3.46".
-			form.AddField("dist", dist.ToString("0.00"));
+			// Two decimals with a point whatever the device's culture: 3.456 becomes "3.46".
+			form.AddField("dist", dist.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 			
 			// Without a Mouth, the PlayMode preference is sent as the study flag.
 			if(pacienteVirtual != null)
@@ -166,6 +168,7 @@ public class Manager : MonoBehaviour
 			if(!string.IsNullOrEmpty(download.error)) 
 			{
 				print("Error: " + download.error);
+				download.Dispose();
 				yield break;
 			}
 			else

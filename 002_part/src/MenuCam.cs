@@ -201,14 +201,9 @@ public class MenuCam : MonoBehaviour
 	
 	public virtual IEnumerator Entrar()
 	{
-		if (entrarFields[0].textField.text.Contains("apple"))
+		if (entrarFields[0].textField.text != string.Empty && entrarFields[1].textField.text != string.Empty)
 		{
-			LoginTrue(true, true);
-			loadingIcon.SetActive(false);
-		}
-		else if (entrarFields[0].textField.text != string.Empty && entrarFields[1].textField.text != string.Empty)
-		{
-			if (!entrarFields[0].textField.text.Contains("@") && !entrarFields[0].textField.text.Contains("."))
+			if (!entrarFields[0].textField.text.Contains("@") || !entrarFields[0].textField.text.Contains("."))
 			{
 				entrarFields[0].textField.spriteText.SetColor(new Color(0.706f, 0f, 0f, 1f));
 			}
@@ -218,7 +213,7 @@ public class MenuCam : MonoBehaviour
 				{
 					PlayerPrefs.SetInt("lembreme", 1);
 					PlayerPrefs.SetString("email", entrarFields[0].textField.text.Trim());
-					PlayerPrefs.SetString("senha", entrarFields[1].textField.text.Trim());
+					PlayerPrefs.SetString("senha", string.Empty);
 				}
 				else
 				{
@@ -241,6 +236,7 @@ public class MenuCam : MonoBehaviour
 					erroEntrar.SetColor(erroEntrar.color);
 					erroEntrar.renderer.enabled = true;
 					print("Error: " + download.error);
+					download.Dispose();
 					loadingIcon.SetActive(false);
 					yield break;
 				}
@@ -280,7 +276,7 @@ public class MenuCam : MonoBehaviour
 			{
 				entrarFields[1].EmptyWarning();
 			}
-			if (!entrarFields[0].textField.text.Contains("@") && !entrarFields[0].textField.text.Contains("."))
+			if (!entrarFields[0].textField.text.Contains("@") || !entrarFields[0].textField.text.Contains("."))
 			{
 				entrarFields[0].textField.spriteText.SetColor(new Color(0.706f, 0f, 0f, 1f));
 			}
@@ -307,6 +303,11 @@ public class MenuCam : MonoBehaviour
 				if (!string.IsNullOrEmpty(download.error))
 				{
 					print("Error: " + download.error);
+					erroInscrever.text = "Sem conexão com a internet";
+					erroInscrever.SetColor(new Color(0.706f, 0f, 0f, 1f));
+					erroInscrever.renderer.enabled = true;
+					download.Dispose();
+					loadingIconInscrever.SetActive(false);
 					yield break;
 				}
 				if (download.text == "ERRO1")
@@ -449,6 +450,11 @@ public class MenuCam : MonoBehaviour
 					if (!string.IsNullOrEmpty(download.error))
 					{
 						print("Error: " + download.error);
+						esqueceuSenhaTxt.text = "Sem conexão com a internet";
+						esqueceuSenhaTxt.SetColor(new Color(0.706f, 0f, 0f, 1f));
+						esqueceuSenhaTxt.renderer.enabled = true;
+						download.Dispose();
+						esqueceuSenhaLoadingIcon.SetActive(false);
 						yield break;
 					}
 					if (download.text == "ERRO1")
@@ -573,6 +579,7 @@ public class MenuCam : MonoBehaviour
 		if (!string.IsNullOrEmpty(download.error))
 		{
 			print("Error: " + download.error);
+			download.Dispose();
 			yield break;
 		}
 		string[] _fields = download.text.Split('#');
@@ -604,6 +611,11 @@ public class MenuCam : MonoBehaviour
 		if (!string.IsNullOrEmpty(download.error))
 		{
 			print("Error: " + download.error);
+			editarPerfilMsgText.text = "Sem conexão com a internet";
+			editarPerfilMsgText.SetColor(new Color(0.706f, 0f, 0f, 1f));
+			editarPerfilMsgText.renderer.enabled = true;
+			download.Dispose();
+			editarPerfilLoadingIcon.SetActive(false);
 			yield break;
 		}
 		if (download.text == "ERRO1")
@@ -682,7 +694,10 @@ public class MenuCam : MonoBehaviour
 	{
 		if (PlayerPrefs.GetString("currentUser") != string.Empty)
 		{
-			GoogleAnalytics.instance.LogScreen("Saiu_do_aplicativo_" + PlayerPrefs.GetString("turma"));
+			if (GoogleAnalytics.instance)
+			{
+				GoogleAnalytics.instance.LogScreen("Saiu_do_aplicativo_" + PlayerPrefs.GetString("turma"));
+			}
 			sessionDuration = Time.time - sessionStart;
 			if (manager)
 			{

@@ -1346,7 +1346,7 @@ public class MenuFunctions : MonoBehaviour
         {
           PlayerPrefs.SetInt("lembreme", 1);
           PlayerPrefs.SetString("email", loginFields[0].text.Trim());
-          PlayerPrefs.SetString("senha", loginFields[1].text.Trim());
+          PlayerPrefs.SetString("senha", "");
         }
         else
         {
@@ -1409,6 +1409,7 @@ public class MenuFunctions : MonoBehaviour
               manager.minhasTurmas[i].turmaid = turmasInfo[1];
               manager.minhasTurmas[i].code = turmasInfo[2];
               manager.minhasTurmas[i].arquivoImagem = turmasInfo[3];
+              manager.minhasTurmas[i].sprite = null;
 
               if (turmasInfo[3] != "")
               {

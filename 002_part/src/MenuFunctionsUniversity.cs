@@ -44,6 +44,9 @@ public class MenuFunctionsUniversity : MonoBehaviour {
 
 	public virtual void MountClassesList () {
 		string moreInfo = string.Empty;
+		for (int t = menuFunctions.manager.nMinhasTurmas; t < menuFunctions.manager.minhasTurmas.Length; t++) {
+			if (menuFunctions.manager.minhasTurmas[t].instanceObj != null) Destroy(menuFunctions.manager.minhasTurmas[t].instanceObj);
+		}
 		for (int t = 0; t < menuFunctions.manager.nMinhasTurmas; t++) {
 			if (menuFunctions.manager.minhasTurmas[t].nome == "professor") {
 				string professorsLabel = string.Empty;
@@ -191,9 +194,8 @@ public class MenuFunctionsUniversity : MonoBehaviour {
 		
 		if(!string.IsNullOrEmpty(download.error)){
 			print("Error: " + download.error );
-		}else{
-			download.Dispose();
 		}
+		download.Dispose();
 	}
 	
 	public virtual void CreateNewClass () {
@@ -216,6 +218,7 @@ public class MenuFunctionsUniversity : MonoBehaviour {
 		
 		if(!string.IsNullOrEmpty(download.error)){
 			print("Error: " + download.error );
+			download.Dispose();
 			refreshLoading.SetActive(false);
 			btnRefresh.interactable = true;
 		}else{
@@ -228,14 +231,15 @@ public class MenuFunctionsUniversity : MonoBehaviour {
 				menuFunctions.manager.minhasTurmas[c].turmaid = pieces[1];
 				menuFunctions.manager.minhasTurmas[c].code = pieces[2];
 				menuFunctions.manager.minhasTurmas[c].arquivoImagem = pieces[3];
+				menuFunctions.manager.minhasTurmas[c].sprite = null;
 				if (pieces[3] != string.Empty) {
 					WWW downloadImg = new WWW("http://www.server.example/dentalsimulator/professor/turmas/"  + pieces[3]);
 					yield return downloadImg;
 					if (!string.IsNullOrEmpty(downloadImg.error)) print("ErrorImg: " + downloadImg.error );
 					else {
 						menuFunctions.manager.minhasTurmas[c].sprite = Sprite.Create(downloadImg.texture, new Rect(0,0,downloadImg.texture.width,downloadImg.texture.height), new Vector2(0.5f,0.5f));
-						downloadImg.Dispose();
 					}
+					downloadImg.Dispose();
 				}
 				
 				string[] profs = pieces[4].Split(","[0]);
@@ -302,7 +306,7 @@ public class MenuFunctionsUniversity : MonoBehaviour {
 	
 	public virtual IEnumerator RequestAddClass () {
 		errorClass.gameObject.SetActive(false);
-		if (inputClass.text != string.Empty) {
+		if (inputClass.text.Trim() != string.Empty) {
 			classLoading.SetActive(true);
 			
 			WWWForm form = new WWWForm();
@@ -324,6 +328,7 @@ public class MenuFunctionsUniversity : MonoBehaviour {
 				errorClass.color = Color.red;
 				errorClass.gameObject.SetActive(true);
 				print("Error: " + download.error );
+				download.Dispose();
 				classLoading.SetActive(false);
 			} else {
 				string[] pieces = download.text.Split("#"[0]);

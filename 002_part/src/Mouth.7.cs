@@ -261,10 +261,9 @@ public partial class Mouth : MonoBehaviour
 					sucess = false;
 				}
 			}
-			// A failed attempt always gets this positioning hint, whatever the reason for the
-			// failure. When neither posxNotOK nor posyNotOK is set, no branch below assigns text,
-			// and the created element keeps the prefab's own text.
-			if (!sucess)
+			// A failed attempt gets this positioning hint when the reference finger was out of
+			// place (posxNotOK or posyNotOK).
+			if (!sucess && (posxNotOK || posyNotOK))
 			{
 				Text txtOgiva = (Text)UnityEngine.Object.Instantiate(feedbackTxtPrefab, Vector3.zero, Quaternion.identity);
 				txtOgiva.transform.SetParent(feedbackGroup, false);
@@ -354,8 +353,7 @@ public partial class Mouth : MonoBehaviour
 					GoogleAnalytics.instance.LogScreen(RuntimeServices.op_Addition("Erro_nao_encontrou_resistencia_ossea_", PlayerPrefs.GetString("turma")));
 				}
 			}
-			// Only NAI assigns strSucess. The INF path sends whatever value the field already
-			// holds.
+			// The result is reported as strSucess "1" or "0", as INF's is below.
 			if (sucess)
 			{
 				strSucess = "1";
@@ -382,6 +380,7 @@ public partial class Mouth : MonoBehaviour
 			// INF judges only the target. Vein, aspiration and bone contact are not checked for
 			// this procedure.
 			sucess = isInTarget;
+			strSucess = sucess ? "1" : "0";
 			if (sucess)
 			{
 				Invoke("ShowFeedback", 2.5f);

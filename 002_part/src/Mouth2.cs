@@ -1606,10 +1606,10 @@ public class Mouth2 : MonoBehaviour
 		form.AddField("appVersion", appVersion);
 		WWW download = new WWW("http://www.odonto-sim.example/odonto/sendUserAction.php", form);
 		yield return download;
-		// On a request error, the coroutine logs and stops without disposing the request.
 		if (!String.IsNullOrEmpty(download.error))
 		{
 			UnityEngine.MonoBehaviour.print("Error: " + download.error);
+			download.Dispose();
 			yield break;
 		}
 		download.Dispose();
@@ -1632,6 +1632,7 @@ public class Mouth2 : MonoBehaviour
 		if (!String.IsNullOrEmpty(download.error))
 		{
 			UnityEngine.MonoBehaviour.print("Error: " + download.error);
+			download.Dispose();
 			yield break;
 		}
 		UnityEngine.MonoBehaviour.print("SendUserSession = " + download.text);
@@ -1661,18 +1662,19 @@ public class Mouth2 : MonoBehaviour
 		form.AddField("e5", e5);
 		form.AddField("e6", e6);
 		form.AddField("appVersion", appVersion);
-		form.AddField("dist", dist.ToString("0.00"));
+		form.AddField("dist", dist.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 		WWW download = new WWW("http://www.odonto-sim.example/odonto/sendUserPlay.php", form);
 		yield return download;
 		if (!String.IsNullOrEmpty(download.error))
 		{
 			UnityEngine.MonoBehaviour.print("Error: " + download.error);
+			download.Dispose();
+			// An abandoned play still returns to the menu when the upload fails.
+			if (backToMenu) Application.LoadLevel(1);
 			yield break;
 		}
 		UnityEngine.MonoBehaviour.print("SendUserPlay = " + download.text);
 		download.Dispose();
-		// The return to the menu happens only after a successful reply. If the upload fails, the
-		// scene stays loaded.
 		if (backToMenu)
 		{
 			UnityEngine.MonoBehaviour.print("backToMenu");

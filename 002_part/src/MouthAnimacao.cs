@@ -1512,6 +1512,7 @@ public class MouthAnimacao : MonoBehaviour {
 		if(!string.IsNullOrEmpty(download.error))
 		{
 			print("Error: " + download.error);
+			download.Dispose();
 			
 			yield break;
 		}
@@ -1539,6 +1540,7 @@ public class MouthAnimacao : MonoBehaviour {
 		if(!string.IsNullOrEmpty(download.error))
 		{
 			Debug.Log("Error: " + download.error);
+			download.Dispose();
 			yield break;
 		}
 		
@@ -1549,8 +1551,8 @@ public class MouthAnimacao : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// backToMenu is true only for an abandoned attempt, and the menu scene loads only after a post
-	/// without error, so a failed post leaves the player in the scene.
+	/// backToMenu is true only for an abandoned attempt, and the menu scene loads after the post,
+	/// whether or not it failed.
 	/// </summary>
 	public IEnumerator SendUserPlay(bool backToMenu, string interval, string side, string finger, string aspiracao, string sucess_, string totalErrors, string e1, string e2, string e3, string e4, string e5, string e6, float dist)
 	{
@@ -1573,9 +1575,8 @@ public class MouthAnimacao : MonoBehaviour {
 		form.AddField("e5", e5);
 		form.AddField("e6", e6);
 		form.AddField("appVersion", appVersion);
-		// The distance is sent with two decimals; the string format follows the device culture, so
-		// the decimal separator may be a comma.
-		form.AddField("dist", (dist).ToString("0.00"));
+		// The distance is sent with two decimals and a point, whatever the device's culture.
+		form.AddField("dist", (dist).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 		
 		WWW download = new WWW("http://www.odonto-sim.example/odonto/sendUserPlay.php", form);
 		
@@ -1584,6 +1585,8 @@ public class MouthAnimacao : MonoBehaviour {
 		if(!string.IsNullOrEmpty(download.error))
 		{
 			print("Error: " + download.error);
+			download.Dispose();
+			if(backToMenu) Application.LoadLevel(1);
 			
 			yield break;
 		}

@@ -19,9 +19,9 @@ public class Pin : MonoBehaviour {
         {
            if(isNotPin)
            {
-                // Only a single touch clears the selection, so the first finger of a two-finger
-                // orbit or zoom does not unselect.
-                if(Input.touchCount == 1){
+                // Only a single touch, or a mouse click on a desktop, clears the selection, so the
+                // first finger of a two-finger orbit or zoom does not unselect.
+                if(Input.touchCount == 1 || SystemInfo.deviceType == DeviceType.Desktop){
 				 viewModeManager.UnselectPin();
                 }
            }
