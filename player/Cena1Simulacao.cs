@@ -1,4 +1,4 @@
-// Scene 1, the simulation part: what Mouth (Mouth.cs, Mouth.2.cs to Mouth.9.cs) poses, casts rays at and hears from
+// Scene 1, the simulation part: what Mouth (Mouth.cs and its pieces Mouth.*.cs) poses, casts rays at and hears from
 // the physics in a run of NAI or INF: the patient's meshes and bones, the gums a tap places the puncture point on,
 // the target zones, the syringe with its pivots and contact scripts (Collision2, Collision3, Collision4_pontaAgulha),
 // the EZ GUI control buttons (BtnControl, BtnInjetar, BtnMenu "restartSyringe"), the in-play uGUI (mission panel,
@@ -200,7 +200,7 @@ namespace Player
 			m.syringeLiquid = Obj("Liquido", corpo.transform);
 			m.syringeLiquid.transform.localScale = new Vector3(0.5f, 1, 1);
 
-			// The NAI start pose (Mouth.3.cs, mission 4) over the puncture point, then drawn back.
+			// The NAI start pose (Mouth.NextMission.cs, mission 4) over the puncture point, then drawn back.
 			pivoX.localEulerAngles = new Vector3(0, 180, 180);
 			m.rArm_X.transform.localEulerAngles = new Vector3(0, 0, 180);
 			braco.localEulerAngles = new Vector3(0, 180, 0);
