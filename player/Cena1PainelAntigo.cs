@@ -1,4 +1,4 @@
-// Scene 1, the older EZ-GUI account panel (J21): MenuCam's panels, its Field objects, the remember-me BtnCheck,
+// Scene 1, the older EZ-GUI account panel: MenuCam's panels, its Field objects, the remember-me BtnCheck,
 // one BtnMenu for each id BtnMenu dispatches and a BtnMenuTxt for "esqueceu" and "deslogar", all pointing at MenuCam.
 //
 // Typical commands (the player started at scene 0, `frames 3` loading the menu; a web request is answered in the frame after the tap):

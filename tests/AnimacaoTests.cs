@@ -26,7 +26,7 @@ namespace Tests
 			Assert.True(Mathf.Abs(a.x - x) < 0.01f && Mathf.Abs(a.y - y) < 0.01f, a.ToString());
 		}
 
-		// J25: `player 4`, a play through the missions: the needle on the target after aspirating scores a success,
+		// `player 4`, a play through the missions: the needle on the target after aspirating scores a success,
 		// the play reaches the web service, and the feedback shows the right icon with the camera on the target.
 		[Fact]
 		public void JogadaDaAnimacaoAteOFeedback()

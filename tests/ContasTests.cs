@@ -57,7 +57,7 @@ namespace Tests
 
 		static bool Visivel(Component c) { return c.transform.parent.gameObject.activeSelf; }
 
-		// J6: a sign-up with six filled fields returns to the login panel with e-mail and password filled.
+		// A sign-up with six filled fields returns to the login panel with e-mail and password filled.
 		[Fact]
 		public void CadastroVoltaAoLoginComEmailESenha()
 		{
@@ -109,7 +109,7 @@ namespace Tests
 			}
 		}
 
-		// J5: the new account logs in: the session and user are kept, the logged-in bar and the class list shown.
+		// The new account logs in: the session and user are kept, the logged-in bar and the class list shown.
 		[Fact]
 		public void LoginGuardaOUsuarioEMostraAsTurmas()
 		{
@@ -163,7 +163,7 @@ namespace Tests
 			}
 		}
 
-		// J7: a known e-mail gets the server's "sent" message in blue, an unknown one its error in red, a malformed one a tint.
+		// A known e-mail gets the server's "sent" message in blue, an unknown one its error in red, a malformed one a tint.
 		[Fact]
 		public void EsqueciASenhaParaEmailConhecidoEDesconhecido()
 		{
@@ -184,7 +184,7 @@ namespace Tests
 			}
 		}
 
-		// J8: a student's list holds one item a class; a code adds a class (list refreshed), an unknown code
+		// A student's list holds one item a class; a code adds a class (list refreshed), an unknown code
 		// shows the error, an empty field is tinted (typing clears it, the code upper-cased); selecting a class shows only its procedures.
 		[Fact]
 		public void AlunoAdicionaESelecionaTurmas()
@@ -227,7 +227,7 @@ namespace Tests
 			}
 		}
 
-		// J8: the professor sees his area first, each class with its code and image; his classes open the web
+		// The professor sees his area first, each class with its code and image; his classes open the web
 		// pages, his own area every procedure; CreateNewClass opens the professor page; Refresh rebuilds the list.
 		[Fact]
 		public void ProfessorVeSuaAreaPrimeiro()
@@ -263,7 +263,7 @@ namespace Tests
 			}
 		}
 
-		// J9 and J12: logging out during a play sends the unfinished play and the session with the contract's
+		// Logging out during a play sends the unfinished play and the session with the contract's
 		// fields, clears the user and reloads the scene; "No" only closes the dialog.
 		[Fact]
 		public void SairEnviaJogadaInacabadaESessao()
@@ -310,7 +310,7 @@ namespace Tests
 			}
 		}
 
-		// J9: MF.Deslogar clears the user and reloads the scene, sending nothing.
+		// MF.Deslogar clears the user and reloads the scene, sending nothing.
 		[Fact]
 		public void DeslogarLimpaOUsuarioERecarrega()
 		{
@@ -326,7 +326,7 @@ namespace Tests
 			}
 		}
 
-		// J12: actions reach the service with the contract's fields only in university mode.
+		// Actions reach the service with the contract's fields only in university mode.
 		[Fact]
 		public void AcoesSoSaoEnviadasNoModoUniversidade()
 		{

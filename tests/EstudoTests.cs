@@ -35,7 +35,7 @@ namespace Tests
 			return sb.ToString();
 		}
 
-		// J16: a practice NAI play (university mode) shows the transparency panel; the slider makes the soft tissue
+		// A practice NAI play (university mode) shows the transparency panel; the slider makes the soft tissue
 		// opaque, see-through and hidden (the bone's slider shows in view mode only: tested there); while the slider
 		// is held a drag opens nothing; the aspiration trigger opens its panel; the play is posted as a practice one.
 		[Fact]
@@ -87,7 +87,7 @@ namespace Tests
 			}
 		}
 
-		// J15: the whole tutorial from StartSimulation: nothing moves before the first step; each step finishes on its own
+		// The whole tutorial from StartSimulation: nothing moves before the first step; each step finishes on its own
 		// input only (a right-button drag of half the screen, a zoom, a one-finger drag opening the mouth fully) and shows the next text;
 		// the syringe steps count only a drag in the mode they teach; the reset ends it with ConfigCameraClamp's
 		// limits, then the OK turns the tutorial off and the side choice follows.
@@ -164,7 +164,7 @@ namespace Tests
 			}
 		}
 
-		// J17: in view mode a pin shows its name in the saved language, the study panel and the line, whose first
+		// In view mode a pin shows its name in the saved language, the study panel and the line, whose first
 		// point follows the pin as the camera turns; a one-finger tap off the pins hides them, a two-finger one
 		// does not; the bone's transparency slider.
 		[Fact]
@@ -223,7 +223,7 @@ namespace Tests
 			}
 		}
 
-		// J18: two fingers turn the camera pivot and a pinch zooms, each held within the limits RestoreCameraClamp
+		// Two fingers turn the camera pivot and a pinch zooms, each held within the limits RestoreCameraClamp
 		// sets, then within ConfigCameraClamp's; on a desktop the right button turns and the wheel zooms, a degree a notch.
 		[Fact]
 		public void OrbitaEZoomFicamNosLimites()

@@ -6,7 +6,7 @@ namespace Tests
 {
 	public class InicioTests
 	{
-		// J1: the splash sets the language and clears the session, then the menu scene boots.
+		// The splash sets the language and clears the session, then the menu scene boots.
 		[Fact]
 		public void SplashCarregaOMenuNaLinguaDoSistema()
 		{

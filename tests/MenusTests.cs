@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// The menus of scene 1 (J2, J3, J4, J10, J11, J20), opened from the splash as the built game starts.
+	// The menus of scene 1, opened from the splash as the built game starts.
 	public class MenusTests
 	{
 		static MenuFunctions MF(Sessao s) { return s.Get<MenuFunctions>(); }
@@ -17,7 +17,7 @@ namespace Tests
 			s.Run("set MenuFunctions.loginFields[0].text \"professor@dentalsim.example\"\nset MenuFunctions.loginFields[1].text prof123\ncall MenuFunctions.CheckLoginButtonAction\nframes 4");
 		}
 
-		// J2: StartBtn blurs and darkens the scene and opens the procedures; NAI gives its panel and titles;
+		// StartBtn blurs and darkens the scene and opens the procedures; NAI gives its panel and titles;
 		// the main menu takes the blur away again; About and its Back.
 		[Fact]
 		public void NavegacaoAbrePaineisComTitulosEBlur()
@@ -100,7 +100,7 @@ namespace Tests
 			}
 		}
 
-		// J2: the remember-me fields and the tutorial toggle are read at start; the toggle is saved.
+		// The remember-me fields and the tutorial toggle are read at start; the toggle is saved.
 		[Fact]
 		public void InicioLeLembrarMeETutorial()
 		{
@@ -127,7 +127,7 @@ namespace Tests
 			}
 		}
 
-		// J3: Spanish is saved, the scene reloads (the Manager kept), labels and titles come back in Spanish; the same language does nothing.
+		// Spanish is saved, the scene reloads (the Manager kept), labels and titles come back in Spanish; the same language does nothing.
 		[Fact]
 		public void LinguaEscolhidaRecarregaOsRotulos()
 		{
@@ -158,7 +158,7 @@ namespace Tests
 			}
 		}
 
-		// J4: university mode recolours the bars, retitles, and asks for a login while nobody is logged in.
+		// University mode recolours the bars, retitles, and asks for a login while nobody is logged in.
 		[Fact]
 		public void ModoUniversidadeLigaEDesliga()
 		{
@@ -189,7 +189,7 @@ namespace Tests
 			}
 		}
 
-		// J10: a locked procedure shows its purchase panel; a free try starts the practice run without Back. Two tries a
+		// A locked procedure shows its purchase panel; a free try starts the practice run without Back. Two tries a
 		// procedure, the third refused, the counts kept across a restart of the player, each procedure apart.
 		[Fact]
 		public void ProcedimentoBloqueadoOfereceTesteGratis()
@@ -281,7 +281,7 @@ namespace Tests
 			}
 		}
 
-		// J11: each study screen shows its panel for NAI and for INF; the videos print what they play.
+		// Each study screen shows its panel for NAI and for INF; the videos print what they play.
 		[Fact]
 		public void EstudoMostraOsPaineisDeCadaProcedimento()
 		{
@@ -364,7 +364,7 @@ namespace Tests
 			}
 		}
 
-		// J20: AR and VR open scenes 2 and 3 with the mode and procedure saved; INF in AR asks for the tooth first.
+		// AR and VR open scenes 2 and 3 with the mode and procedure saved; INF in AR asks for the tooth first.
 		[Fact]
 		public void RealidadeAumentadaEVirtualAbremSuasCenas()
 		{

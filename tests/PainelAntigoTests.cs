@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J21: the older EZ-GUI account panel, MenuCam driven by BtnMenu / BtnMenuTxt taps, on the older endpoints.
+	// The older EZ-GUI account panel, MenuCam driven by BtnMenu / BtnMenuTxt taps, on the older endpoints.
 	public class PainelAntigoTests
 	{
 		static readonly Color vermelho = new Color(0.706f, 0f, 0f, 1f), aviso = new Color(180 / 255f, 0f, 0f, 1f);

@@ -1,5 +1,5 @@
-// Scenes 2 (AR) and 3 (VR): tracking and the tracked syringe (J22), the patient and the gaze buttons (J23),
-// the VR extras (J24). The gaze buttons stand around the camera: yaw -60 BtnQuit, -30 BtnAspirar, 30 BtnInjetar,
+// Scenes 2 (AR) and 3 (VR): tracking and the tracked syringe, the patient and the gaze buttons,
+// the VR extras. The gaze buttons stand around the camera: yaw -60 BtnQuit, -30 BtnAspirar, 30 BtnInjetar,
 // 60 BtnTransparencia, 90 BtnReset; yaw 180 looks at nothing.
 using System.Linq;
 using UnityEngine;
@@ -33,11 +33,11 @@ namespace Tests
 
 		static void Perto(float esperado, float valor, float tol = 1e-3f) { Assert.InRange(valor, esperado - tol, esperado + tol); }
 
-		// J22: lost and found, following the marker, the needle sliding in soft tissue (its depth within [minYAgulha, 0],
+		// Lost and found, following the marker, the needle sliding in soft tissue (its depth within [minYAgulha, 0],
 		// held while the body is in tissue) and stopping at bone,
 		// the syringe buttons, the torch and focus.
 		[Fact]
-		public void J22_SeringaSegueOMarcadorDeslizaNoTecidoEParaNoOsso()
+		public void SeringaSegueOMarcadorDeslizaNoTecidoEParaNoOsso()
 		{
 			using (var s = Abrir(2, "NAI"))
 			{
@@ -134,11 +134,11 @@ namespace Tests
 			}
 		}
 
-		// J23 from the menu: NAI launched in AR from a class in university mode (the professor's area); the virtual
+		// From the menu: NAI launched in AR from a class in university mode (the professor's area); the virtual
 		// buttons move the plunger, transparency toggles, aspirate and inject on target: "Success!", the play posted
 		// with PlayMode as isStudy; quit opens the menu.
 		[Fact]
-		public void J23_PeloMenuAspirarEInjetarNoAlvoPostaAJogada()
+		public void PeloMenuAspirarEInjetarNoAlvoPostaAJogada()
 		{
 			using (var s = new Sessao(0, servidor: true))
 			{
@@ -232,9 +232,9 @@ namespace Tests
 			}
 		}
 
-		// J24: the VR scene's extras.
+		// The VR scene's extras.
 		[Fact]
-		public void J24_ExtrasDoVR()
+		public void ExtrasDoVR()
 		{
 			using (var s = Abrir(3, "NAI"))
 			{

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// The 3D simulation of scene 1 (J13, J14, J19): the runs go from the menu through the player's input, as a user.
+	// The 3D simulation of scene 1: the runs go from the menu through the player's input, as a user.
 	public class SimulacaoTests
 	{
 		// The procedure started from the main menu, the tutorial switched off there: bought (only a test may call
@@ -50,7 +50,7 @@ namespace Tests
 
 		static string[] Textos(Mouth m) { return m.feedbackGroup.GetComponentsInChildren<UnityEngine.UI.Text>(true).Select(t => t.text).ToArray(); }
 
-		// J13: side and finger, the mouth opened, the finger placed, the gums tapped, the syringe adjusted and pushed in,
+		// Side and finger, the mouth opened, the finger placed, the gums tapped, the syringe adjusted and pushed in,
 		// aspirated and injected on target with bone contact: success, no error listed, the play posted (university mode).
 		[Fact]
 		public void NAI_DoLadoAoFeedbackEnviado()
@@ -129,7 +129,7 @@ namespace Tests
 			}
 		}
 
-		// J14: a tooth chosen, the gums tapped, the syringe placed and adjusted; where the tip ends decides the result.
+		// A tooth chosen, the gums tapped, the syringe placed and adjusted; where the tip ends decides the result.
 		[Theory]
 		[InlineData("enter Alvo", true, "")]
 		[InlineData("enter AlvoErrado1", false, "distalmente")]
@@ -178,7 +178,7 @@ namespace Tests
 			}
 		}
 
-		// J19: keys for the mission steps, the quit dialog, the mission arrows, modes by key, the syringe reset by key
+		// Keys for the mission steps, the quit dialog, the mission arrows, modes by key, the syringe reset by key
 		// and button, aspirate and inject by key, and the reload on quitting.
 		[Fact]
 		public void EmJogo_SairSetasTeclasEReinicio()
