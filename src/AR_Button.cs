@@ -16,8 +16,4 @@ public class AR_Button : UnityEngine.MonoBehaviour
     public virtual void DoAction()
     {
     }
-
-    public virtual void Main()
-    {
-    }
 }

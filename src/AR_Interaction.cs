@@ -82,8 +82,4 @@ public class AR_Interaction : UnityEngine.MonoBehaviour
         this.aimProgress[0].fillAmount = System.Convert.ToSingle(this.counter / this.counterLimit);
         this.aimProgress[1].fillAmount = System.Convert.ToSingle(this.counter / this.counterLimit);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -597,8 +597,4 @@ public class AimButton : UnityEngine.MonoBehaviour
         this.loadingTxt.SetActive(true);
         UnityEngine.Application.LoadLevel(1);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -114,8 +114,4 @@ public class AlignObject : UnityEngine.MonoBehaviour
                 }
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

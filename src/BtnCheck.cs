@@ -4,7 +4,7 @@
 [System.Serializable]
 public class BtnCheck : UnityEngine.MonoBehaviour
 {
-    public string id;
+    public string id = string.Empty;
     public MenuCam menu;
     public SpriteText txt;
     private UnityEngine.Color initialColorTxt;
@@ -13,10 +13,6 @@ public class BtnCheck : UnityEngine.MonoBehaviour
     public UnityEngine.Color hitColorBG;
     public UnityEngine.Texture[] textures;
     public bool check;
-    public BtnCheck()
-    {
-        this.id = string.Empty;
-    }
 
     public virtual void Start()
     {
@@ -60,9 +56,5 @@ public class BtnCheck : UnityEngine.MonoBehaviour
         {
             this.renderer.material.mainTexture = this.textures[0];
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -9,9 +9,6 @@ public class BtnControl : UnityEngine.MonoBehaviour
     public SpriteText txt;
     public bool showHint;
     public UnityEngine.GameObject hinObj;
-    public BtnControl()
-    {
-    }
 
     public virtual void Start()
     {
@@ -39,9 +36,5 @@ public class BtnControl : UnityEngine.MonoBehaviour
         {
             this.hinObj.SetActive(false);
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

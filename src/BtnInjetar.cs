@@ -11,9 +11,6 @@ public class BtnInjetar : UnityEngine.MonoBehaviour
     public UnityEngine.Color hitColorTxt;
     public UnityEngine.Color hitColorBG;
     public bool isAspirar;
-    public BtnInjetar()
-    {
-    }
 
     public virtual void Start()
     {
@@ -53,9 +50,5 @@ public class BtnInjetar : UnityEngine.MonoBehaviour
             this.txt.SetColor(this.initialColorTxt);
             this.renderer.material.color = this.initialColorBG;
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -13,9 +13,4 @@ public class MainMenu : MonoBehaviour
 		// Loads scene index 2 in the build settings.
 		Application.LoadLevel(2);	
 	}
-	
-	public void Main () 
-	{
-	
-	}
 }

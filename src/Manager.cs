@@ -197,8 +197,4 @@ public class Manager : MonoBehaviour
 	public void UpdateInfos ()
 	{
 	}
-
-	public void Main ()
-	{
-	}
 }

@@ -112,8 +112,4 @@ public partial class Mouth : MonoBehaviour
         cubeAlvos[1].SetActive(false);
     }
 
-    public virtual void Main()
-    {
-    }
-
 }
