@@ -560,11 +560,11 @@ public class AimButton : UnityEngine.MonoBehaviour
         // Other procedures send nothing.
         if (actualProce == "INF")
         {
-            this.StartCoroutine_Auto(this.manager.SendUserPlay(false, this.playDuration.ToString("0"), actualProce, currTooth.ToString(), string.Empty, string.Empty, this.teveAspiracao, this.strSucess, this.nTotalErrors.ToString(), this.strE1, this.strE2, this.strE3, this.strE4, this.strE5, this.strE6, this.distTarget));
+            this.StartCoroutine(this.manager.SendUserPlay(false, this.playDuration.ToString("0"), actualProce, currTooth.ToString(), string.Empty, string.Empty, this.teveAspiracao, this.strSucess, this.nTotalErrors.ToString(), this.strE1, this.strE2, this.strE3, this.strE4, this.strE5, this.strE6, this.distTarget));
         }
         else if (actualProce == "NAI")
         {
-            this.StartCoroutine_Auto(this.manager.SendUserPlay(false, this.playDuration.ToString("0"), actualProce, string.Empty, "0", "0", this.teveAspiracao, this.strSucess, this.nTotalErrors.ToString(), this.strE1, this.strE2, this.strE3, this.strE4, this.strE5, this.strE6, this.distTarget));
+            this.StartCoroutine(this.manager.SendUserPlay(false, this.playDuration.ToString("0"), actualProce, string.Empty, "0", "0", this.teveAspiracao, this.strSucess, this.nTotalErrors.ToString(), this.strE1, this.strE2, this.strE3, this.strE4, this.strE5, this.strE6, this.distTarget));
         }
     }
 

@@ -5,9 +5,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
-using Boo.Lang;
 	
 [System.Serializable]
 public class MenuCam : MonoBehaviour
@@ -126,7 +123,7 @@ public class MenuCam : MonoBehaviour
 	{
 		for (int i = 0; i < fieldsOrder.Length; i++)
 		{
-			if (RuntimeServices.EqualityOperator(fieldsOrder[i], UIManager.instance.FocusObject))
+			if (Equals(fieldsOrder[i], UIManager.instance.FocusObject))
 			{
 				currentFieldOrder = i;
 			}

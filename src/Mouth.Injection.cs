@@ -1,6 +1,5 @@
 using System;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -147,7 +146,7 @@ public partial class Mouth : MonoBehaviour
 				// stored class name, so results can be split by class.
 				if ((bool)GoogleAnalytics.instance)
 				{
-					GoogleAnalytics.instance.LogScreen(RuntimeServices.op_Addition("Erro_injetou_na_corrente_", PlayerPrefs.GetString("turma")));
+					GoogleAnalytics.instance.LogScreen("Erro_injetou_na_corrente_" + PlayerPrefs.GetString("turma"));
 				}
 			}
 			else
@@ -221,7 +220,7 @@ public partial class Mouth : MonoBehaviour
 					sucess = false;
 					if ((bool)GoogleAnalytics.instance)
 					{
-						GoogleAnalytics.instance.LogScreen(RuntimeServices.op_Addition("Erro_nao_aspirou_", PlayerPrefs.GetString("turma")));
+						GoogleAnalytics.instance.LogScreen("Erro_nao_aspirou_" + PlayerPrefs.GetString("turma"));
 					}
 				}
 				// This overwrites the false set above when aspiration was skipped, so on-target
@@ -231,7 +230,7 @@ public partial class Mouth : MonoBehaviour
 				if (!isInTarget)
 				{
 					// This is a debug print of the wrong-target counter and the last tag.
-					MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("nWrongTargets = ", nWrongTargets), "  currentWrongTarget = "), currentWrongTarget));
+					print("nWrongTargets = " + nWrongTargets + "  currentWrongTarget = " + currentWrongTarget);
 					AddError(6, "nao acertou");
 					Text txtErroAlvo = (Text)UnityEngine.Object.Instantiate(feedbackTxtPrefab, Vector3.zero, Quaternion.identity);
 					txtErroAlvo.transform.SetParent(feedbackGroup, false);
@@ -253,7 +252,7 @@ public partial class Mouth : MonoBehaviour
 					}
 					if ((bool)GoogleAnalytics.instance)
 					{
-						GoogleAnalytics.instance.LogScreen(RuntimeServices.op_Addition("Erro_nao_acertou_alvo_", PlayerPrefs.GetString("turma")));
+						GoogleAnalytics.instance.LogScreen("Erro_nao_acertou_alvo_" + PlayerPrefs.GetString("turma"));
 					}
 				}
 				else if (!aspirou)
@@ -350,7 +349,7 @@ public partial class Mouth : MonoBehaviour
 				AddError(3, "1");
 				if ((bool)GoogleAnalytics.instance)
 				{
-					GoogleAnalytics.instance.LogScreen(RuntimeServices.op_Addition("Erro_nao_encontrou_resistencia_ossea_", PlayerPrefs.GetString("turma")));
+					GoogleAnalytics.instance.LogScreen("Erro_nao_encontrou_resistencia_ossea_" + PlayerPrefs.GetString("turma"));
 				}
 			}
 			// The result is reported as strSucess "1" or "0", as INF's is below.
@@ -359,7 +358,7 @@ public partial class Mouth : MonoBehaviour
 				strSucess = "1";
 				if ((bool)GoogleAnalytics.instance)
 				{
-					GoogleAnalytics.instance.LogScreen(RuntimeServices.op_Addition("Finalizou_com_suceesso_", PlayerPrefs.GetString("turma")));
+					GoogleAnalytics.instance.LogScreen("Finalizou_com_suceesso_" + PlayerPrefs.GetString("turma"));
 				}
 				// The 2.5 s delay is longer than the 1.5 s syringe and finger tweens, so the
 				// summary opens after the animation ends.
@@ -370,7 +369,7 @@ public partial class Mouth : MonoBehaviour
 				strSucess = "0";
 				if ((bool)GoogleAnalytics.instance)
 				{
-					GoogleAnalytics.instance.LogScreen(RuntimeServices.op_Addition("Finalizou_sem_suceesso_", PlayerPrefs.GetString("turma")));
+					GoogleAnalytics.instance.LogScreen("Finalizou_sem_suceesso_" + PlayerPrefs.GetString("turma"));
 				}
 				Invoke("ShowFeedback", 2.5f);
 			}
@@ -492,11 +491,11 @@ public partial class Mouth : MonoBehaviour
 		// server fields line up by position, so the argument order must be kept.
 		if (currentProcedure == "INF")
 		{
-			StartCoroutine_Auto(menuFunctions.manager.SendUserPlay(false, playDuration.ToString("0"), currentProcedure, currentTooth.ToString(), string.Empty, string.Empty, teveAspiracao, strSucess, nTotalErrors.ToString(), strE1, strE2, strE3, strE4, strE5, strE6, distTarget));
+			StartCoroutine(menuFunctions.manager.SendUserPlay(false, playDuration.ToString("0"), currentProcedure, currentTooth.ToString(), string.Empty, string.Empty, teveAspiracao, strSucess, nTotalErrors.ToString(), strE1, strE2, strE3, strE4, strE5, strE6, distTarget));
 		}
 		else if (currentProcedure == "NAI")
 		{
-			StartCoroutine_Auto(menuFunctions.manager.SendUserPlay(false, playDuration.ToString("0"), currentProcedure, string.Empty, sideChosen, fingerChosen, teveAspiracao, strSucess, nTotalErrors.ToString(), strE1, strE2, strE3, strE4, strE5, strE6, distTarget));
+			StartCoroutine(menuFunctions.manager.SendUserPlay(false, playDuration.ToString("0"), currentProcedure, string.Empty, sideChosen, fingerChosen, teveAspiracao, strSucess, nTotalErrors.ToString(), strE1, strE2, strE3, strE4, strE5, strE6, distTarget));
 		}
 	}
 
@@ -533,7 +532,7 @@ public partial class Mouth : MonoBehaviour
 	public virtual void IsInVein(bool @bool)
 	{
 		isInVein = @bool;
-		MonoBehaviour.print(RuntimeServices.op_Addition("IsInVein = ", isInVein));
+		print("IsInVein = " + isInVein);
 		// Leaving the vein after a positive aspiration cancels the earlier aspiration. The trainee
 		// then has to aspirate again at the new position, or Injetar reports the repeat-aspiration
 		// error.

@@ -1,7 +1,6 @@
 using System;
 using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 using UnityEngine.UI;
 
 public partial class Mouth : MonoBehaviour
