@@ -17,29 +17,27 @@ public virtual void UpdateFill(float f) => loadingImg.fillAmount = f;
 /// </summary>
 public virtual void FillClockwise()
 { loadingImg.fillClockwise = true;
-GameObject __tweenComponent = (GameObject)gameObject;
-Hash __tweenArgs = new Hash();
-__tweenArgs.Add((object)"from", (object)0f);
-__tweenArgs.Add((object)"to", (object)1f);
-__tweenArgs.Add((object)"time", (object)1f);
-__tweenArgs.Add((object)"easetype", (object)"linear");
+Hash tweenArgs = new Hash();
+tweenArgs.Add("from", 0f);
+tweenArgs.Add("to", 1f);
+tweenArgs.Add("time", 1f);
+tweenArgs.Add("easetype", "linear");
 // iTween calls these by method name, so renaming UpdateFill, Unfill or FillClockwise silently
 // breaks the loop.
-__tweenArgs.Add((object)"onupdate", (object)"UpdateFill");
-__tweenArgs.Add((object)"oncomplete", (object)"Unfill");
-iTween.ValueTo(__tweenComponent, (Hash)__tweenArgs);
+tweenArgs.Add("onupdate", "UpdateFill");
+tweenArgs.Add("oncomplete", "Unfill");
+iTween.ValueTo(gameObject, tweenArgs);
 }
 
 public virtual void Unfill()
 { loadingImg.fillClockwise = false;
-GameObject __tweenComponent1 = (GameObject)gameObject;
-Hash __tweenArgs1 = new Hash();
-__tweenArgs1.Add((object)"from", (object)1f);
-__tweenArgs1.Add((object)"to", (object)0f);
-__tweenArgs1.Add((object)"time", (object)1f);
-__tweenArgs1.Add((object)"easetype", (object)"linear");
-__tweenArgs1.Add((object)"onupdate", (object)"UpdateFill");
-__tweenArgs1.Add((object)"oncomplete", (object)"FillClockwise");
-iTween.ValueTo(__tweenComponent1, (Hash)__tweenArgs1);
+Hash tweenArgs = new Hash();
+tweenArgs.Add("from", 1f);
+tweenArgs.Add("to", 0f);
+tweenArgs.Add("time", 1f);
+tweenArgs.Add("easetype", "linear");
+tweenArgs.Add("onupdate", "UpdateFill");
+tweenArgs.Add("oncomplete", "FillClockwise");
+iTween.ValueTo(gameObject, tweenArgs);
 }
 }
