@@ -27,7 +27,6 @@ public class AR_Interaction : UnityEngine.MonoBehaviour
         UnityEngine.Ray ray;
         ray = new UnityEngine.Ray(this.transform.position, this.transform.forward);
         UnityEngine.RaycastHit hit;
-        hit = new UnityEngine.RaycastHit();
         // A hit collider without an AR_Button, such as the floor, counts as a target with an empty id.
         if (UnityEngine.Physics.Raycast(ray, out hit, 100f))
         {

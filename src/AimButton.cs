@@ -72,9 +72,9 @@ public class AimButton : UnityEngine.MonoBehaviour
         // none is tagged in the scene.
         if (!UnityEngine.GameObject.FindGameObjectWithTag("Manager"))
         {
-            UnityEngine.GameObject instance1;
-            instance1 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.managerPrefab, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity);
-            this.manager = (Manager)instance1.GetComponent("Manager");
+            UnityEngine.GameObject managerObject;
+            managerObject = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.managerPrefab, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity);
+            this.manager = (Manager)managerObject.GetComponent("Manager");
         }
         else
         {
@@ -83,15 +83,15 @@ public class AimButton : UnityEngine.MonoBehaviour
         // The needle tip is found by tag; Injetar measures its distance to alvo, so a scene
         // without a "Ponta" object fails there.
         this.ponta = UnityEngine.GameObject.FindGameObjectWithTag("Ponta");
-        string str;
-        str = UnityEngine.PlayerPrefs.GetString("currentProcedure");
-        UnityEngine.MonoBehaviour.print(("currentProcedure = " + str));
+        string currentProcedure;
+        currentProcedure = UnityEngine.PlayerPrefs.GetString("currentProcedure");
+        UnityEngine.MonoBehaviour.print("currentProcedure = " + currentProcedure);
         int i;
         for (i = 0; i < this.tutorialText.Length; i++)
         {
             // In VIEW mode the tutorial hint is set but hidden; other procedures show the
             // syringe-marker instruction.
-            if (str == "VIEW")
+            if (currentProcedure == "VIEW")
             {
                 // Language codes 0 to 3 select Portuguese, English, Spanish or Serbian; any other
                 // value leaves the text unchanged.
@@ -145,7 +145,6 @@ public class AimButton : UnityEngine.MonoBehaviour
         UnityEngine.Ray ray;
         ray = new UnityEngine.Ray(this.transform.position, this.transform.forward);
         UnityEngine.RaycastHit hit;
-        hit = new UnityEngine.RaycastHit();
         // Dwell logic mirrors AR_Interaction but keys on collider tags instead of an AR_Button id.
         if (UnityEngine.Physics.Raycast(ray, out hit, 100f))
         {
@@ -357,14 +356,14 @@ public class AimButton : UnityEngine.MonoBehaviour
     /// <summary>
     /// Set from outside as the needle enters or leaves the target zone.
     /// </summary>
-    public virtual void IsInTarget(bool @bool)
+    public virtual void IsInTarget(bool inTarget)
     {
-        this.isInTarget = @bool;
+        this.isInTarget = inTarget;
     }
 
-    public virtual void IsInVein(bool @bool)
+    public virtual void IsInVein(bool inVein)
     {
-        this.isInVein = @bool;
+        this.isInVein = inVein;
     }
 
     /// <summary>
@@ -374,23 +373,20 @@ public class AimButton : UnityEngine.MonoBehaviour
     public virtual void Injetar()
     {
         UnityEngine.GameObject[] bloodParticles;
-        bloodParticles = null;
         bloodParticles = UnityEngine.GameObject.FindGameObjectsWithTag("BloodParticle");
-        UnityEngine.GameObject[] gameObjects0;
-        gameObjects0 = bloodParticles;
-        int i, len0;
-        for (i = 0, len0 = System.Convert.ToInt32(gameObjects0.Length); i < len0; ++i)
+        int i, count;
+        for (i = 0, count = bloodParticles.Length; i < count; ++i)
         {
 		    UnityEngine.GameObject particle;
-            particle = gameObjects0[i];
+            particle = bloodParticles[i];
             particle.SetActive(false);
         }
         this.seringaAR2.SendMessage("ShowSeryngeButtons", false);
         // gameOver limits gaze input to reset and quit until HideFeedback clears it.
         this.gameOver = true;
         this.counter = 0;
-        this.aimProgress[0].fillAmount = System.Convert.ToSingle(0);
-        this.aimProgress[1].fillAmount = System.Convert.ToSingle(0);
+        this.aimProgress[0].fillAmount = 0f;
+        this.aimProgress[1].fillAmount = 0f;
         iTween.MoveTo(this.seringaPresser, iTween.Hash("y", -4.5f, "time", 1.5f, "islocal", true));
         // A vein hit outranks the target check: it scores as error 5 with nTotalErrors 2 even when
         // on target.
@@ -551,20 +547,20 @@ public class AimButton : UnityEngine.MonoBehaviour
         this.pacienteVirtual.UpdateTransparency();
         // Seconds since Start, sent rounded with no decimals, so 12.6 s reports "13".
         this.playDuration = UnityEngine.Time.time - this.playStart;
-        string actualProce;
-        actualProce = UnityEngine.PlayerPrefs.GetString("currentProcedure");
+        string currentProcedure;
+        currentProcedure = UnityEngine.PlayerPrefs.GetString("currentProcedure");
         int currTooth;
         currTooth = UnityEngine.PlayerPrefs.GetInt("currentTooth");
         this.distTarget = UnityEngine.Vector3.Distance(this.ponta.transform.position, this.alvo.transform.position);
         // INF reports the tooth number; NAI sends an empty tooth and "0" for two other fields.
         // Other procedures send nothing.
-        if (actualProce == "INF")
+        if (currentProcedure == "INF")
         {
-            this.StartCoroutine(this.manager.SendUserPlay(false, this.playDuration.ToString("0"), actualProce, currTooth.ToString(), string.Empty, string.Empty, this.teveAspiracao, this.strSucess, this.nTotalErrors.ToString(), this.strE1, this.strE2, this.strE3, this.strE4, this.strE5, this.strE6, this.distTarget));
+            this.StartCoroutine(this.manager.SendUserPlay(false, this.playDuration.ToString("0"), currentProcedure, currTooth.ToString(), string.Empty, string.Empty, this.teveAspiracao, this.strSucess, this.nTotalErrors.ToString(), this.strE1, this.strE2, this.strE3, this.strE4, this.strE5, this.strE6, this.distTarget));
         }
-        else if (actualProce == "NAI")
+        else if (currentProcedure == "NAI")
         {
-            this.StartCoroutine(this.manager.SendUserPlay(false, this.playDuration.ToString("0"), actualProce, string.Empty, "0", "0", this.teveAspiracao, this.strSucess, this.nTotalErrors.ToString(), this.strE1, this.strE2, this.strE3, this.strE4, this.strE5, this.strE6, this.distTarget));
+            this.StartCoroutine(this.manager.SendUserPlay(false, this.playDuration.ToString("0"), currentProcedure, string.Empty, "0", "0", this.teveAspiracao, this.strSucess, this.nTotalErrors.ToString(), this.strE1, this.strE2, this.strE3, this.strE4, this.strE5, this.strE6, this.distTarget));
         }
     }
 

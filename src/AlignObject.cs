@@ -66,24 +66,24 @@ public class AlignObject : UnityEngine.MonoBehaviour
                     if (this.cam)
                     {
                         float x;
-                        UnityEngine.Vector3 vector3X;
+                        UnityEngine.Vector3 position;
                         // Screen point at depth 0 gives the world x on the camera's near side;
                         // offset is in world units.
-                        x = this.cam.ScreenToWorldPoint(new UnityEngine.Vector3(System.Convert.ToSingle(length), 0, 0)).x + this.offset;
-                        vector3X = this.transform.position;
-                        vector3X.x = x;
-                        this.transform.position = vector3X;
+                        x = this.cam.ScreenToWorldPoint(new UnityEngine.Vector3(length, 0, 0)).x + this.offset;
+                        position = this.transform.position;
+                        position.x = x;
+                        this.transform.position = position;
                     }
                     else
                     {
                         float xPos;
-                        UnityEngine.Vector3 vector3Pos;
+                        UnityEngine.Vector3 position;
                         // Without an assigned camera the main camera is used, and fails if none is
                         // tagged MainCamera.
-                        xPos = UnityEngine.Camera.main.ScreenToWorldPoint(new UnityEngine.Vector3(System.Convert.ToSingle(length), 0, 0)).x + this.offset;
-                        vector3Pos = this.transform.position;
-                        vector3Pos.x = xPos;
-                        this.transform.position = vector3Pos;
+                        xPos = UnityEngine.Camera.main.ScreenToWorldPoint(new UnityEngine.Vector3(length, 0, 0)).x + this.offset;
+                        position = this.transform.position;
+                        position.x = xPos;
+                        this.transform.position = position;
                     }
                     break;
                 }
@@ -95,20 +95,20 @@ public class AlignObject : UnityEngine.MonoBehaviour
                     if (this.cam)
                     {
                         float y;
-                        UnityEngine.Vector3 vector3Y;
-                        y = this.cam.ScreenToWorldPoint(new UnityEngine.Vector3(0, System.Convert.ToSingle(length), 0)).y + this.offset;
-                        vector3Y = this.transform.position;
-                        vector3Y.y = y;
-                        this.transform.position = vector3Y;
+                        UnityEngine.Vector3 position;
+                        y = this.cam.ScreenToWorldPoint(new UnityEngine.Vector3(0, length, 0)).y + this.offset;
+                        position = this.transform.position;
+                        position.y = y;
+                        this.transform.position = position;
                     }
                     else
                     {
                         float yPos;
-                        UnityEngine.Vector3 vector3Pos;
-                        yPos = UnityEngine.Camera.main.ScreenToWorldPoint(new UnityEngine.Vector3(0, System.Convert.ToSingle(length), 0)).y + this.offset;
-                        vector3Pos = this.transform.position;
-                        vector3Pos.y = yPos;
-                        this.transform.position = vector3Pos;
+                        UnityEngine.Vector3 position;
+                        yPos = UnityEngine.Camera.main.ScreenToWorldPoint(new UnityEngine.Vector3(0, length, 0)).y + this.offset;
+                        position = this.transform.position;
+                        position.y = yPos;
+                        this.transform.position = position;
                     }
                     break;
                 }

@@ -24,6 +24,6 @@ public virtual void UpdateText()
 { if (txt)
 txt.text = translations[PlayerPrefs.GetInt("lang")];
 if (underline)
-underline.SetSizeWithCurrentAnchors(((RectTransform.Axis)RectTransform.Axis.Horizontal), underlineSizes[PlayerPrefs.GetInt("lang")]);
+underline.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, underlineSizes[PlayerPrefs.GetInt("lang")]);
 }
 }

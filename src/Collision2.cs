@@ -443,8 +443,8 @@ public class Collision2 : MonoBehaviour
 						AngleXTouched = false;
 						mouth.SetMaxArmAngZ (mouth.maxArmAngZ_initial);
 						mouth.SetMinArmAngZ (mouth.minArmAngZ_initial);
-						mouth.SetMinArmAngX ((float)mouth.minArmAngX_initial);
-						mouth.SetMaxArmAngX ((float)mouth.maxArmAngX_initial);
+						mouth.SetMinArmAngX (mouth.minArmAngX_initial);
+						mouth.SetMaxArmAngX (mouth.maxArmAngX_initial);
 					}
 
 				}
@@ -485,8 +485,8 @@ public class Collision2 : MonoBehaviour
 							AngleXTouched = false;
 							mouth.SetMaxArmAngZ (mouth.maxArmAngZ_initial);
 							mouth.SetMinArmAngZ (mouth.minArmAngZ_initial);
-							mouth.SetMinArmAngX ((float)mouth.minArmAngX_initial);
-							mouth.SetMaxArmAngX ((float)mouth.maxArmAngX_initial);
+							mouth.SetMinArmAngX (mouth.minArmAngX_initial);
+							mouth.SetMaxArmAngX (mouth.maxArmAngX_initial);
 						}
 					}
 				}
@@ -507,8 +507,8 @@ public class Collision2 : MonoBehaviour
 						AngleXTouched = false;
 						mouth.SetMaxArmAngZ (mouth.maxArmAngZ_initial);
 						mouth.SetMinArmAngZ (mouth.minArmAngZ_initial);
-						mouth.SetMinArmAngX ((float)mouth.minArmAngX_initial);
-						mouth.SetMaxArmAngX ((float)mouth.maxArmAngX_initial);
+						mouth.SetMinArmAngX (mouth.minArmAngX_initial);
+						mouth.SetMaxArmAngX (mouth.maxArmAngX_initial);
 					}
 				}
 				
@@ -533,8 +533,8 @@ public class Collision2 : MonoBehaviour
 						AngleXTouched = false;
 						mouth.SetMaxArmAngZ (mouth.maxArmAngZ_initial);
 						mouth.SetMinArmAngZ (mouth.minArmAngZ_initial);
-						mouth.SetMinArmAngX ((float)mouth.minArmAngX_initial);
-						mouth.SetMaxArmAngX ((float)mouth.maxArmAngX_initial);
+						mouth.SetMinArmAngX (mouth.minArmAngX_initial);
+						mouth.SetMaxArmAngX (mouth.maxArmAngX_initial);
 					}
 				}
 				
@@ -588,8 +588,8 @@ public class Collision2 : MonoBehaviour
 						{
 							mouth.SetMaxArmAngZ (mouth.maxArmAngZ_initial);
 							mouth.SetMinArmAngZ (mouth.minArmAngZ_initial);
-							mouth.SetMinArmAngX ((float)mouth.minArmAngX_initial);
-							mouth.SetMaxArmAngX ((float)mouth.maxArmAngX_initial);
+							mouth.SetMinArmAngX (mouth.minArmAngX_initial);
+							mouth.SetMaxArmAngX (mouth.maxArmAngX_initial);
 						}
 			
 						else if (mouth.currentMode == 0)

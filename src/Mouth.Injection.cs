@@ -20,10 +20,9 @@ public partial class Mouth : MonoBehaviour
 		// Blood particles left over from earlier needle contact are hidden before the plunger
 		// animation starts.
 		GameObject[] bloods = GameObject.FindGameObjectsWithTag("BloodParticle");
-		GameObject[] gameObjectArray = bloods;
-		for (int i = 0; i < gameObjectArray.Length; i++)
+		for (int i = 0; i < bloods.Length; i++)
 		{
-			GameObject blood = gameObjectArray[i];
+			GameObject blood = bloods[i];
 			blood.SetActive(false);
 		}
 		gameOver = true;
@@ -144,7 +143,7 @@ public partial class Mouth : MonoBehaviour
 				AddError(5, "1");
 				// Analytics runs only when an instance exists. The screen name ends with the
 				// stored class name, so results can be split by class.
-				if ((bool)GoogleAnalytics.instance)
+				if (GoogleAnalytics.instance)
 				{
 					GoogleAnalytics.instance.LogScreen("Erro_injetou_na_corrente_" + PlayerPrefs.GetString("turma"));
 				}
@@ -218,7 +217,7 @@ public partial class Mouth : MonoBehaviour
 						txtBotao2.text = "(za više informacija o važnosti aspiriranja tapnite ovde)";
 					}
 					sucess = false;
-					if ((bool)GoogleAnalytics.instance)
+					if (GoogleAnalytics.instance)
 					{
 						GoogleAnalytics.instance.LogScreen("Erro_nao_aspirou_" + PlayerPrefs.GetString("turma"));
 					}
@@ -250,7 +249,7 @@ public partial class Mouth : MonoBehaviour
 					{
 						txtErroAlvo.text = "\n- Niste pogodili mesto uboda";
 					}
-					if ((bool)GoogleAnalytics.instance)
+					if (GoogleAnalytics.instance)
 					{
 						GoogleAnalytics.instance.LogScreen("Erro_nao_acertou_alvo_" + PlayerPrefs.GetString("turma"));
 					}
@@ -347,7 +346,7 @@ public partial class Mouth : MonoBehaviour
 					txtErroTocouOsso.text = "\n- Igla nema kontakt sa kosti.";
 				}
 				AddError(3, "1");
-				if ((bool)GoogleAnalytics.instance)
+				if (GoogleAnalytics.instance)
 				{
 					GoogleAnalytics.instance.LogScreen("Erro_nao_encontrou_resistencia_ossea_" + PlayerPrefs.GetString("turma"));
 				}
@@ -356,7 +355,7 @@ public partial class Mouth : MonoBehaviour
 			if (sucess)
 			{
 				strSucess = "1";
-				if ((bool)GoogleAnalytics.instance)
+				if (GoogleAnalytics.instance)
 				{
 					GoogleAnalytics.instance.LogScreen("Finalizou_com_suceesso_" + PlayerPrefs.GetString("turma"));
 				}
@@ -367,7 +366,7 @@ public partial class Mouth : MonoBehaviour
 			else
 			{
 				strSucess = "0";
-				if ((bool)GoogleAnalytics.instance)
+				if (GoogleAnalytics.instance)
 				{
 					GoogleAnalytics.instance.LogScreen("Finalizou_sem_suceesso_" + PlayerPrefs.GetString("turma"));
 				}

@@ -149,30 +149,8 @@ public partial class Mouth : MonoBehaviour
         SelectMode(2);
         aspirou = true;
         // oncomplete names Aspirar2 by string, so renaming that method breaks the chain.
-        iTween.ScaleTo(syringeLiquid, iTween.Hash(new object[]
-				{
-					"x",
-					0.48f,
-					"time",
-					0.3f,
-					"easetype",
-					"linear",
-					"oncompletetarget",
-					gameObject,
-					"oncomplete",
-					"Aspirar2"
-				}));
-        iTween.MoveTo(syringeArm, iTween.Hash(new object[]
-				{
-					"y",
-					-1.56f,
-					"time",
-					0.3f,
-					"easetype",
-					"linear",
-					"islocal",
-					true
-				}));
+        iTween.ScaleTo(syringeLiquid, iTween.Hash("x", 0.48f, "time", 0.3f, "easetype", "linear", "oncompletetarget", gameObject, "oncomplete", "Aspirar2"));
+        iTween.MoveTo(syringeArm, iTween.Hash("y", -1.56f, "time", 0.3f, "easetype", "linear", "islocal", true));
     }
 
     public virtual void Aspirar2()
@@ -191,30 +169,8 @@ public partial class Mouth : MonoBehaviour
             teveAspiracao = "1";
             aspiracaoPositiva = true;
         }
-        iTween.ScaleTo(syringeLiquid, iTween.Hash(new object[]
-				{
-					"x",
-					0.5f,
-					"time",
-					0.1f,
-					"easetype",
-					"linear",
-					"oncompletetarget",
-					gameObject,
-					"oncomplete",
-					"EnableAspirarBtn"
-				}));
-        iTween.MoveTo(syringeArm, iTween.Hash(new object[]
-				{
-					"y",
-					-1.389494f,
-					"time",
-					0.1f,
-					"easetype",
-					"linear",
-					"islocal",
-					true
-				}));
+        iTween.ScaleTo(syringeLiquid, iTween.Hash("x", 0.5f, "time", 0.1f, "easetype", "linear", "oncompletetarget", gameObject, "oncomplete", "EnableAspirarBtn"));
+        iTween.MoveTo(syringeArm, iTween.Hash("y", -1.389494f, "time", 0.1f, "easetype", "linear", "islocal", true));
     }
 
     public virtual void EnableAspirarBtn()

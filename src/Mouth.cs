@@ -231,17 +231,13 @@ public partial class Mouth : MonoBehaviour
 		PlayerPrefs.SetString("appVersion", appVersion);
 		currentMission = -1;
 		float fingerY = -60f;
-		Vector3 newFingerPos;
 		Vector3 fingerPos = leftFinger.transform.localPosition;
 		fingerPos.y = fingerY;
-		newFingerPos = fingerPos;
-		leftFinger.transform.localPosition = newFingerPos;
+		leftFinger.transform.localPosition = fingerPos;
 		int finger2Y = -60;
-		Vector3 newFinger2Pos;
 		Vector3 finger2Pos = leftFinger2.transform.localPosition;
 		finger2Pos.y = finger2Y;
-		newFinger2Pos = finger2Pos;
-		leftFinger2.transform.localPosition = newFinger2Pos;
+		leftFinger2.transform.localPosition = finger2Pos;
 		mouthOpenValue = 63.91484f;
 		lipsOpenValue = 43.91485f;
 	}
@@ -253,17 +249,13 @@ public partial class Mouth : MonoBehaviour
 	public virtual void SetSmallNeedle()
 	{
 		float needleAngleY = 180f;
-		Vector3 newNeedleAngles;
 		Vector3 needleAngles = syringeNeedle.transform.localEulerAngles;
 		needleAngles.y = needleAngleY;
-		newNeedleAngles = needleAngles;
-		syringeNeedle.transform.localEulerAngles = newNeedleAngles;
+		syringeNeedle.transform.localEulerAngles = needleAngles;
 		float armScaleY = 0.7f;
-		Vector3 newArmScale;
 		Vector3 armScale = rArm.transform.localScale;
 		armScale.y = armScaleY;
-		newArmScale = armScale;
-		rArm.transform.localScale = newArmScale;
+		rArm.transform.localScale = armScale;
 	}
 	
 	/// <summary>
@@ -306,11 +298,9 @@ public partial class Mouth : MonoBehaviour
 			// The needle tip is turned to -90 degrees on Y for the left side and +90 for the right
 			// side; only Y changes.
 			float tipAngleLeft = -90f;
-			Vector3 newTipAnglesLeft;
 			Vector3 tipAnglesLeft = pontaAgulha.transform.localEulerAngles;
 			tipAnglesLeft.y = tipAngleLeft;
-			newTipAnglesLeft = tipAnglesLeft;
-			pontaAgulha.transform.localEulerAngles = newTipAnglesLeft;
+			pontaAgulha.transform.localEulerAngles = tipAnglesLeft;
 			cubeAlvos[0].SetActive(false);
 			for (i = 0; i < rightTargetColliders.Length; i += 1)
 			{
@@ -325,11 +315,9 @@ public partial class Mouth : MonoBehaviour
 		else
 		{
 			float tipAngleRight = 90f;
-			Vector3 newTipAnglesRight;
 			Vector3 tipAnglesRight = pontaAgulha.transform.localEulerAngles;
 			tipAnglesRight.y = tipAngleRight;
-			newTipAnglesRight = tipAnglesRight;
-			pontaAgulha.transform.localEulerAngles = newTipAnglesRight;
+			pontaAgulha.transform.localEulerAngles = tipAnglesRight;
 			cubeAlvos[1].SetActive(false);
 			for (i = 0; i < leftTargetColliders.Length; i += 1)
 			{
@@ -410,15 +398,14 @@ public partial class Mouth : MonoBehaviour
 			{
 				signedAngleX = parentAngleX - 360;
 			}
-			float armAngleX = signedAngleX;
 			if (currentProcedure == "NAI")
 			{
-				minArmAngX = armAngleX - 15;
-				maxArmAngX = armAngleX + 15;
+				minArmAngX = signedAngleX - 15;
+				maxArmAngX = signedAngleX + 15;
 				// The initial limits are ints, so the cast truncates toward zero (for example
 				// -24.7 becomes -24).
-				minArmAngX_initial = ((int) (armAngleX - 15));
-				maxArmAngX_initial = ((int) (armAngleX + 15));
+				minArmAngX_initial = (int) (signedAngleX - 15);
+				maxArmAngX_initial = (int) (signedAngleX + 15);
 			}
 			SelectMode(2);
 			// The right side drives tongue blend shapes 4 and 12 and the left side drives 4 and

@@ -353,17 +353,15 @@ public class Mouth2 : MonoBehaviour
 		isRightSide = @bool;
 		if (!isRightSide)
 		{
-			float tempx = -90f;
 			Vector3 locEuler = pontaAgulha.transform.localEulerAngles;
-			locEuler.y = tempx;
+			locEuler.y = -90f;
 			pontaAgulha.transform.localEulerAngles = locEuler;
 			cubeAlvos[0].SetActive(false);
 		}
 		else
 		{
-			float tempx = 90f;
 			Vector3 locEuler = pontaAgulha.transform.localEulerAngles;
-			locEuler.y = tempx;
+			locEuler.y = 90f;
 			pontaAgulha.transform.localEulerAngles = locEuler;
 			cubeAlvos[1].SetActive(false);
 		}
@@ -411,8 +409,7 @@ public class Mouth2 : MonoBehaviour
     {
 		if (@bool == true)
 		{
-			var innerCheekCollisionPointPos = rArm.transform.position;
-			innerCheekCollisionPoint.transform.position = innerCheekCollisionPointPos;
+			innerCheekCollisionPoint.transform.position = rArm.transform.position;
 			
 			//angulo dinamico
 			float angleZ = rArm.transform.parent.transform.localEulerAngles.z;
@@ -1413,8 +1410,7 @@ public class Mouth2 : MonoBehaviour
     {
 		rArm.collider.enabled = true;
 		SelectMode(2);
-		GameObject[] bloodParticles = null;
-		bloodParticles = GameObject.FindGameObjectsWithTag("BloodParticle");
+		GameObject[] bloodParticles = GameObject.FindGameObjectsWithTag("BloodParticle");
 		for (int i = 0; i < bloodParticles.Length; i++)
             bloodParticles[i].SetActive(false);
 

@@ -1274,9 +1274,8 @@ public class MouthAnimacao : MonoBehaviour {
 		
 		// Blood particles cloned during aspiration carry the BloodParticle tag, so they are hidden
 		// here before the liquid animation starts.
-		GameObject[] go = null;
-        go = GameObject.FindGameObjectsWithTag("BloodParticle");
-        foreach(GameObject g in go)
+		GameObject[] bloodParticles = GameObject.FindGameObjectsWithTag("BloodParticle");
+        foreach(GameObject g in bloodParticles)
         {
         	g.SetActive(false);
         }
