@@ -565,7 +565,7 @@ public class MenuFunctions : MonoBehaviour
     switch (currentMenu)
     {
       //menu principal
-      case (-1):
+      case -1:
         if (canAddBlur)
         {
           iTween.ValueTo(gameObject, iTween.Hash("from", cameraBlur.blurSize, "to", 0f, "time", 0.4f, "easetype", "linear", "onupdate", "UpdateBlurSize", "oncomplete", "DisableBlur"));
@@ -613,7 +613,7 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //modo estudo -> inicio
-      case (0):
+      case 0:
         if (canAddBlur)
         {
           iTween.ValueTo(gameObject, iTween.Hash("from", cameraBlur.blurSize, "to", 0f, "time", 0.4f, "easetype", "linear", "onupdate", "UpdateBlurSize", "oncomplete", "DisableBlur"));
@@ -629,7 +629,7 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //menu -> procedimentos
-      case (1):
+      case 1:
         titleTxt.text = "Dental Simulator";
         pnlMainMenu.SetActive(false);
         pnlProcidures.SetActive(true);
@@ -643,7 +643,7 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //menu -> anestesia
-      case (2):
+      case 2:
         RestoreCameraClamp();
         pacienteVirtual.CloseMouth();
         pacienteVirtual.currentProcedure = "";
@@ -668,7 +668,7 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //anestesia -> NAI
-      case (3):
+      case 3:
         pnlProceduresUniversity.SetActive(false);
 
         if (PlayerPrefs.GetInt("lang") == 0) titleTxt.text = "Anestesia";
@@ -696,7 +696,7 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //menu de estudo
-      case (4):
+      case 4:
         if (PlayerPrefs.GetInt("lang") == 0) titleTxt.text = "Modo Estudo";
         else if (PlayerPrefs.GetInt("lang") == 1) titleTxt.text = "Study Mode";
         else if (PlayerPrefs.GetInt("lang") == 2) titleTxt.text = "Modo de Estudio";
@@ -727,14 +727,14 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //submenu do modo estudo
-      case (5):
+      case 5:
         btnBack.SetActive(false);
         pnlMenuTecnica.SetActive(true);
         pnlSide.SetActive(false);
         break;
 
       //base de realidade aumentada
-      case (6):
+      case 6:
         if (PlayerPrefs.GetInt("lang") == 0) titleTxt.text = "Realidade Aumentada";
         else if (PlayerPrefs.GetInt("lang") == 1) titleTxt.text = "Augmented Reality";
         else if (PlayerPrefs.GetInt("lang") == 2) titleTxt.text = "Realidad Aumentada";
@@ -747,7 +747,7 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //escolha do lado do paciente virtual
-      case (7):
+      case 7:
         iTween.RotateTo(menu.mainLight.gameObject, iTween.Hash("y", 0f, "time", 1.0f, "easetype", "easeInOutQuad", "islocal", true));
 
         if (PlayerPrefs.GetInt("lang") == 0) txtSubtitle.text = "Escolha o lado do paciente";
@@ -772,7 +772,7 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //escolha do dedo de referência
-      case (8):
+      case 8:
         bgLogged.SetActive(false);
 
         if (PlayerPrefs.GetInt("lang") == 0) txtSubtitle.text = "Escolha o dedo de referência";
@@ -785,7 +785,7 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //missão
-      case (9):
+      case 9:
         btnBack.SetActive(false);
         pnlFinger.SetActive(false);
         pnlMission.SetActive(true);
@@ -804,7 +804,7 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //menu hidden tutorial
-      case (10):
+      case 10:
         pnlModoEstudo.SetActive(false);
         pnlPrincipal.SetActive(false);
         objTitle.SetActive(false);
@@ -818,7 +818,7 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //universidade -> INF  
-      case (11):
+      case 11:
         pnlProceduresUniversity.SetActive(false);
 
         if (PlayerPrefs.GetInt("lang") == 0) titleTxt.text = "Anestesia";
@@ -854,7 +854,7 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //choose tooth
-      case (12):
+      case 12:
         if (isARmenu) {
           if (PlayerPrefs.GetInt("lang") == 0) titleTxt.text = "Realidade Aumentada";
           else if (PlayerPrefs.GetInt("lang") == 1) titleTxt.text = "Augmented Reality";
@@ -897,7 +897,7 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //menu -> view mode
-      case (13):
+      case 13:
         pnlProceduresUniversity.SetActive(false);
 
         titleTxt.text = "Dental Simulator";
@@ -928,7 +928,7 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //my classes (university mode)
-      case (14):
+      case 14:
         txtBeta.gameObject.SetActive(true);
         RestoreCameraClamp();
         pacienteVirtual.CloseMouth();
@@ -958,7 +958,7 @@ public class MenuFunctions : MonoBehaviour
         break;
 
       //universidade -> selecao de procedimentos de acordo com a turma  
-      case (15):
+      case 15:
         txtBeta.gameObject.SetActive(false);
         RestoreCameraClamp();
         pacienteVirtual.CloseMouth();

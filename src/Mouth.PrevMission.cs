@@ -51,7 +51,7 @@ public partial class Mouth : MonoBehaviour
 					pnlControls.SetActive(true);
 					SetMaxSyringeY(-60);
 					// Both branches set the same text, so device type does not change the result.
-					if ((SystemInfo.deviceType == DeviceType.Handheld))
+					if (SystemInfo.deviceType == DeviceType.Handheld)
 					{ 
 						if (PlayerPrefs.GetInt("lang") == 0)
 							menuFunctions.objetivoTxt.text = "Encontre o ângulo correto, faça os ajustes finais e toque na seta para continuar";
@@ -87,7 +87,7 @@ public partial class Mouth : MonoBehaviour
 		{
 			iTween.MoveTo(rArm.gameObject, new Boo.Lang.Hash { {"y", 27.38002f}, {"time", 0.5f}, {"islocal", true}, {"oncompletetarget", gameObject} });
 			zValue = 27.38002f;
-            if ((SystemInfo.deviceType == DeviceType.Handheld))
+            if (SystemInfo.deviceType == DeviceType.Handheld)
 			{
 				if (PlayerPrefs.GetInt("lang") == 0)
 					menuFunctions.objetivoTxt.text = "Posicione o dedo de referência e toque na seta direita para continuar";
@@ -118,7 +118,7 @@ public partial class Mouth : MonoBehaviour
 		}
 		else if (currentMission == 3)
 		{
-			if ((SystemInfo.deviceType == DeviceType.Handheld))
+			if (SystemInfo.deviceType == DeviceType.Handheld)
 			{
 				if (PlayerPrefs.GetInt("lang") == 0)
 					menuFunctions.objetivoTxt.text = "Toque no ponto de punção e depois na seta direita para continuar";
@@ -166,7 +166,7 @@ public partial class Mouth : MonoBehaviour
 			pnlControls.SetActive(true);
 			menuFunctions.btnNextMission.SetActive(true);
 			menuFunctions.btnPrevMission.SetActive(true);
-			if ((SystemInfo.deviceType == DeviceType.Handheld))
+			if (SystemInfo.deviceType == DeviceType.Handheld)
 			{
 				if (PlayerPrefs.GetInt("lang") == 0)
 					menuFunctions.objetivoTxt.text = "Encontre o ângulo correto, faça os ajustes finais e toque na seta para continuar";

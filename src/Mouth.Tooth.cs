@@ -22,14 +22,14 @@ public partial class Mouth : MonoBehaviour
         // Only ids 12, 16, 22 and 26 set currentTarget, run ConfigInf and enable a guide collider
         // group; any other id keeps the previous currentTarget and gets only the general camera
         // view.
-        if ((id == 12))
+        if (id == 12)
         {
             // The first collider of the group is the target, so each tooth array must hold at
             // least one element.
             currentTarget = tooth12Colliders[0].transform;
             ConfigInf();
             i = 0;
-            while ((i < tooth12Colliders.Length))
+            while (i < tooth12Colliders.Length)
             {
                 tooth12Colliders[i].SetActive(true);
                 ++i;
@@ -38,12 +38,12 @@ public partial class Mouth : MonoBehaviour
         }
         else
         {
-            if ((id == 16))
+            if (id == 16)
             {
                 currentTarget = tooth16Colliders[0].transform;
                 ConfigInf();
                 i = 0;
-                while ((i < tooth16Colliders.Length))
+                while (i < tooth16Colliders.Length)
                 {
                     tooth16Colliders[i].SetActive(true);
                     ++i;
@@ -56,12 +56,12 @@ public partial class Mouth : MonoBehaviour
             }
             else
             {
-                if ((id == 22))
+                if (id == 22)
                 {
                     currentTarget = tooth22Colliders[0].transform;
                     ConfigInf();
                     i = 0;
-                    while ((i < tooth22Colliders.Length))
+                    while (i < tooth22Colliders.Length)
                     {
                         tooth22Colliders[i].SetActive(true);
                         ++i;
@@ -70,12 +70,12 @@ public partial class Mouth : MonoBehaviour
                 }
                 else
                 {
-                    if ((id == 26))
+                    if (id == 26)
                     {
                         currentTarget = tooth26Colliders[0].transform;
                         ConfigInf();
                         i = 0;
-                        while ((i < tooth26Colliders.Length))
+                        while (i < tooth26Colliders.Length)
                         {
                             tooth26Colliders[i].SetActive(true);
                             ++i;
@@ -97,13 +97,13 @@ public partial class Mouth : MonoBehaviour
         i = 0;
         // Target colliders on both sides and both cubeAlvos entries are turned off for every id,
         // known or not.
-        while ((i < rightTargetColliders.Length))
+        while (i < rightTargetColliders.Length)
         {
             rightTargetColliders[i].SetActive(false);
             ++i;
         }
         i = 0;
-        while ((i < leftTargetColliders.Length))
+        while (i < leftTargetColliders.Length)
         {
             leftTargetColliders[i].SetActive(false);
             ++i;

@@ -66,7 +66,7 @@ if (Input.GetKeyDown (KeyCode.Space)) {
 		if (!(mouseDownPosTutorial < 0.5f)) {
 			// invokedNextStep keeps FinishTutorialStep from firing again on every later frame
 			// while the threshold stays met.
-			if (!(invokedNextStep)) {
+			if (!invokedNextStep) {
 		invokedNextStep = true;
 		FinishTutorialStep (1);
 				}
@@ -80,7 +80,7 @@ if (Input.GetKeyDown (KeyCode.Space)) {
 				currentWheel = cam.fieldOfView;
 				mouseWheelTutorial += Mathf.Abs (currentWheel - lastWheel);
 					if (!(mouseWheelTutorial < 50)) {
-						if (!(invokedNextStep)) {
+						if (!invokedNextStep) {
 				invokedNextStep = true;
 				FinishTutorialStep (2);
 					}
@@ -104,7 +104,7 @@ if (Input.GetKeyDown (KeyCode.Space)) {
 			// The clamp above makes exactly 80 reachable, so this equality test is the "mouth
 			// fully open" condition.
 			if (mouthOpenValue == 80) {
-				if (!(invokedNextStep)) {
+				if (!invokedNextStep) {
 	// Opening is locked once the step fires, so the mouth stays fully open for the next steps.
 	canOpenMouthTutorial = false;
 	invokedNextStep = true;
@@ -120,7 +120,7 @@ if (Input.GetKeyDown (KeyCode.Space)) {
 					if (Input.GetMouseButton (0)) {
 					valueTutorial += Mathf.Abs (currentPos.y - lastPos.y);
 					if (!(valueTutorial <= 0.5f)) {
-						if (!(invokedNextStep)) {
+						if (!invokedNextStep) {
 	invokedNextStep = true;
 	FinishTutorialStep (4);
 								}
@@ -133,7 +133,7 @@ if (Input.GetKeyDown (KeyCode.Space)) {
 					if (Input.GetMouseButton (0)) {
 					valueTutorial += Vector3.Distance(currentPos, lastPos);
 					if (!(valueTutorial <= 0.5f)) {
-					if (!(invokedNextStep)) {
+					if (!invokedNextStep) {
 					invokedNextStep = true;
 	FinishTutorialStep (5);
 								}
@@ -146,7 +146,7 @@ if (Input.GetKeyDown (KeyCode.Space)) {
 					if (Input.GetMouseButton (0)) {
 					valueTutorial += Vector3.Distance(currentPos, lastPos);
 					if (!(valueTutorial <= 0.5f)) {
-					if (!(invokedNextStep)) {
+					if (!invokedNextStep) {
 					invokedNextStep = true;
 	FinishTutorialStep (6);
 									}
