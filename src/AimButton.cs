@@ -356,14 +356,14 @@ public class AimButton : UnityEngine.MonoBehaviour
     /// <summary>
     /// Set from outside as the needle enters or leaves the target zone.
     /// </summary>
-    public virtual void IsInTarget(bool inTarget)
+    public virtual void IsInTarget(bool b)
     {
-        this.isInTarget = inTarget;
+        this.isInTarget = b;
     }
 
-    public virtual void IsInVein(bool inVein)
+    public virtual void IsInVein(bool b)
     {
-        this.isInVein = inVein;
+        this.isInVein = b;
     }
 
     /// <summary>

@@ -45,9 +45,9 @@ public class BtnCheck : UnityEngine.MonoBehaviour
     /// <summary>
     /// Sets the state from code without toggling, keeping the texture in step.
     /// </summary>
-    public virtual void Check(bool @bool)
+    public virtual void Check(bool b)
     {
-        this.check = @bool;
+        this.check = b;
         if (this.check)
         {
             this.renderer.material.mainTexture = this.textures[1];

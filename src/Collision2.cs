@@ -48,8 +48,8 @@ public class Collision2 : MonoBehaviour
 						// Whichever angle offset is larger in magnitude picks the axis to clamp.
 						// Example: offsetAngleZ = 5, offsetAngleX = -2 gives 3, so Z is limited;
 						// equal magnitudes give 0 and clamp neither.
-						float flag2 = Mathf.Abs (mouth.offsetAngleZ) - Mathf.Abs (mouth.offsetAngleX);						
-						if (flag2 > 0 && !AngleZTouched)
+						float angleDiff = Mathf.Abs (mouth.offsetAngleZ) - Mathf.Abs (mouth.offsetAngleX);						
+						if (angleDiff > 0 && !AngleZTouched)
 						{
 							AngleZTouched = true;
 							
@@ -69,7 +69,7 @@ public class Collision2 : MonoBehaviour
 							mouth.SetMinArmAngZ (transform.parent.transform.localEulerAngles.z);
 						}
 						
-						if (flag2 < 0 && !AngleXTouched)
+						if (angleDiff < 0 && !AngleXTouched)
 						{
 							AngleXTouched = true;
 							
@@ -123,8 +123,8 @@ public class Collision2 : MonoBehaviour
 							{
 								if (mouth.currentMode == 1) // angle Z, limits syringe rotations in Z and X axis
 								{
-										float flag2 = Mathf.Abs (mouth.offsetAngleZ) - Mathf.Abs (mouth.offsetAngleX);
-										if (flag2 > 0 && !AngleZTouched)
+										float angleDiff = Mathf.Abs (mouth.offsetAngleZ) - Mathf.Abs (mouth.offsetAngleX);
+										if (angleDiff > 0 && !AngleZTouched)
 										{
 											AngleZTouched = true;
 											
@@ -141,7 +141,7 @@ public class Collision2 : MonoBehaviour
 											mouth.SetMinArmAngZ (transform.parent.transform.localEulerAngles.z);
 								}
 								
-									if (flag2 < 0 && !AngleXTouched)
+									if (angleDiff < 0 && !AngleXTouched)
 									{
 										AngleXTouched = true;
 										
@@ -179,8 +179,8 @@ public class Collision2 : MonoBehaviour
 					{
 						if (mouth.currentMode == 1) // angle Z, limits syringe rotations in Z and X axis
 						{
-								float flag2 = Mathf.Abs (mouth.offsetAngleZ) - Mathf.Abs (mouth.offsetAngleX);
-								if (flag2 > 0 && !AngleZTouched)
+								float angleDiff = Mathf.Abs (mouth.offsetAngleZ) - Mathf.Abs (mouth.offsetAngleX);
+								if (angleDiff > 0 && !AngleZTouched)
 								{
 									AngleZTouched = true;
 									
@@ -197,7 +197,7 @@ public class Collision2 : MonoBehaviour
 									mouth.SetMinArmAngZ (transform.parent.transform.localEulerAngles.z);
 						}
 						
-							if (flag2 < 0 && !AngleXTouched)
+							if (angleDiff < 0 && !AngleXTouched)
 							{
 								AngleXTouched = true;
 								
@@ -246,8 +246,8 @@ public class Collision2 : MonoBehaviour
 						// Compares position offsets rather than angles: the dominant axis is
 						// locked and the push direction is stored so Update can unlock it once
 						// movement reverses.
-						float flag = Mathf.Abs (mouth.offset.y) - Mathf.Abs (mouth.offset.x);
-						if (flag > 0)
+						float posDiff = Mathf.Abs (mouth.offset.y) - Mathf.Abs (mouth.offset.x);
+						if (posDiff > 0)
 						{
 							mouth.canMoveY = false;
 							
@@ -308,9 +308,9 @@ public class Collision2 : MonoBehaviour
 						{							
 							if (mouth.currentMode == 0) // angle X and Y Limits Handler (syringe cannot go against cheek or tongue anymore)
 							{
-								 float flag = Mathf.Abs (mouth.offset.y) - Mathf.Abs (mouth.offset.x);
+								 float posDiff = Mathf.Abs (mouth.offset.y) - Mathf.Abs (mouth.offset.x);
 								
-								if (flag > 0)
+								if (posDiff > 0)
 								{
 									mouth.canMoveY = false;
 									
@@ -378,8 +378,8 @@ public class Collision2 : MonoBehaviour
 					{
 						if (mouth.currentMode == 1) // angle Z, limits syringe rotations in Z and X axis
 						{
-							float flag2 = Mathf.Abs (mouth.offsetAngleZ) - Mathf.Abs (mouth.offsetAngleX);
-							if (flag2 > 0 && !AngleZTouched)
+							float angleDiff = Mathf.Abs (mouth.offsetAngleZ) - Mathf.Abs (mouth.offsetAngleX);
+							if (angleDiff > 0 && !AngleZTouched)
 							{
 								AngleZTouched = true;
 								
@@ -396,7 +396,7 @@ public class Collision2 : MonoBehaviour
 								mouth.SetMinArmAngZ (transform.parent.transform.localEulerAngles.z);
 							}
 							
-							if (flag2 < 0 && !AngleXTouched)
+							if (angleDiff < 0 && !AngleXTouched)
 							{
 								AngleXTouched = true;
 								

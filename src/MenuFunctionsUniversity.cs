@@ -117,22 +117,22 @@ public class MenuFunctionsUniversity : MonoBehaviour {
 		btnRefresh.gameObject.transform.parent = null;
 
 		if (menuFunctions.manager.minhasTurmas[id].instanceObj != null) Destroy(menuFunctions.manager.minhasTurmas[id].instanceObj);
-		GameObject temp = Instantiate (classListItemPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-		menuFunctions.manager.minhasTurmas[id].instanceObj = temp;
-		temp.transform.parent = classesScrollList.transform;
-		temp.transform.localScale = Vector3.one;
-		MyClassListItem s = (MyClassListItem)temp.GetComponent("MyClassListItem");
-		s.menuFunctionsUniversity = this;
-		s.turmaid = turmaid;
-		s.id = id;
-		s.code = code;
-		s.title.text = title;
-		s.professors.text = professors;
-		s.moreInfo.text = moreInfo;
-		if (sprite != null) s.img.sprite = sprite;
-		s.title.color = menuFunctions.barUniversityColor;
-		s.professors.color = menuFunctions.barUniversityColor;
-		s.moreInfo.color = menuFunctions.barUniversityColor;
+		GameObject classItemObj = Instantiate (classListItemPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+		menuFunctions.manager.minhasTurmas[id].instanceObj = classItemObj;
+		classItemObj.transform.parent = classesScrollList.transform;
+		classItemObj.transform.localScale = Vector3.one;
+		MyClassListItem classItem = (MyClassListItem)classItemObj.GetComponent("MyClassListItem");
+		classItem.menuFunctionsUniversity = this;
+		classItem.turmaid = turmaid;
+		classItem.id = id;
+		classItem.code = code;
+		classItem.title.text = title;
+		classItem.professors.text = professors;
+		classItem.moreInfo.text = moreInfo;
+		if (sprite != null) classItem.img.sprite = sprite;
+		classItem.title.color = menuFunctions.barUniversityColor;
+		classItem.professors.color = menuFunctions.barUniversityColor;
+		classItem.moreInfo.color = menuFunctions.barUniversityColor;
 		
 		btnAddClass.transform.parent = classesScrollList.transform;
 		btnAddClassExpanded.transform.parent = classesScrollList.transform;
@@ -223,10 +223,10 @@ public class MenuFunctionsUniversity : MonoBehaviour {
 			btnRefresh.interactable = true;
 		}else{
 			print ("download.text = " + download.text);
-			string[] minhasTurmas = download.text.Split("@"[0]);
-			menuFunctions.manager.nMinhasTurmas = minhasTurmas.Length - 1;
+			string[] minhasTurmasInfo = download.text.Split("@"[0]);
+			menuFunctions.manager.nMinhasTurmas = minhasTurmasInfo.Length - 1;
 			for (int c = 0; c < menuFunctions.manager.nMinhasTurmas; c++) {
-				string[] pieces = minhasTurmas[c].Split("%"[0]);
+				string[] pieces = minhasTurmasInfo[c].Split("%"[0]);
 				menuFunctions.manager.minhasTurmas[c].nome = pieces[0];
 				menuFunctions.manager.minhasTurmas[c].turmaid = pieces[1];
 				menuFunctions.manager.minhasTurmas[c].code = pieces[2];

@@ -400,9 +400,9 @@ public partial class Mouth : MonoBehaviour {
 		isChangingTransparency = false;
 	}
 
-	public virtual void ShowAspiracaoInfo(bool @bool)
+	public virtual void ShowAspiracaoInfo(bool b)
 	{
-	    pnlAspiracao.SetActive(@bool);
+	    pnlAspiracao.SetActive(b);
 	}
 
 	public virtual void ResetSeryngeToInitialPos()

@@ -502,9 +502,9 @@ public partial class Mouth : MonoBehaviour
 	/// This is set from outside as the needle enters or leaves the correct target. Injetar reads
 	/// the last value it received.
 	/// </summary>
-	public virtual void IsInTarget(bool @bool)
+	public virtual void IsInTarget(bool b)
 	{
-		isInTarget = @bool;
+		isInTarget = b;
 	}
 
 	/// <summary>
@@ -512,10 +512,10 @@ public partial class Mouth : MonoBehaviour
 	/// and leaving subtracts one. The tag is stored on exit as well, so after leaving,
 	/// currentWrongTarget still names the zone just left.
 	/// </summary>
-	public virtual void IsInWrongTarget(string currentTag, bool @bool)
+	public virtual void IsInWrongTarget(string currentTag, bool b)
 	{
 		currentWrongTarget = currentTag;
-		if (@bool)
+		if (b)
 		{
 			nWrongTargets++;
 		}
@@ -528,14 +528,14 @@ public partial class Mouth : MonoBehaviour
 	/// <summary>
 	/// This is called on entering and leaving a vein.
 	/// </summary>
-	public virtual void IsInVein(bool @bool)
+	public virtual void IsInVein(bool b)
 	{
-		isInVein = @bool;
+		isInVein = b;
 		print("IsInVein = " + isInVein);
 		// Leaving the vein after a positive aspiration cancels the earlier aspiration. The trainee
 		// then has to aspirate again at the new position, or Injetar reports the repeat-aspiration
 		// error.
-		if (!@bool && aspiracaoPositiva)
+		if (!b && aspiracaoPositiva)
 		{
 			aspirou = false;
 		}

@@ -205,11 +205,11 @@ if (Input.GetKeyDown (KeyCode.Space)) {
 					// The target angle is clamped to minArmAngZ..maxArmAngZ, and only the
 					// difference is applied. For example, with ang1 = 29.8 and maxArmAngZ = 30, a
 					// +0.5 request rotates by just 0.2.
-					float ggg = ((currentPos.y - lastPos.y)) * Time.deltaTime*2000;
+					float deltaAngZ = ((currentPos.y - lastPos.y)) * Time.deltaTime*2000;
 								
-								ggg = Mathf.Clamp(ggg,-0.5f,0.5f);
+								deltaAngZ = Mathf.Clamp(deltaAngZ,-0.5f,0.5f);
 								float ang1 = rArm.transform.parent.transform.localEulerAngles.z;
-								float rot = Mathf.Clamp(ang1+ggg,minArmAngZ,maxArmAngZ);
+								float rot = Mathf.Clamp(ang1+deltaAngZ,minArmAngZ,maxArmAngZ);
 								float dif = rot-ang1;
 
 					// While the needle is inside, the rotation pivots on the inner-cheek collision
@@ -220,9 +220,9 @@ if (Input.GetKeyDown (KeyCode.Space)) {
 					}else {
 					rArm.transform.parent.transform.RotateAround(rArm.transform.position,rArm.transform.parent.transform.forward, dif);
 					}
-					float bbb = ((currentPos.x - lastPos.x)) * Time.deltaTime*2000;
+					float deltaAngX = ((currentPos.x - lastPos.x)) * Time.deltaTime*2000;
 								
-								bbb = Mathf.Clamp(bbb,-1,1);
+								deltaAngX = Mathf.Clamp(deltaAngX,-1,1);
 								float ang2 = rArm_X.transform.parent.transform.localEulerAngles.x;
 								
 								// The angle is folded to -180..180 before the clamp. Otherwise a
@@ -232,10 +232,10 @@ if (Input.GetKeyDown (KeyCode.Space)) {
 							ang2-=360;
                         }		
 							float rot2;						
-								if (!(ang2+bbb <= 180)){
-								rot2 = ang2+bbb-360;
+								if (!(ang2+deltaAngX <= 180)){
+								rot2 = ang2+deltaAngX-360;
                         }else{
-								rot2 = ang2+bbb;
+								rot2 = ang2+deltaAngX;
                         }		
 								rot2 = Mathf.Clamp(rot2,minArmAngX,maxArmAngX);
 								float dif2 = rot2-ang2;
@@ -610,11 +610,11 @@ if (Input.GetKeyDown (KeyCode.Space)) {
 					offsetAngleX = currentAngleXSyringe - lastAngleXSyringe;
 					// In this procedure the tilt gain is 3000 instead of 2000, but the same
 					// per-frame caps apply.
-					float ggg = ((currentPos.y - lastPos.y)) * Time.deltaTime*3000;
+					float deltaAngZ = ((currentPos.y - lastPos.y)) * Time.deltaTime*3000;
 								
-								ggg = Mathf.Clamp(ggg,-0.5f,0.5f);
+								deltaAngZ = Mathf.Clamp(deltaAngZ,-0.5f,0.5f);
 								float ang1 = rArm.transform.parent.transform.localEulerAngles.z;
-								float rot = Mathf.Clamp(ang1+ggg,minArmAngZ,maxArmAngZ);
+								float rot = Mathf.Clamp(ang1+deltaAngZ,minArmAngZ,maxArmAngZ);
 								float dif = rot-ang1;
 								
 					if (needleIsInside) {
@@ -622,19 +622,19 @@ if (Input.GetKeyDown (KeyCode.Space)) {
 					}else {
 					rArm.transform.parent.transform.RotateAround(rArm.transform.position,rArm.transform.parent.transform.forward, dif);
 					}
-					float bbb = ((currentPos.x - lastPos.x)) * Time.deltaTime*3000;
+					float deltaAngX = ((currentPos.x - lastPos.x)) * Time.deltaTime*3000;
 								
-								bbb = Mathf.Clamp(bbb,-1,1);
+								deltaAngX = Mathf.Clamp(deltaAngX,-1,1);
 								float ang2 = rArm_X.transform.parent.transform.localEulerAngles.x;
 								
 								if (!(ang2 <= 180)){
 							ang2-=360;
                         }		
 							float rot2;						
-								if (!(ang2+bbb <= 180)){
-								rot2 = ang2+bbb-360;
+								if (!(ang2+deltaAngX <= 180)){
+								rot2 = ang2+deltaAngX-360;
                         }else{
-								rot2 = ang2+bbb;
+								rot2 = ang2+deltaAngX;
                         }		
 								rot2 = Mathf.Clamp(rot2,minArmAngX,maxArmAngX);
 								float dif2 = rot2-ang2;
@@ -810,11 +810,11 @@ if (Input.GetKeyDown (KeyCode.Space)) {
 					lastAngleXSyringe = currentAngleXSyringe;
 					currentAngleXSyringe = rArm_X.transform.parent.transform.localEulerAngles.x;
 					offsetAngleX = currentAngleXSyringe - lastAngleXSyringe;
-					float ggg = ((currentPos.y - lastPos.y)) * Time.deltaTime*2000;
+					float deltaAngZ = ((currentPos.y - lastPos.y)) * Time.deltaTime*2000;
 								
-								ggg = Mathf.Clamp(ggg,-0.5f,0.5f);
+								deltaAngZ = Mathf.Clamp(deltaAngZ,-0.5f,0.5f);
 								float ang1 = rArm.transform.parent.transform.localEulerAngles.z;
-								float rot = Mathf.Clamp(ang1+ggg,minArmAngZ,maxArmAngZ);
+								float rot = Mathf.Clamp(ang1+deltaAngZ,minArmAngZ,maxArmAngZ);
 								float dif = rot-ang1;
 								
 					if (needleIsInside) {
@@ -822,19 +822,19 @@ if (Input.GetKeyDown (KeyCode.Space)) {
 					}else {
 					rArm.transform.parent.transform.RotateAround(rArm.transform.position,rArm.transform.parent.transform.forward, dif);
 					}
-					float bbb = ((currentPos.x - lastPos.x)) * Time.deltaTime*2000;
+					float deltaAngX = ((currentPos.x - lastPos.x)) * Time.deltaTime*2000;
 								
-								bbb = Mathf.Clamp(bbb,-1,1);
+								deltaAngX = Mathf.Clamp(deltaAngX,-1,1);
 								float ang2 = rArm_X.transform.parent.transform.localEulerAngles.x;
 								
 								if (!(ang2 <= 180)){
 							ang2-=360;
                         }		
 							float rot2;						
-								if (!(ang2+bbb <= 180)){
-								rot2 = ang2+bbb-360;
+								if (!(ang2+deltaAngX <= 180)){
+								rot2 = ang2+deltaAngX-360;
                         }else{
-								rot2 = ang2+bbb;
+								rot2 = ang2+deltaAngX;
                         }		
 								rot2 = Mathf.Clamp(rot2,minArmAngX,maxArmAngX);
 								float dif2 = rot2-ang2;
@@ -973,167 +973,167 @@ if (Input.GetKeyDown (KeyCode.Space)) {
 		}	
 		//+++++++++++ Move bone++++++++++++++++++++++++++++++++
 
-		float eixoX =0.0065f;
-		float press1 = 0;
-		float press2 = 0;
-		Vector2 eixoZ = Vector2.zero;
-		Vector2 eixoY = Vector2.zero;
-		Vector2 giro = Vector2.zero;
-		Vector2 corce = Vector2.zero;
-		Vector2 arcada = Vector2.zero;
-		Vector2 value1 = Vector2.zero;
-		Vector2 value2 = Vector2.zero;
+		float posX =0.0065f;
+		float intervaloMin = 0;
+		float intervaloMax = 0;
+		Vector2 AngYInter = Vector2.zero;
+		Vector2 AngXInter = Vector2.zero;
+		Vector2 AngZInter = Vector2.zero;
+		Vector2 PosXInter = Vector2.zero;
+		Vector2 varInter = Vector2.zero;
+		Vector2 PosYInter = Vector2.zero;
+		Vector2 PosZInter = Vector2.zero;
 				
 			// These are the bands for the jaw pose. Each band holds the endpoint values at its
-			// lower and upper opening (press1..press2), and the upper bounds are inclusive. corce
-			// and arcada are filled but not used below.
+			// lower and upper opening (intervaloMin..intervaloMax), and the upper bounds are
+			// inclusive. PosXInter and varInter are filled but not used below.
 			if (!(mouthOpenValue > 30)) {
-			corce[0] =  0;
-			corce[1] =  30;
-			arcada[0]= 0.004018155f;
-			arcada[1]= 0.004498233f;
+			PosXInter[0] =  0;
+			PosXInter[1] =  30;
+			varInter[0]= 0.004018155f;
+			varInter[1]= 0.004498233f;
 			}else if (!(mouthOpenValue > 80)) {
-			corce[0] =  30;
-			corce[1] =  80;
-			arcada[0]= 0.004498233f;
-			arcada[1]= 0.006142707f;
+			PosXInter[0] =  30;
+			PosXInter[1] =  80;
+			varInter[0]= 0.004498233f;
+			varInter[1]= 0.006142707f;
 			}
 			if (!(mouthOpenValue > 5)) {
-				press1 = 0;
-				press2 = 5;
-				value1[0] = 1.54343f;
-				value1[1] = 1.5429f;
-				value2[0]= 0.02979f;
-				value2[1]= 0.0288f;
-				eixoY[0] = -85.931f;
-				eixoY[1] = -85.042f;
-				eixoZ[0]= 0.007f;
-				eixoZ[1]= 0.014f;
-				giro[0] = 178.594f;
-				giro[1] = 178.622f;
+				intervaloMin = 0;
+				intervaloMax = 5;
+				PosYInter[0] = 1.54343f;
+				PosYInter[1] = 1.5429f;
+				PosZInter[0]= 0.02979f;
+				PosZInter[1]= 0.0288f;
+				AngXInter[0] = -85.931f;
+				AngXInter[1] = -85.042f;
+				AngYInter[0]= 0.007f;
+				AngYInter[1]= 0.014f;
+				AngZInter[0] = 178.594f;
+				AngZInter[1] = 178.622f;
 			} else if (!(mouthOpenValue > 10)) {
-				press1 = 5;
-				press2 = 10;
-				value1[0] = 1.5429f;
-				value1[1] = 1.54237f;
-				value2[0]= 0.0288f;
-				value2[1]= 0.02781f;
-				eixoY[0] = -85.042f;
-				eixoY[1] = -84.143f;
-				eixoZ[0]= 0.014f;
-				eixoZ[1]= 0.024f;
-				giro[0] = 178.622f;
-				giro[1] = 178.651f;
+				intervaloMin = 5;
+				intervaloMax = 10;
+				PosYInter[0] = 1.5429f;
+				PosYInter[1] = 1.54237f;
+				PosZInter[0]= 0.0288f;
+				PosZInter[1]= 0.02781f;
+				AngXInter[0] = -85.042f;
+				AngXInter[1] = -84.143f;
+				AngYInter[0]= 0.014f;
+				AngYInter[1]= 0.024f;
+				AngZInter[0] = 178.622f;
+				AngZInter[1] = 178.651f;
 			} else if (!(mouthOpenValue > 30)) {
-				press1 = 10;
-				press2 = 30;
-				value1[0] = 1.54237f;
-				value1[1] = 1.54087f;
-				value2[0]= 0.02781f;
-				value2[1]= 0.02613f;
-				eixoY[0] = -84.143f;
-				eixoY[1] = -81.838f;
-				eixoZ[0]= 0.024f;
-				eixoZ[1]= -0.037f;
-				giro[0] = 178.651f;
-				giro[1] = 178.657f;
+				intervaloMin = 10;
+				intervaloMax = 30;
+				PosYInter[0] = 1.54237f;
+				PosYInter[1] = 1.54087f;
+				PosZInter[0]= 0.02781f;
+				PosZInter[1]= 0.02613f;
+				AngXInter[0] = -84.143f;
+				AngXInter[1] = -81.838f;
+				AngYInter[0]= 0.024f;
+				AngYInter[1]= -0.037f;
+				AngZInter[0] = 178.651f;
+				AngZInter[1] = 178.657f;
 			} else if (!(mouthOpenValue > 80)) {
-				press1 = 30;
-				press2 = 80;
-				value1[0] = 1.54087f;
-				value1[1] = 1.52936f;
-				value2[0]= 0.02613f;
-				value2[1]= 0.01545f;
-				eixoY[0] = -81.838f;
-				eixoY[1] = -65.459f;
-				eixoZ[0]= -0.037f;
-				eixoZ[1]= -0.435f;
-				giro[0] = 178.657f;
-				giro[1] = 178.7f;
+				intervaloMin = 30;
+				intervaloMax = 80;
+				PosYInter[0] = 1.54087f;
+				PosYInter[1] = 1.52936f;
+				PosZInter[0]= 0.02613f;
+				PosZInter[1]= 0.01545f;
+				AngXInter[0] = -81.838f;
+				AngXInter[1] = -65.459f;
+				AngYInter[0]= -0.037f;
+				AngYInter[1]= -0.435f;
+				AngZInter[0] = 178.657f;
+				AngZInter[1] = 178.7f;
 			}
 			
 			// INF replaces the bands with the same tables, looked up by mouthOpenValueInf instead
 			// of mouthOpenValue.
 			if(currentProcedure=="INF" ){ 
 				if (!(mouthOpenValueInf > 30)) {
-				corce[0] =  0;
-				corce[1] =  30;
-				arcada[0]= 0.004018155f;
-				arcada[1]= 0.004498233f;
+				PosXInter[0] =  0;
+				PosXInter[1] =  30;
+				varInter[0]= 0.004018155f;
+				varInter[1]= 0.004498233f;
 				}else if (!(mouthOpenValueInf > 80)) {
-				corce[0] =  30;
-				corce[1] =  80;
-				arcada[0]= 0.004498233f;
-				arcada[1]= 0.006142707f;
+				PosXInter[0] =  30;
+				PosXInter[1] =  80;
+				varInter[0]= 0.004498233f;
+				varInter[1]= 0.006142707f;
 				}
 				if (!(mouthOpenValueInf > 5)) {
-					press1 = 0;
-					press2 = 5;
-					value1[0] = 1.54343f;
-					value1[1] = 1.5429f;
-					value2[0]= 0.02979f;
-					value2[1]= 0.0288f;
-					eixoY[0] = -85.931f;
-					eixoY[1] = -85.042f;
-					eixoZ[0]= 0.007f;
-					eixoZ[1]= 0.014f;
-					giro[0] = 178.594f;
-					giro[1] = 178.622f;
+					intervaloMin = 0;
+					intervaloMax = 5;
+					PosYInter[0] = 1.54343f;
+					PosYInter[1] = 1.5429f;
+					PosZInter[0]= 0.02979f;
+					PosZInter[1]= 0.0288f;
+					AngXInter[0] = -85.931f;
+					AngXInter[1] = -85.042f;
+					AngYInter[0]= 0.007f;
+					AngYInter[1]= 0.014f;
+					AngZInter[0] = 178.594f;
+					AngZInter[1] = 178.622f;
 				} else if (!(mouthOpenValueInf > 10)) {
-					press1 = 5;
-					press2 = 10;
-					value1[0] = 1.5429f;
-					value1[1] = 1.54237f;
-					value2[0]= 0.0288f;
-					value2[1]= 0.02781f;
-					eixoY[0] = -85.042f;
-					eixoY[1] = -84.143f;
-					eixoZ[0]= 0.014f;
-					eixoZ[1]= 0.024f;
-					giro[0] = 178.622f;
-					giro[1] = 178.651f;
+					intervaloMin = 5;
+					intervaloMax = 10;
+					PosYInter[0] = 1.5429f;
+					PosYInter[1] = 1.54237f;
+					PosZInter[0]= 0.0288f;
+					PosZInter[1]= 0.02781f;
+					AngXInter[0] = -85.042f;
+					AngXInter[1] = -84.143f;
+					AngYInter[0]= 0.014f;
+					AngYInter[1]= 0.024f;
+					AngZInter[0] = 178.622f;
+					AngZInter[1] = 178.651f;
 				} else if (!(mouthOpenValueInf > 30)) {
-					press1 = 10;
-					press2 = 30;
-					value1[0] = 1.54237f;
-					value1[1] = 1.54087f;
-					value2[0]= 0.02781f;
-					value2[1]= 0.02613f;
-					eixoY[0] = -84.143f;
-					eixoY[1] = -81.838f;
-					eixoZ[0]= 0.024f;
-					eixoZ[1]= -0.037f;
-					giro[0] = 178.651f;
-					giro[1] = 178.657f;
+					intervaloMin = 10;
+					intervaloMax = 30;
+					PosYInter[0] = 1.54237f;
+					PosYInter[1] = 1.54087f;
+					PosZInter[0]= 0.02781f;
+					PosZInter[1]= 0.02613f;
+					AngXInter[0] = -84.143f;
+					AngXInter[1] = -81.838f;
+					AngYInter[0]= 0.024f;
+					AngYInter[1]= -0.037f;
+					AngZInter[0] = 178.651f;
+					AngZInter[1] = 178.657f;
 				} else if (!(mouthOpenValueInf > 80)) {
-					press1 = 30;
-					press2 = 80;
-					value1[0] = 1.54087f;
-					value1[1] = 1.52936f;
-					value2[0]= 0.02613f;
-					value2[1]= 0.01545f;
-					eixoY[0] = -81.838f;
-					eixoY[1] = -65.459f;
-					eixoZ[0]= -0.037f;
-					eixoZ[1]= -0.435f;
-					giro[0] = 178.657f;
-					giro[1] = 178.7f;
+					intervaloMin = 30;
+					intervaloMax = 80;
+					PosYInter[0] = 1.54087f;
+					PosYInter[1] = 1.52936f;
+					PosZInter[0]= 0.02613f;
+					PosZInter[1]= 0.01545f;
+					AngXInter[0] = -81.838f;
+					AngXInter[1] = -65.459f;
+					AngYInter[0]= -0.037f;
+					AngYInter[1]= -0.435f;
+					AngZInter[0] = 178.657f;
+					AngZInter[1] = 178.7f;
 				}
 		}
 		// Each pose value is interpolated linearly within its band. For example, at an opening of
-		// 55 in the 30..80 band, value11 = 1.54087 + (1.52936 - 1.54087) / 50 * 25 = 1.535115, and
-		// value13 = -81.838 + 16.379 / 50 * 25 = -73.6485.
-		float value11 = (value1[1] - value1[0]) / (press2 - press1) * ((currentProcedure=="INF" ?mouthOpenValueInf:mouthOpenValue) - press1) + value1[0];
-		float value12 = (value2[1] - value2[0]) / (press2 - press1) * ((currentProcedure=="INF" ?mouthOpenValueInf:mouthOpenValue) - press1) + value2[0];
-		float value13 = (eixoY[1] - eixoY[0]) / (press2 - press1) * ((currentProcedure=="INF" ?mouthOpenValueInf:mouthOpenValue) - press1) + eixoY[0];
-		float value14 = (eixoZ[1] - eixoZ[0]) / (press2 - press1) * ((currentProcedure=="INF" ?mouthOpenValueInf:mouthOpenValue) - press1) + eixoZ[0];
-		float value15 = (giro[1] - giro[0]) / (press2 - press1) * ((currentProcedure=="INF" ?mouthOpenValueInf:mouthOpenValue) - press1) + giro[0];
+		// 55 in the 30..80 band, posY = 1.54087 + (1.52936 - 1.54087) / 50 * 25 = 1.535115, and
+		// angX = -81.838 + 16.379 / 50 * 25 = -73.6485.
+		float posY = (PosYInter[1] - PosYInter[0]) / (intervaloMax - intervaloMin) * ((currentProcedure=="INF" ?mouthOpenValueInf:mouthOpenValue) - intervaloMin) + PosYInter[0];
+		float posZ = (PosZInter[1] - PosZInter[0]) / (intervaloMax - intervaloMin) * ((currentProcedure=="INF" ?mouthOpenValueInf:mouthOpenValue) - intervaloMin) + PosZInter[0];
+		float angX = (AngXInter[1] - AngXInter[0]) / (intervaloMax - intervaloMin) * ((currentProcedure=="INF" ?mouthOpenValueInf:mouthOpenValue) - intervaloMin) + AngXInter[0];
+		float angY = (AngYInter[1] - AngYInter[0]) / (intervaloMax - intervaloMin) * ((currentProcedure=="INF" ?mouthOpenValueInf:mouthOpenValue) - intervaloMin) + AngYInter[0];
+		float angZ = (AngZInter[1] - AngZInter[0]) / (intervaloMax - intervaloMin) * ((currentProcedure=="INF" ?mouthOpenValueInf:mouthOpenValue) - intervaloMin) + AngZInter[0];
 		
-		// The angles come from eixoY, eixoZ and giro. The position uses a fixed x of eixoX with
-		// value1 and value2 as y and z.
-		maxilar.transform.localEulerAngles = new Vector3 (value13, value14, value15);
+		// The angles come from AngXInter, AngYInter and AngZInter. The position uses a fixed x of
+		// posX with PosYInter and PosZInter as y and z.
+		maxilar.transform.localEulerAngles = new Vector3 (angX, angY, angZ);
 	
-		maxilar.transform.localPosition = new Vector3 (eixoX, value11, value12);
+		maxilar.transform.localPosition = new Vector3 (posX, posY, posZ);
 
 		// Releasing the button re-enables push and clicks. This runs last so that it holds from
 		// the next frame on.

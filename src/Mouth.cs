@@ -489,20 +489,20 @@ public partial class Mouth : MonoBehaviour
 		string logText = "Dedo de ref ";
 		string xMessage = string.Empty;
 		string yMessage = string.Empty;
-		GameObject tempFinger = null;
+		GameObject dedoReferencia = null;
 		if (isRightSide)
 		{
-			tempFinger = leftFinger;
+			dedoReferencia = leftFinger;
 		}
 		else
 		{
-			tempFinger = leftFinger2;
+			dedoReferencia = leftFinger2;
 		}
 		// Below 0.45 on local y counts as too far back: 0 up to 0.45 is "a little", anything
 		// negative is "a lot" (for example 0.3 records error code "1", -0.2 records "2").
-		if (tempFinger.transform.localPosition.y < 0.45f)
+		if (dedoReferencia.transform.localPosition.y < 0.45f)
 		{
-			if (tempFinger.transform.localPosition.y >= 0)
+			if (dedoReferencia.transform.localPosition.y >= 0)
 			{
 				logText += "pouco atras. ";
 				xMessage = "um pouco atrás ";
@@ -523,9 +523,9 @@ public partial class Mouth : MonoBehaviour
 		}
 		// Local z above 0.1 counts as too high, and above 0.5 as much too high: 0.3 records error
 		// code "1" under slot 2, 0.7 records "2".
-		if (tempFinger.transform.localPosition.z > 0.1f)
+		if (dedoReferencia.transform.localPosition.z > 0.1f)
 		{
-			if (tempFinger.transform.localPosition.z > 0.5f)
+			if (dedoReferencia.transform.localPosition.z > 0.5f)
 			{
 				logText += "muito acima. ";
 				yMessage = "muito acima ";

@@ -321,36 +321,36 @@ public class Mouth2 : MonoBehaviour
     /// Every call increments nTotalErrors, including repeated calls for the same n and values of n
     /// outside 1..6. The per-slot string keeps only the last value written for that slot.
     /// </summary>
-    public virtual void  AddError(int n, String @string)
+    public virtual void  AddError(int n, String s)
     {
 		nTotalErrors++;
         switch (n) {
 			case 1:
-				strE1 = @string;
+				strE1 = s;
 				break;
 			case 2:
-				strE2 = @string;
+				strE2 = s;
 				break;
 			case 3:
-				strE3 = @string;
+				strE3 = s;
 				break;
 			case 4:
-				strE4 = @string;
+				strE4 = s;
 				break;
 			case 5:
-				strE5 = @string;
+				strE5 = s;
 				break;
 			case 6:
-				strE6 = @string;
+				strE6 = s;
 				break;
 		}
     }
     
-    public virtual void SetIsRightSide(bool @bool)
+    public virtual void SetIsRightSide(bool b)
     {
 		// The needle tip faces +90 or -90 degrees about y by side. Only the opposite side's cube
 		// is deactivated.
-		isRightSide = @bool;
+		isRightSide = b;
 		if (!isRightSide)
 		{
 			Vector3 locEuler = pontaAgulha.transform.localEulerAngles;
@@ -367,12 +367,12 @@ public class Mouth2 : MonoBehaviour
 		}
     }
     
-    public virtual void SetIsThumb(bool @bool)
+    public virtual void SetIsThumb(bool b)
     {
 		// Hand bones are posed only for the thumb on the left side and the finger on the right
 		// side. The other two combinations keep their current pose.
-		isThumb = @bool;
-		if (@bool == true)
+		isThumb = b;
+		if (b == true)
 		{
 			//ThumbSelected
 			if (!isRightSide)
@@ -405,9 +405,9 @@ public class Mouth2 : MonoBehaviour
 		}
     }
     
-    public virtual void NeedleIsInside(bool @bool)
+    public virtual void NeedleIsInside(bool b)
     {
-		if (@bool == true)
+		if (b == true)
 		{
 			innerCheekCollisionPoint.transform.position = rArm.transform.position;
 			
@@ -422,16 +422,16 @@ public class Mouth2 : MonoBehaviour
 			// localEulerAngles.x is reported in 0..360. Values above 180 are shifted into
 			// -180..180 so the window is continuous. For example, 350 becomes -10, giving a window
 			// of -25..5. The _initial limits are truncated to Int32, so -10.7 - 15 becomes -25.
-			float angleX_;
+			float signedAngleX;
 			if (angleX <= 180)
-				angleX_ = angleX;
+				signedAngleX = angleX;
 			else
-				angleX_ = angleX - 360;
+				signedAngleX = angleX - 360;
 			
-			minArmAngX = angleX_ - 15;
-			maxArmAngX = angleX_ + 15;
-			minArmAngX_initial = (Int32)(angleX_ - 15);
-			maxArmAngX_initial = (Int32)(angleX_ + 15);
+			minArmAngX = signedAngleX - 15;
+			maxArmAngX = signedAngleX + 15;
+			minArmAngX_initial = (Int32)(signedAngleX - 15);
+			maxArmAngX_initial = (Int32)(signedAngleX + 15);
 			
 			// Position mode (2) is forced while the needle is inside. In non-tutorial play,
 			// SelectMode then refuses to switch to depth mode (0).
@@ -484,12 +484,12 @@ public class Mouth2 : MonoBehaviour
 		}
 		// The flag is assigned last. Code called above, including SelectMode, still sees the
 		// previous needleIsInside value.
-		needleIsInside = @bool;
+		needleIsInside = b;
     }
     
-    public virtual void BoneTouch(bool @bool)
+    public virtual void BoneTouch(bool b)
     {
-		if (@bool == true)
+		if (b == true)
 		{
 			// The bone-touch twitch runs 30 → 28 and then back to 30 via the BackToNormal
 			// callback. Both legs write blend shape 9, so the end value is always 30.
@@ -498,7 +498,7 @@ public class Mouth2 : MonoBehaviour
 		}
 		// tocouOsso only records the latest call. A later BoneTouch(false), for example from
 		// needle withdrawal, erases an earlier contact.
-		tocouOsso = @bool;
+		tocouOsso = b;
     }
     
     public virtual void  BackToNormal()
@@ -1068,7 +1068,7 @@ public class Mouth2 : MonoBehaviour
 		if (Input.GetMouseButtonDown(0))
 			lastPos = Input.mousePosition;
 			
-		float posZ = 0.0065f;
+		float posX = 0.0065f;
 		float intervaloMin = 0;
 		float intervaloMax = 0;
 		Vector2 PosXInter = new Vector2();
@@ -1241,7 +1241,7 @@ public class Mouth2 : MonoBehaviour
 		}
 	
 		float posY;
-		float posX;
+		float posZ;
 		float angX;
 		float angY;
 		float angZ;
@@ -1252,7 +1252,7 @@ public class Mouth2 : MonoBehaviour
 			// currentProcedure, not on which bracket tables were last filled.
 			posY = (PosYInter[1] - PosYInter[0]) / (intervaloMax - intervaloMin) * (mouthOpenValueInf - intervaloMin) 
 					+ PosYInter[0];
-			posX = (PosZInter[1] - PosZInter[0]) / (intervaloMax - intervaloMin) * (mouthOpenValueInf - intervaloMin) 
+			posZ = (PosZInter[1] - PosZInter[0]) / (intervaloMax - intervaloMin) * (mouthOpenValueInf - intervaloMin) 
 					+ PosZInter[0];
 			angX = (AngXInter[1] - AngXInter[0]) / (intervaloMax - intervaloMin) * (mouthOpenValueInf - intervaloMin) 
 					+ AngXInter[0];
@@ -1269,7 +1269,7 @@ public class Mouth2 : MonoBehaviour
 			// pattern.
 			posY = (PosYInter[1] - PosYInter[0]) / (intervaloMax - intervaloMin) * (mouthOpenValue - intervaloMin) 
 					+ PosYInter[0];
-			posX = (PosZInter[1] - PosZInter[0]) / (intervaloMax - intervaloMin) * (mouthOpenValue - intervaloMin) 
+			posZ = (PosZInter[1] - PosZInter[0]) / (intervaloMax - intervaloMin) * (mouthOpenValue - intervaloMin) 
 					+ PosZInter[0];
 			angX = (AngXInter[1] - AngXInter[0]) / (intervaloMax - intervaloMin) * (mouthOpenValue - intervaloMin) 
 					+ AngXInter[0];
@@ -1283,8 +1283,8 @@ public class Mouth2 : MonoBehaviour
 		// directly to maxilar is overwritten on the next Update.
 		maxilar.transform.localEulerAngles = new Vector3(angX, angY, angZ);
 		// The vector is (x, y, z). x is always the fixed 0.0065. y comes from the PosY table. z
-		// comes from the PosZ table, which the code stores in a variable named posX.
-		maxilar.transform.localPosition = new Vector3(posZ, posY, posX);
+		// comes from the PosZ table.
+		maxilar.transform.localPosition = new Vector3(posX, posY, posZ);
 		// Releasing the left button always re-enables movement and clicking. This clears any
 		// Stop() or canClick lock set during a drag.
 		if (Input.GetMouseButtonUp(0))
@@ -1515,15 +1515,15 @@ public class Mouth2 : MonoBehaviour
 				nTotalErrors.ToString(), strE1, strE2, strE3, strE4, strE5, strE6, distTarget));
     }
     
-    public virtual void IsInTarget(bool @bool)
+    public virtual void IsInTarget(bool b)
     {
-		isInTarget = @bool;
+		isInTarget = b;
 		print("isInTarget = " + isInTarget);
     }
     
-    public virtual void IsInVein(bool @bool)
+    public virtual void IsInVein(bool b)
     {
-		isInVein = @bool;
+		isInVein = b;
 		print("IsInVein = " + isInVein);
     }
     

@@ -366,18 +366,18 @@ public class MouthAnimacao : MonoBehaviour {
 			
 			// Euler X comes back in 0..360; angles above 180 are folded to negative so the window
 			// does not wrap. For example 350° becomes -10°, giving a window of -25° to 5°.
-			float f = rArm_X.transform.parent.transform.localEulerAngles.x;
+			float parentLocalAngleX = rArm_X.transform.parent.transform.localEulerAngles.x;
 			
-			float max360;
-			if (f <= 180) max360 = f; else max360 = f - 360;
+			float signedAngleX;
+			if (parentLocalAngleX <= 180) signedAngleX = parentLocalAngleX; else signedAngleX = parentLocalAngleX - 360;
 			
-			minArmAngX = max360 - 15;
-			maxArmAngX = max360 + 15;
+			minArmAngX = signedAngleX - 15;
+			maxArmAngX = signedAngleX + 15;
 			
 			// The _initial copies are ints, so fractional bounds are truncated toward zero; -24.6
 			// becomes -24.
-			minArmAngX_initial = (int)(max360 - 15);
-			maxArmAngX_initial = (int)(max360 + 15);
+			minArmAngX_initial = (int)(signedAngleX - 15);
+			maxArmAngX_initial = (int)(signedAngleX + 15);
 			
 			SelectMode(2);
 			
@@ -481,79 +481,79 @@ public class MouthAnimacao : MonoBehaviour {
 	/// </summary>
 	public void CheckDedoReferenciaPosition()
 	{
-		string str = "Dedo de ref ";
+		string logText = "Dedo de ref ";
 		
-		string str1 = string.Empty;
-		string str2 = string.Empty;
+		string xMessage = string.Empty;
+		string yMessage = string.Empty;
 			
-		GameObject o = null;
+		GameObject dedoReferencia = null;
 		
-		if(isRightSide) o = leftFinger; else o = leftFinger2;
+		if(isRightSide) dedoReferencia = leftFinger; else dedoReferencia = leftFinger2;
 		
-		bool e1 = false;
-		bool e2 = false;
+		bool posxNotOK = false;
+		bool posyNotOK = false;
 		
-		if(o.transform.localPosition.y >= 0.45f)
+		if(dedoReferencia.transform.localPosition.y >= 0.45f)
         {
-            str = str + "pos x OK. ";
+            logText = logText + "pos x OK. ";
         }
         else
         {
-            if(o.transform.localPosition.y >= 0)
+            if(dedoReferencia.transform.localPosition.y >= 0)
             {
-                str = str + "pouco atras. ";
-                str1 = "um pouco atrás ";
-	            e1 = true;
+                logText = logText + "pouco atras. ";
+                xMessage = "um pouco atrás ";
+	            posxNotOK = true;
 	            AddError(1, "1");
             }
             else
             {
-                str = str + "muito atras. ";
-                str1 = "muito atrás ";
-	            e1 = true;
+                logText = logText + "muito atras. ";
+                xMessage = "muito atrás ";
+	            posxNotOK = true;
 	            AddError(1, "2");
             }
         }
 		
-		if(o.transform.localPosition.z <= 0.1f)
+		if(dedoReferencia.transform.localPosition.z <= 0.1f)
         {
-            str = str + "pos y OK. ";
+            logText = logText + "pos y OK. ";
         }
         else
         {
-            if(o.transform.localPosition.z <= 0.5f)
+            if(dedoReferencia.transform.localPosition.z <= 0.5f)
             {
-                str = str + "pouco acima. ";
-                str2 = "um pouco acima ";
-	            e2 = true;
+                logText = logText + "pouco acima. ";
+                yMessage = "um pouco acima ";
+	            posyNotOK = true;
 	            AddError(2, "1");
             }
             else
             {
-                str = str + "muito acima. ";
-                str2 = "muito acima ";
-	            e2 = true;
+                logText = logText + "muito acima. ";
+                yMessage = "muito acima ";
+	            posyNotOK = true;
 	            AddError(2, "2");
             }
         }
 		
         // Both faults are joined into one feedback sentence; a finger within range on both axes
         // adds nothing.
-        if(e1 && e2)
+        if(posxNotOK && posyNotOK)
         {
-            feedbackStr += "- O dedo de referência está "+str1+"e "+str2+"do que deveria estar\n\n";
+            feedbackStr += "- O dedo de referência está "+xMessage+"e "+yMessage+"do que deveria estar\n\n";
         }
-        else if(!e1 && e2)
+        else if(!posxNotOK && posyNotOK)
         {
-            feedbackStr += "- O dedo de referência está "+str2+"do que deveria estar\n\n";
+            feedbackStr += "- O dedo de referência está "+yMessage+"do que deveria estar\n\n";
         }
-        else if(e1 && !e2)
+        else if(posxNotOK && !posyNotOK)
         {
-            feedbackStr += "- O dedo de referência está "+str1+"do que deveria estar\n\n";
+            feedbackStr += "- O dedo de referência está "+xMessage+"do que deveria estar\n\n";
         }
         // The analytics screen name carries the class stored in the "turma" preference so results
         // can be grouped by class.
-        if(GoogleAnalytics.instance) GoogleAnalytics.instance.LogScreen(str+"_"+PlayerPrefs.GetString("turma"));
+        if(GoogleAnalytics.instance) GoogleAnalytics.instance.LogScreen(logText+"_"+PlayerPrefs.GetString("turma"));
 	}
 	
 	/// <summary>

@@ -62,40 +62,40 @@ public class RotateCamera : MonoBehaviour
 			
 					
 					if (Input.GetMouseButton (0)) {
-						Vector3   y = transform.localEulerAngles;
+						Vector3   yawAngles = transform.localEulerAngles;
 						// Dividing by 10 turns pixels into degrees, e.g. a 50 pixel drag turns 5
 						// degrees.
-						y.y = transform.localEulerAngles.y + ((currentPos.x - lastPos.x) / 10);
-						transform.localEulerAngles = y;
+						yawAngles.y = transform.localEulerAngles.y + ((currentPos.x - lastPos.x) / 10);
+						transform.localEulerAngles = yawAngles;
 						
-						Vector3   z = transform.localEulerAngles;
-						z.x = transform.localEulerAngles.x + ((currentPos.y - lastPos.y) / 10);
-						transform.localEulerAngles = z;
+						Vector3   pitchAngles = transform.localEulerAngles;
+						pitchAngles.x = transform.localEulerAngles.x + ((currentPos.y - lastPos.y) / 10);
+						transform.localEulerAngles = pitchAngles;
 
 
 						// Euler angles read back in 0 to 360, so angles just below zero show up
 						// near 360 and are clamped against 360 - limitX or limitYmin instead.
 						if (transform.localEulerAngles.y < 180){
-							Vector3   zdfz = transform.localEulerAngles;
-							zdfz.y = Mathf.Clamp (transform.localEulerAngles.y, 0, limitX);
-							transform.localEulerAngles = zdfz;
+							Vector3   clampedAngles = transform.localEulerAngles;
+							clampedAngles.y = Mathf.Clamp (transform.localEulerAngles.y, 0, limitX);
+							transform.localEulerAngles = clampedAngles;
 						}
 						if (transform.localEulerAngles.y > 180){
-							Vector3   ze = transform.localEulerAngles;
-							ze.y = Mathf.Clamp (transform.localEulerAngles.y, 360 - limitX, 360);
-							transform.localEulerAngles = ze;
+							Vector3   clampedAngles = transform.localEulerAngles;
+							clampedAngles.y = Mathf.Clamp (transform.localEulerAngles.y, 360 - limitX, 360);
+							transform.localEulerAngles = clampedAngles;
 						}
 
 
 						if (transform.localEulerAngles.x < 180){
-							Vector3   zes = transform.localEulerAngles;
-							zes.x = Mathf.Clamp (transform.localEulerAngles.x, 0, limitYmax);
-							transform.localEulerAngles = zes;
+							Vector3   clampedAngles = transform.localEulerAngles;
+							clampedAngles.x = Mathf.Clamp (transform.localEulerAngles.x, 0, limitYmax);
+							transform.localEulerAngles = clampedAngles;
 						}
 						if (transform.localEulerAngles.x > 180){
-							Vector3   zeh = transform.localEulerAngles;
-							zeh.x = Mathf.Clamp (transform.localEulerAngles.x, limitYmin, 360);
-							transform.localEulerAngles = zeh;
+							Vector3   clampedAngles = transform.localEulerAngles;
+							clampedAngles.x = Mathf.Clamp (transform.localEulerAngles.x, limitYmin, 360);
+							transform.localEulerAngles = clampedAngles;
 						}
 					}
 						
@@ -138,40 +138,40 @@ public class RotateCamera : MonoBehaviour
 
             if (Input.GetMouseButton(1))
             {
-                Vector3 y = transform.localEulerAngles;
-                y.y = transform.localEulerAngles.y + ((currentPos.x - lastPos.x) / 10);
-                transform.localEulerAngles = y;
+                Vector3 yawAngles = transform.localEulerAngles;
+                yawAngles.y = transform.localEulerAngles.y + ((currentPos.x - lastPos.x) / 10);
+                transform.localEulerAngles = yawAngles;
 
-                Vector3 z = transform.localEulerAngles;
-                z.x = transform.localEulerAngles.x + ((currentPos.y - lastPos.y) / 10);
-                transform.localEulerAngles = z;
+                Vector3 pitchAngles = transform.localEulerAngles;
+                pitchAngles.x = transform.localEulerAngles.x + ((currentPos.y - lastPos.y) / 10);
+                transform.localEulerAngles = pitchAngles;
 
 
                 if (transform.localEulerAngles.y < 180)
                 {
-                    Vector3 zdfz = transform.localEulerAngles;
-                    zdfz.y = Mathf.Clamp(transform.localEulerAngles.y, 0, limitX);
-                    transform.localEulerAngles = zdfz;
+                    Vector3 clampedAngles = transform.localEulerAngles;
+                    clampedAngles.y = Mathf.Clamp(transform.localEulerAngles.y, 0, limitX);
+                    transform.localEulerAngles = clampedAngles;
                 }
                 if (transform.localEulerAngles.y > 180)
                 {
-                    Vector3 ze = transform.localEulerAngles;
-                    ze.y = Mathf.Clamp(transform.localEulerAngles.y, 360 - limitX, 360);
-                    transform.localEulerAngles = ze;
+                    Vector3 clampedAngles = transform.localEulerAngles;
+                    clampedAngles.y = Mathf.Clamp(transform.localEulerAngles.y, 360 - limitX, 360);
+                    transform.localEulerAngles = clampedAngles;
                 }
 
 
                 if (transform.localEulerAngles.x < 180)
                 {
-                    Vector3 zes = transform.localEulerAngles;
-                    zes.x = Mathf.Clamp(transform.localEulerAngles.x, 0, limitYmax);
-                    transform.localEulerAngles = zes;
+                    Vector3 clampedAngles = transform.localEulerAngles;
+                    clampedAngles.x = Mathf.Clamp(transform.localEulerAngles.x, 0, limitYmax);
+                    transform.localEulerAngles = clampedAngles;
                 }
                 if (transform.localEulerAngles.x > 180)
                 {
-                    Vector3 zeh = transform.localEulerAngles;
-                    zeh.x = Mathf.Clamp(transform.localEulerAngles.x, limitYmin, 360);
-                    transform.localEulerAngles = zeh;
+                    Vector3 clampedAngles = transform.localEulerAngles;
+                    clampedAngles.x = Mathf.Clamp(transform.localEulerAngles.x, limitYmin, 360);
+                    transform.localEulerAngles = clampedAngles;
                 }
 
             }
