@@ -7,8 +7,8 @@ public partial class Mouth : MonoBehaviour
 	/// <summary>
 	/// Runs once per frame and drives the whole lesson. It handles the keyboard shortcuts, then the
 	/// drag input for the current procedure and mission, then poses the jaw bone from the mouth
-	/// opening value. Everything in the drag section is skipped while the game is paused, but the
-	/// jaw pose is still applied.
+	/// opening value. While the game is paused only the keyboard shortcuts run: the drag section
+	/// and the jaw pose are skipped.
 	/// </summary>
 	public virtual void  Update (){
 if (Input.GetKeyDown (KeyCode.A)) {
